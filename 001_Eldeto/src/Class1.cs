@@ -1,0 +1,6 @@
+internal class Class1
+{
+	public Class1()
+	{
+	}
+}

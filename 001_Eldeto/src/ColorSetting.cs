@@ -1,0 +1,6 @@
+public class ColorSetting
+{
+	public ColorSetting()
+	{
+	}
+}

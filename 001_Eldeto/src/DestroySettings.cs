@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DestroySettings : MonoBehaviour {
+
+    void OnClick() {
+        SceneManager.LoadAppScenes("RoomChoose");
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using Eldeto.Common;
+using LitJson;
+
+public class Login : MonoBehaviour
+{
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class UISlicedSprite : UISprite {
+	[SerializeField,HideInInspector] Type mType = Type.Sliced;
+}

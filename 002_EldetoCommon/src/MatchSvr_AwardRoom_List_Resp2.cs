@@ -1,0 +1,21 @@
+using System;
+using Eldeto.Common;
+
+    namespace Eldeto.Common {
+        [Serializable]
+    public class MatchSvr_AwardRoom_List_Resp2 : HeadBodyTail<AwardRoom_Unit2> {
+        public const int _SIZE = 1024; // 预留1024字节
+
+        public uint dwUserID;
+
+        protected override void unpackMsgBody() {
+            unpackField(out dwUserID);
+            unpackField(out flag);
+            unpackField(out bNum);
+            unpackField(buff);
+        }
+        public override string ToString() {
+            return string.Format("{0}: {1}", base.ToString(), dwUserID);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.InteropServices;
+
+namespace Eldeto.Common
+{
+	public class WPServer_Hal_PlayingRoomList : BasePacker
+	{
+		public enum OP
+		{
+			_MAX_NUMS = 512
+		}
+
+		public ushort wNums;
+
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 512)]
+		public ushort[] room;
+	}
+}

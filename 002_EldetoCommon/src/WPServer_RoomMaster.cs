@@ -1,0 +1,7 @@
+namespace Eldeto.Common
+{
+	public class WPServer_RoomMaster : BasePacker
+	{
+		public byte roomStation;
+	}
+}
