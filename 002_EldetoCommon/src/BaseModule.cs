@@ -577,7 +577,7 @@ namespace Eldeto.Common
                 //进入游戏服所选择的参数也会影响下次连接的结果， 故应该重连服务器
                 //放弃这个任务，才能发送下一个指令
                 m_evtStopEnterRoomThread.Set();
-                m_threadEnterRoom.Abort();
+                m_threadEnterRoom.Join(3000); //.NET不支持Abort: 线程看到停止事件后自己退出
             }
             m_threadEnterRoom = null;
         }
@@ -882,12 +882,17 @@ namespace Eldeto.Common
 
             var.FailInfo = string.Format("快速注册失败!{0}（连接服务器出错或通信超时）", Environment.NewLine);
 
-            MsgCmdItem item = taskResult.Dequeue();
-            WRServer_Register_TGIDFast_Res msg = (WRServer_Register_TGIDFast_Res)item.msgRecvAry[0];
+            //应答在注册消息那一条命令里, 不在连接命令里; 任务失败时可能没有应答
+            foreach (MsgCmdItem item in taskResult)
+            {
+                if (item.msgRecvAry.Count == 0 || !(item.msgRecvAry[0] is WRServer_Register_TGIDFast_Res))
+                    continue;
+                WRServer_Register_TGIDFast_Res msg = (WRServer_Register_TGIDFast_Res)item.msgRecvAry[0];
             var.LoginName = msg.LoginName;
             var.NickName = msg.NickName;
             var.FailInfo = msg.FailInfo;
             var.Sex = msg.Sex;
+            }
 
             fastRegResult.ResData = VarFastReg.Clone(var);
             HandleUiMessages(1, 4, fastRegResult);

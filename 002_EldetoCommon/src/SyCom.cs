@@ -4,7 +4,7 @@ using System.Timers;
 
 using System.Runtime.Serialization.Formatters.Binary;
 
-using Pub;
+using static Eldeto.Pub;
 
 
 

@@ -1,0 +1,9 @@
+namespace Eldeto.Common
+{
+    /// <summary>
+    /// 道具ID
+    /// </summary>
+    public enum ENUM_PROPS_ID
+    {
+    }
+}
