@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using ObnoRio;
-using Eldeto.Common.HallLogic.Common;
 using System;
 using Eldeto.Common;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Eldeto.Common.HallLogic;
+using static Eldeto.Common.HallLogic;
 using ObnoRio;
 using Eldeto.Common;
 

@@ -26,7 +26,7 @@ public class ClickLoginBtn : MonoBehaviour {
 		CommModule.ClearMsgQueue();
 		GlobalData.cutReturnData = null;
 		GlobalData.has_enterroom = false;
-        AdjustPosition();
+        if (loginWordSprite != null) AdjustPosition();
 		if(GlobalData.isStartGameScene){
 			if(string.IsNullOrEmpty(SelfUserInfo.Password_Other)){
 				account = JavLogo.LoginName;

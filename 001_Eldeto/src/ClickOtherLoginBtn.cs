@@ -487,7 +487,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
             GlobalData.HasBindOtherAccount = "bind";
         }
         SelfUserInfo.setUserInfo(result.UserData);
-        GlobalData.serverList = HallLogic.serverlist as Hashtable;
+        GlobalData.serverList = HallLogic.serverlist;
         loginSuccess = 1;
         GlobalData.CurrentUser.Coin = 0;
         SelfUserInfo.saveLocalUserInfo();

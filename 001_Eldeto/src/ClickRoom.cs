@@ -41,7 +41,7 @@ public class ClickRoom : MonoBehaviour {
         }
 
         if (IsQualifiedToEnterRoom(m_server_id) == false) {
-            PopMessageUtil.showPopMessage(RoomList.LeverRoomHint[(int)mFieldType],(int)PopMessageUtil.PopTime.LONG);
+            PopMessageUtil.showPopMessage(RoomList.LeverRoomHint[(int)mFieldType]);
             return;
         }
         isEntering = true;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Eldeto.Common;
-using Eldeto.Common.HallLogic;
 
 /// <summary>
 /// 全局初始化脚本

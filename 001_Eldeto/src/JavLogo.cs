@@ -1,9 +1,7 @@
 using ObnoRio;
 using Eldeto.Common;
-using Eldeto.Common.HallLogic;
 using LitJson;
 using UnityEngine;
-using Eldeto.Common.HallLogic.Room;
 
 /// <summary>
 /// 进入主场景Logo

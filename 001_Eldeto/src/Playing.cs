@@ -1340,7 +1340,7 @@ public class Playing : MonoBehaviour {
             }
             u_signal.spriteName = "sign_0";
         } else {
-            if (cMsg.Reason == SCMDisconnectOrHeartMissed.FailReason.HeartBeat) {
+            if (cMsg.Reason == SCMDisconnectOrHeartMissed.FailReason.HeartBeatMissed) {
                 int n = cMsg.CountOfHeartBeatMissed;
                 if (n > 1) {
                     u_signal.spriteName = "sign_1";
@@ -1557,7 +1557,7 @@ public class Playing : MonoBehaviour {
 
     private void OnServerCut(MsgItem item) {
         WP_Bank_Server_Cut msg = (WP_Bank_Server_Cut)item.msg;
-        if (msg.CutType == WP_Bank_Server_Cut.OP.DisconnectMainServer) {
+        if (msg.CutType == WP_Bank_Server_Cut.OP.EM_CUT_MAINSERVER) {
             if (BaseConfig.Instance().IsMatchGaming) {
                 AlwaysNotReady = false;
                 Dialog.Show(GameLogic.TEXT_ONSERVERCUT, OnDisconnect, true);

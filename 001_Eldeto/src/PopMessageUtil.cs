@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class PopMessageUtil
+public partial class PopMessageUtil
 {
     private static GameObject popMessageObject;
 
@@ -58,7 +58,7 @@ public class PopMessageUtil
         popMessageObject.transform.Find("Label").GetComponent<UIPanel>().depth = depth+1;
         UILabel popMessageLable = popMessageObject.transform.Find("Label/Text").GetComponent<UILabel>();
         popMessageLable.text = message;
-        PopMessage popMessage= popMessageObject.AddComponent<PopMessage>();
-        popMessage.repeat = repeat;
+        PopMessage newPopMessage= popMessageObject.AddComponent<PopMessage>();
+        newPopMessage.repeat = repeat;
     }
 }

@@ -1,6 +1,4 @@
 using Eldeto.Common;
-using Eldeto.Common.HallLogic.Common;
-using Eldeto.Common.HallLogic.Common.Helper;
 using UnityEngine;
 using ObnoRio;
 

@@ -439,7 +439,7 @@ public static UserValueTypes UserValuesToUpdate=UserValueTypes.NULL;
     void OnServerCut(MsgItem item)
     {
         WP_Bank_Server_Cut msg = (WP_Bank_Server_Cut)item.msg;
-        if (msg.CutType == WP_Bank_Server_Cut.OP.ALONE)
+        if (msg.CutType == WP_Bank_Server_Cut.OP.EM_CUT_MAINSERVER)
         {
             StatisticsUtil.addErrorEvent("RoomChoose", "本账号被服务器踢出，请重新登录");
             Dialog.Show(Global.TEXT_ONSERVERCUT, BackToLogin);

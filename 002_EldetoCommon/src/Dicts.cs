@@ -123,6 +123,7 @@ namespace Eldeto.Common
             add(typeof(WP_WPServerFindSeat), WP, WpMsgs.WP_MSG_ID_HALL_FINDSEAT);
             add(typeof(WP_WPServerFindSeatRes), WP, WpMsgs.WP_MSG_ID_HALL_FINDSEAT_RES);
             add(typeof(WP_WPServerFindSeatEx), WP, WpMsgs.WP_MSG_ID_HALL_FINDSEATEX);
+            add(typeof(WPServer_Hal_PropertyEX), WP, WpMsgs.WP_MSG_ID_HALL_PORPERTYEX);
             add(typeof(WP_MSG_ID_TableUser_EX), WP, WpMsgs.WP_MSG_ID_HALL_TABLEUSER_EX);
             add(typeof(WP_WPServe_UserComeInRoomEX), WP, WpMsgs.WP_MSG_ID_HALL_USERCOMEINROOM_EX);
             add(typeof(WP_WPServe_WatchUserComeInRoomEX), WP, WpMsgs.WP_MSG_ID_HALL_WATCHERCOMEIN_EX);
@@ -191,8 +192,11 @@ namespace Eldeto.Common
             add(typeof(WPServer_PerfectAwardInfo_Resp), WP, WpMsgs.WP_MSG_ID_PERFECT_AWARDINFO_RESP);
             add(typeof(WPServer_MatchServerList_Req), WP, WpMsgs.WP_MSG_ID_MATCH_SERVER_LIST_REQ);
             add(typeof(WPServer_RespLoginPriseInfo), WP, WpMsgs.WP_MSG_ID_RESP_LOGINPRISEINFO);
+            add(typeof(WPServer_GameBegin_Resp), WP, WpMsgs.WP_MSG_ID_GAMEBEGIN_RESP);
             add(typeof(WPServer_ClickWealthBox), WP, WpMsgs.WP_MSG_ID_CLICKWEALTHBOX);
+            add(typeof(WPServer_WealthBoxResp), WP, WpMsgs.WP_MSG_ID_WEALTHBOX_RESP);
             add(typeof(WPServer_FetchPrise), WP, WpMsgs.WP_MSG_ID_FETCH_PRISE);
+            add(typeof(WPServer_FetchPriseResp), WP, WpMsgs.WP_MSG_ID_FETCH_PRISE_RESP);
             add(typeof(WPServer_RecoverCury), WP, WpMsgs.WP_MSG_ID_RECOVERCURY);
             add(typeof(WP_WPServer_ServerTime), WP, WpMsgs.WP_MSG_ID_SERVER_TIME);
             add(typeof(WP_WPServer_ServerTimeResp), WP, WpMsgs.WP_MSG_ID_SERVER_TIME_RESP);
@@ -205,7 +209,9 @@ namespace Eldeto.Common
             add(typeof(WPServer_ItemConfigInfo), WP, WpMsgs.WP_MSG_ID_ITEM_CONFIG_INFO);
             add(typeof(WPServer_ItemEffectConfigInfo), WP, WpMsgs.WP_MSG_ID_ITEMEFFECT_CONFIG_INFO);
             add(typeof(WPServer_UserItemReq), WP, WpMsgs.WP_MSG_ID_USER_ITEM_REQ);
+            add(typeof(WPServer_UserItemResp), WP, WpMsgs.WP_MSG_ID_USER_ITEM_RESP);
             add(typeof(WPServer_UserEffectList_Req), WP, WpMsgs.WP_MSG_ID_USER_EFFECT_LIST_REQ);
+            add(typeof(WPServer_UserEffectList), WP, WpMsgs.WP_MSG_ID_USER_EFFECT_LIST);
             add(typeof(WPServer_UseItemReq), WP, WpMsgs.WP_MSG_ID_USE_ITEM_REQ);
             add(typeof(WPServer_UseItemResp), WP, WpMsgs.WP_MSG_ID_USE_ITEM_RESP);
             add(typeof(WPServer_UseItemReqWithStr), WP, WpMsgs.WP_MSG_ID_USE_ITEM_STR_REQ);
@@ -228,6 +234,13 @@ namespace Eldeto.Common
             add(typeof(WPServer_VipModify_NickNameReq), WP, WpMsgs.WP_MSG_ID_VIP_MODIFY_NICKNAME_REQ);
             add(typeof(WPServer_VipModify_NickNameResp), WP, WpMsgs.WP_MSG_ID_VIP_MODIFY_NICKNAME_RESP);
             add(typeof(WPServer_ShopBuyWithStrReq), WP, WpMsgs.WP_MSG_ID_SHOP_BUY_WITH_STR_REQ);
+            add(typeof(WPServer_ConfigVersionReq), WP, WpMsgs.WP_MSG_ID_CONFIGVERSION_REQ);
+            add(typeof(WPServer_ConfigVersionResp), WP, WpMsgs.WP_MSG_ID_CONFIGVERSION_RESP);
+            add(typeof(WPServer_ShopConfigReq), WP, WpMsgs.WP_MSG_ID_SHOP_CONFIG_REQ);
+            add(typeof(WPServer_ShopConfigInfo), WP, WpMsgs.WP_MSG_ID_SHOP_CONFIG_INFO);
+            add(typeof(WPServer_VIPConfigReq), WP, WpMsgs.WP_MSG_ID_VIP_CONFIG_REQ);
+            add(typeof(WPServer_ConfigVIPClassRightInfo), WP, WpMsgs.WP_MSG_ID_VIP_CONFIG_CLASSRIGHT_INFO);
+            add(typeof(WPServer_ShopBuyResult), WP, WpMsgs.WP_MSG_ID_SHOP_BUY_RESP);
 
             // 任务
             add(typeof(WPServer_Task_Single_Req), WP, WpMsgs.WP_MSG_ID_TASK_SINGLE_REQ);

@@ -53,6 +53,17 @@ namespace Eldeto.Common
             public string XmlInfo = "";
         }
 
+        public static class Room
+        {
+            /// <summary>
+            /// 房间里的子消息号
+            /// </summary>
+            public enum Sub : byte
+            {
+                WPSERVER_HINT_MSG = WpMsgs.WP_MSG_ID_HALL_HINT_MSG,
+            }
+        }
+
         public static SelfInfo m_selfinfo = new SelfInfo();
         public static UserDataExInfo UserDataEx = new UserDataExInfo();
         public static string m_mobile_number = "";

@@ -235,6 +235,16 @@ namespace GameServer
                 s.Send(3, 6, Body.Make(w => { w.Write(LoginBadNameOrPassword); w.Write(0u); w.WriteStr("用户名或密码错误", 128); }));
                 return;
             }
+            // the same account logged in elsewhere: the old connection is told why, then closed
+            // WP_WPServer_Hint_Msg_Ex{flag = HTEX_CUTREASON, strid, hintStr[256]}
+            Session[] others;
+            lock (m_sessions)
+                others = m_sessions.FindAll(o => o != s && o.Account == a).ToArray();
+            foreach (Session other in others)
+            {
+                other.Send(3, 50, Body.Make(w => { w.Write((ushort)1); w.Write((ushort)0); w.WriteStr("您的账号在别处登录，请重新登录。", 256); }));
+                other.Close();
+            }
             s.Account = a;
             s.DynamicId = (uint)Interlocked.Increment(ref m_nextDynamicId);
 

@@ -21,12 +21,12 @@ namespace UnityEngine
         public static int loadedLevel { get; internal set; } = -1;
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
+        /// <summary>The app's own folder: the one PlayerPrefs keeps its file in (created when asked for).</summary>
+        public static string persistentDataPath { get { return System.IO.Directory.CreateDirectory(PlayerPrefs.Folder).FullName; } }
 
         public static void LoadLevel(string name) { Host.RequestLevel(name); }
         public static void LoadLevel(int index) { Host.RequestLevel(Host.Levels[index]); }
         public static AsyncOperation LoadLevelAsync(string name) { return Host.RequestLevel(name); }
-        public static AsyncOperation LoadLevelAsync(int index) { return Host.RequestLevel(Host.Levels[index]); }
 
         /// <summary>Calls OnApplicationQuit on the scripts and tells the host (Host.QuitRequested) to stop.</summary>
         public static void Quit() { Host.Quit(); }
@@ -34,7 +34,6 @@ namespace UnityEngine
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 
         public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
-        public static void RegisterLogCallbackThreaded(LogCallback handler) { logCallback = handler; }
     }
 
     /// <summary>Writes to standard error (standard output is the host's screen) and to the registered log callback.</summary>
@@ -44,16 +43,12 @@ namespace UnityEngine
         [ThreadStatic] static bool inCallback;
 
         public static void Log(object message) { Write(LogType.Log, Text(message), null); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Write(LogType.Warning, Text(message), null); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write(LogType.Error, Text(message), null); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception)
         {
             Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
         }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
 
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 

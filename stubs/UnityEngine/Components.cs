@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
         public bool isPlaying { get; private set; }
@@ -38,8 +37,6 @@ namespace UnityEngine
                 return first;
             }
         }
-        public bool orthographic { get; set; } = true;
-        public float orthographicSize { get; set; } = 1f;
         public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, Vector3.forward); }
     }
 
@@ -86,7 +83,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 
     /// <summary>There is no physics: a ray hits nothing.</summary>

@@ -32,7 +32,6 @@ namespace UnityEngine
         public Transform transform { get { return tr; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool CompareTag(string t) { return tag == t; }
 
         public bool activeSelf { get { return activeSelfFlag; } }
         public bool activeInHierarchy
@@ -146,11 +145,6 @@ namespace UnityEngine
             if (!includeInactive && !g.activeInHierarchy) return;
             list.AddRange(g.GetComponents(type));
             foreach (Transform ch in g.tr.children) Collect(ch.go, type, includeInactive, list);
-        }
-        public T GetComponentInParent<T>() where T : Component
-        {
-            for (Transform t = tr; t != null; t = t.parent) { Component c = t.go.Find(typeof(T)); if (c != null) return (T)c; }
-            return null;
         }
 
         // ---- messages ------------------------------------------------------------------------

@@ -190,7 +190,7 @@ namespace UnityEngine
                 Messages.CallLifecycle(mb, enabled ? "OnEnable" : "OnDisable");
         }
 
-        /// <summary>go and its descendants, depth first. activeOnly skips inactive branches (withSelf: go itself counted active).</summary>
+        /// <summary>go and its descendants, depth first; unless includeInactive, inactive branches are left out (selfAnyway: go itself is kept).</summary>
         internal static IEnumerable<GameObject> Tree(GameObject go, bool includeInactive, bool selfAnyway = false)
         {
             if (!includeInactive && !selfAnyway && !go.activeInHierarchy) yield break;
@@ -310,11 +310,11 @@ namespace UnityEngine
             {
                 Transform p = g.transform.parent;
                 DestroyTree(g);
-                if ((object)p != null) p.children.Remove(g.transform);
-                roots.Remove(g);
+                if ((object)p != null) p.children.RemoveAll(x => ReferenceEquals(x, g.transform));
+                roots.RemoveAll(x => ReferenceEquals(x, g));
             }
             else if (o is Transform) Debug.LogError("Destroying the Transform component is not permitted; destroy the GameObject instead.");
-            else if (o is Component c) { DestroyComponent(c); c.go.components.Remove(c); }
+            else if (o is Component c) { DestroyComponent(c); c.go.components.RemoveAll(x => ReferenceEquals(x, c)); }
             else o.destroyed = true;
         }
 
@@ -337,7 +337,7 @@ namespace UnityEngine
                 }
                 StopCoroutines(mb, x => true);
                 invokes.RemoveAll(i => ReferenceEquals(i.owner, mb));
-                behaviours.Remove(mb);
+                behaviours.RemoveAll(x => ReferenceEquals(x, mb));
             }
             c.destroyed = true;
         }
@@ -442,7 +442,9 @@ namespace UnityEngine
                 try
                 {
                     AssemblyName n = AssemblyName.GetAssemblyName(f);
-                    if (loaded.Add(n.Name)) Assembly.Load(n);
+                    if (!loaded.Add(n.Name)) continue;
+                    try { Assembly.Load(n); }
+                    catch (FileNotFoundException) { Assembly.LoadFrom(f); }
                 }
                 catch { }
             }

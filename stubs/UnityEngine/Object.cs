@@ -9,7 +9,8 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        internal int instanceId = System.Threading.Interlocked.Increment(ref nextId);
+        internal int instanceId = NewId();
+        internal static int NewId() { return System.Threading.Interlocked.Increment(ref nextId); }
         internal bool destroyed;
         internal bool dontDestroyOnLoad;
         string objName = "";
@@ -39,11 +40,9 @@ namespace UnityEngine
         public override int GetHashCode() { return instanceId; }
 
         // ---- statics -------------------------------------------------------------------------
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Clone(original, t => { t.position = position; t.localRotation = rotation; });
-        }
+        /// <summary>Copies the object; a GameObject (or a component's object) is copied with its children and components,
+        /// references inside the copy pointing into the copy.</summary>
+        public static Object Instantiate(Object original) { return Cloner.Clone(original); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t)
@@ -66,14 +65,14 @@ namespace UnityEngine
     /// <summary>Copies a GameObject hierarchy with its components for Instantiate.</summary>
     static class Cloner
     {
-        public static Object Clone(Object original, Action<Transform> place)
+        public static Object Clone(Object original)
         {
             if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
             if (srcGo == null)
             {
                 Object copy = (Object)MemberwiseCloneOf(original);
-                copy.instanceId = new Object().instanceId;
+                copy.instanceId = Object.NewId();
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
@@ -82,7 +81,6 @@ namespace UnityEngine
             GameObject root = CopyTree(srcGo, null, map, pairs);
             root.name = srcGo.name + "(Clone)";
             foreach (var p in pairs) Remap(p.Value, map);
-            if (place != null) place(root.transform);
             Host.AttachToScene(root);
             return original is GameObject ? root : map[original];
         }
@@ -104,7 +102,7 @@ namespace UnityEngine
             {
                 if (c is Transform || c.destroyed) continue;
                 Component copy = (Component)MemberwiseCloneOf(c);
-                copy.instanceId = new Object().instanceId;
+                copy.instanceId = Object.NewId();
                 copy.ResetForClone(go);
                 go.components.Add(copy);
                 map[c] = copy;
@@ -131,15 +129,14 @@ namespace UnityEngine
                     {
                         if (map.TryGetValue(o, out Object n)) f.SetValue(c, n);
                     }
-                    else if (v is Array arr && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()))
+                    else if (v is Array arr)
                     {
                         var copy = (Array)arr.Clone();
                         for (int i = 0; i < copy.Length; i++)
                             if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object n2)) copy.SetValue(n2, i);
                         f.SetValue(c, copy);
                     }
-                    else if (v is IList list && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)
-                             && typeof(Object).IsAssignableFrom(f.FieldType.GetGenericArguments()[0]))
+                    else if (v is IList list && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
                     {
                         var copy = (IList)Activator.CreateInstance(f.FieldType);
                         foreach (object e in list) copy.Add(e is Object eo && map.TryGetValue(eo, out Object n3) ? n3 : e);

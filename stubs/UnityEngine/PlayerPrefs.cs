@@ -14,15 +14,18 @@ namespace UnityEngine
         static Dictionary<string, string> values;   // "s:text", "i:123", "f:1.5"
         static string loadedFrom;
 
-        static string FilePath
+        /// <summary>The app's own folder on the phone: ELDETO_PREFS_DIR, or ./.prefs.</summary>
+        internal static string Folder
         {
             get
             {
                 string dir = Environment.GetEnvironmentVariable("ELDETO_PREFS_DIR");
                 if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Directory.GetCurrentDirectory(), ".prefs");
-                return Path.Combine(Path.GetFullPath(dir), "PlayerPrefs.json");
+                return Path.GetFullPath(dir);
             }
         }
+
+        static string FilePath { get { return Path.Combine(Folder, "PlayerPrefs.json"); } }
 
         static Dictionary<string, string> Values
         {

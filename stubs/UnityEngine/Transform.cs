@@ -47,7 +47,7 @@ namespace UnityEngine
         }
         internal void SetParentRaw(Transform p)
         {
-            if ((object)parentT != null) parentT.children.Remove(this);
+            if ((object)parentT != null) parentT.children.RemoveAll(x => ReferenceEquals(x, this));
             parentT = p;
             if ((object)p != null) p.children.Add(this);
         }
@@ -55,7 +55,6 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         /// <summary>Child by path "a/b"; inactive children too. A missing one is made as a placeholder.</summary>

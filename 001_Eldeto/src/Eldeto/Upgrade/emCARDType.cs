@@ -1,0 +1,5 @@
+namespace Eldeto.Upgrade {
+    // 牌型(4字节)
+    public enum emCARDType {
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// 场景名
+/// </summary>
+public enum SceneType
+{
+    Start,
+    Connecting,
+    Register,
+    UserCenter,
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Eldeto.Common;
+using Eldeto.Public.UiShop;
+
+/// <summary>
+/// 商店: 金币页, 用宝石购买
+/// </summary>
+public class UIShopCoin : UIShopListPage
+{
+    protected override ENUM_SHOP_TYPE ShopType { get { return ENUM_SHOP_TYPE.ShopTypeCoin; } }
+
+    public static void InitUI(List<UiShopListItem> items)
+    {
+        DrawPage(ENUM_SHOP_TYPE.ShopTypeCoin, items);
+    }
+}

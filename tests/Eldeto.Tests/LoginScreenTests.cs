@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Threading;
+using Eldeto.Common;
+using UnityEngine;
+using Xunit;
+
+namespace Eldeto.Tests
+{
+    /// <summary>
+    /// 登录界面的脚本在引擎替身里对着替身服务器运行, 场景的脚本同 example
+    /// </summary>
+    public class LoginScreenTests : IDisposable
+    {
+        private readonly GameServer.Server server = new GameServer.Server();
+
+        public LoginScreenTests()
+        {
+            Environment.SetEnvironmentVariable("ELDETO_SERVER", "127.0.0.1:" + server.Start(0));
+            Environment.SetEnvironmentVariable("ELDETO_PREFS_DIR", Path.Combine(Path.GetTempPath(), "eldeto-prefs-" + Guid.NewGuid()));
+            Host.Reset();
+            Host.SceneLoader = Example.Scenes.Build;
+            Host.LoadLevelNow("Start");
+            frames(2);
+        }
+
+        public void Dispose()
+        {
+            Host.Shutdown();
+            Host.Reset();
+            server.Stop();
+        }
+
+        private static void frames(int n)
+        {
+            for (int i = 0; i < n; i++)
+                Host.Frame(0.05f);
+        }
+
+        private static bool runUntil(Func<bool> done, double seconds = 20)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end)
+            {
+                Host.Frame(0.05f);
+                Thread.Sleep(5);
+            }
+            return done();
+        }
+
+        private static GameObject find(string path)
+        {
+            return Host.Find(path);
+        }
+
+        private static void typeLogin(string name, string password)
+        {
+            find("JavLogo/mUsernameInput").GetComponent<UIInput>().value = name;
+            find("JavLogo/mPasswordInput").GetComponent<UIInput>().value = password;
+            frames(1);
+        }
+
+        private static string dialogText()
+        {
+            GameObject label = find("Dialog/Label_message");
+            return label == null ? null : label.GetComponent<UILabel>().text;
+        }
+
+        [Fact]
+        public void StartShowsTheSavedAccountAndEnablesLogin()
+        {
+            Assert.False(find("JavLogo/mLoginButton").GetComponent<UIButton>().isEnabled);
+
+            SelfUserInfo.Username = "test";
+            SelfUserInfo.Password = "123456";
+            Host.LoadLevelNow("Start");
+            frames(2);
+
+            Assert.Equal("test", find("JavLogo/mUsernameInput").GetComponent<UIInput>().value);
+            Assert.Equal("123456", find("JavLogo/mPasswordInput").GetComponent<UIInput>().value);
+            Assert.True(find("JavLogo/mLoginButton").GetComponent<UIButton>().isEnabled);
+        }
+
+        [Fact]
+        public void LoginGoesToRoomChoose()
+        {
+            typeLogin("test", "123456");
+            find("JavLogo").SendMessage("ClickLogin", find("JavLogo"));
+
+            Assert.True(runUntil(() => Application.loadedLevelName == "RoomChoose"), "scene " + Application.loadedLevelName);
+            Assert.Equal("test", SelfUserInfo.Username);
+            Assert.Equal(1001u, Global.CurrentUserId_uint);
+        }
+
+        [Fact]
+        public void WrongPasswordShowsTheVerifyText()
+        {
+            typeLogin("test", "wrong");
+            find("JavLogo").SendMessage("ClickLogin", find("JavLogo"));
+
+            Assert.True(runUntil(() => dialogText() != null));
+            Assert.Equal(TextManager.Get("verify_msg10"), dialogText());
+
+            UICamera.Tap(find("Dialog/Button_ok"));
+            Assert.True(runUntil(() => Application.loadedLevelName == "Start"));
+        }
+
+        [Fact]
+        public void GuestQuickStartRegistersLogsInAndKeepsTheAccount()
+        {
+            find("JavLogo").SendMessage("ClickGuest", find("JavLogo"));
+
+            Assert.True(runUntil(() => Application.loadedLevelName == "RoomChoose"), "scene " + Application.loadedLevelName);
+            Assert.StartsWith("GOLD", SelfUserInfo.Username);
+            Assert.Equal("GuestAccount", SelfUserInfo.IsGuestAccount);
+
+            Host.LoadLevelNow("Start");
+            frames(2);
+            Assert.Equal(SelfUserInfo.Username, find("JavLogo/mUsernameInput").GetComponent<UIInput>().value);
+        }
+
+        [Fact]
+        public void LostConnectionOutsideTheHallLeadsBackToStart()
+        {
+            typeLogin("test", "123456");
+            find("JavLogo").SendMessage("ClickLogin", find("JavLogo"));
+            Assert.True(runUntil(() => Application.loadedLevelName == "RoomChoose"));
+
+            SceneManager.LoadAppScenes("Help");
+            Assert.True(runUntil(() => Application.loadedLevelName == "Help"));
+            server.Stop();
+
+            Assert.True(runUntil(() => dialogText() != null));
+            Assert.Equal("连接已断开！[0000]", dialogText());
+            UICamera.Tap(find("Dialog/Button_ok"));
+            Assert.True(runUntil(() => Application.loadedLevelName == "Start"));
+        }
+
+        [Fact]
+        public void BackKeyAsksAndQuits()
+        {
+            frames(25);
+            Host.PressKey(KeyCode.Escape);
+            frames(2);
+            Assert.Equal(TextManager.Get("dialog_quitApp"), dialogText());
+
+            UICamera.Tap(find("Dialog/Button_ok"));
+            Assert.True(runUntil(() => Host.QuitRequested, 3));
+        }
+    }
+}
