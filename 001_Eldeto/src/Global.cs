@@ -10,8 +10,8 @@ public static class Global
     public static int LastScore;
     public static int LastIcon;
     public static int GameServerId;
-    // 从游戏返回时去往的场景
-    public static string BackSceneName = "RoomChoose";
+    // 大厅断线或被踢时回到的场景 (登录界面)
+    public static string BackSceneName = "Start";
     // 断线重回游戏
     public static bool bIsBreakReturn;
 

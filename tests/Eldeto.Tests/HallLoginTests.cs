@@ -77,6 +77,19 @@ namespace Eldeto.Tests
         }
 
         [Fact]
+        public void NoServerFailsTheLoginAsAConnectFailure()
+        {
+            server.Stop();
+
+            HallModule.Singleton.UserLogin("test", "123456", Pub.GAME_ID);
+
+            // 先报错误码, 再报连接失败
+            Assert.Equal(192, waitFor<SCMTaskResult>(1, 252).TaskType);
+            Assert.Equal(1, waitFor<SCMTaskResult>(1, 252).TaskType);
+            Assert.False(waitFor<SCMLoginResult>(1, 2).Success);
+        }
+
+        [Fact]
         public void FastRegisterGivesAnAccountThatLogsIn()
         {
             HallModule.Singleton.DoTaskFastRegisterTuiGuang("pass42", "tg");

@@ -60,6 +60,11 @@ namespace Eldeto.Tests
             frames(1);
         }
 
+        private static bool hasDialog(string text)
+        {
+            return Host.AllObjects(false).Exists(go => go.name == "Label_message" && go.GetComponent<UILabel>().text == text);
+        }
+
         private static string dialogText()
         {
             GameObject label = find("Dialog/Label_message");
@@ -132,6 +137,29 @@ namespace Eldeto.Tests
 
             Assert.True(runUntil(() => dialogText() != null));
             Assert.Equal("连接已断开！[0000]", dialogText());
+            UICamera.Tap(find("Dialog/Button_ok"));
+            Assert.True(runUntil(() => Application.loadedLevelName == "Start"));
+        }
+
+        [Fact]
+        public void LoginElsewhereShowsTheCutReasonAndLeadsBackToStart()
+        {
+            typeLogin("test", "123456");
+            find("JavLogo").SendMessage("ClickLogin", find("JavLogo"));
+            Assert.True(runUntil(() => Application.loadedLevelName == "RoomChoose"));
+
+            // 另一部手机用同一账号登录
+            byte[] body = Utils.StructToBytes(new WPServer_Login("test", "123456", false, ""));
+            byte[] frame = new byte[4 + body.Length];
+            MsgHead.Pack(new Pub.TMsgIds(3, 5), (ushort)frame.Length, frame, 0);
+            for (int i = 0; i < body.Length; i++)
+                frame[4 + i] = (byte)(body[i] ^ 123);
+            using (System.Net.Sockets.TcpClient other = new System.Net.Sockets.TcpClient("127.0.0.1", int.Parse(Environment.GetEnvironmentVariable("ELDETO_SERVER").Split(':')[1])))
+            {
+                other.GetStream().Write(frame, 0, frame.Length);
+                Assert.True(runUntil(() => hasDialog("您的账号在别处登录，请重新登录。")));
+            }
+
             UICamera.Tap(find("Dialog/Button_ok"));
             Assert.True(runUntil(() => Application.loadedLevelName == "Start"));
         }
