@@ -60,6 +60,38 @@ namespace Eldeto.Tests
         }
 
         [Fact]
+        public void SentMessageIsFramedWithTheHeadAndTheXor()
+        {
+            WPServer_HallLogin msg = new WPServer_HallLogin();
+            msg._userID = 1001;
+            msg.Name = "test";
+            System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                HallModule.Singleton.Reconnect("127.0.0.1", ((System.Net.IPEndPoint)listener.LocalEndpoint).Port);
+                using (System.Net.Sockets.TcpClient peer = listener.AcceptTcpClient())
+                {
+                    Assert.True(HallModule.Singleton.SendMsg(msg));
+                    byte[] frame = new byte[4 + WPServer_HallLogin._SIZE];
+                    int got = 0;
+                    while (got < frame.Length)
+                        got += peer.GetStream().Read(frame, got, frame.Length - got);
+
+                    Assert.Equal(new byte[] { 122, 0x80, 3 << 2, 36 }, new ArraySegment<byte>(frame, 0, 4).ToArray());
+                    byte[] body = Utils.StructToBytes(msg);
+                    for (int i = 0; i < body.Length; i++)
+                        Assert.Equal(body[i] ^ 123, frame[4 + i]);
+                }
+            }
+            finally
+            {
+                HallModule.Singleton.Disconnect();
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void MessageHeadCarriesLengthAndIds()
         {
             byte[] frame = new byte[8];
