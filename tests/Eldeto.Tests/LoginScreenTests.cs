@@ -13,11 +13,12 @@ namespace Eldeto.Tests
     public class LoginScreenTests : IDisposable
     {
         private readonly GameServer.Server server = new GameServer.Server();
+        private readonly string prefsDir = Path.Combine(Path.GetTempPath(), "eldeto-prefs-" + Guid.NewGuid());
 
         public LoginScreenTests()
         {
             Environment.SetEnvironmentVariable("ELDETO_SERVER", "127.0.0.1:" + server.Start(0));
-            Environment.SetEnvironmentVariable("ELDETO_PREFS_DIR", Path.Combine(Path.GetTempPath(), "eldeto-prefs-" + Guid.NewGuid()));
+            Environment.SetEnvironmentVariable("ELDETO_PREFS_DIR", prefsDir);
             Host.Reset();
             Host.SceneLoader = Example.Scenes.Build;
             Host.LoadLevelNow("Start");
@@ -29,6 +30,8 @@ namespace Eldeto.Tests
             Host.Shutdown();
             Host.Reset();
             server.Stop();
+            if (Directory.Exists(prefsDir))
+                Directory.Delete(prefsDir, true);
         }
 
         private static void frames(int n)
