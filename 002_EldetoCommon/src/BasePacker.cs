@@ -84,9 +84,7 @@ namespace Eldeto.Common
         {
             if (typeof(MsgStreamPacker).IsAssignableFrom(typeof(T)))
             {
-                MsgStreamPacker p = (MsgStreamPacker)Activator.CreateInstance(typeof(T), true);
-                p.FromBytes(data, offset, data.Length - offset);
-                return (T)(object)p;
+                return (T)Utils.BytesToStruct(data, typeof(T), offset);
             }
             byte[] part = new byte[data.Length - offset];
             Array.Copy(data, offset, part, 0, part.Length);

@@ -178,10 +178,7 @@ namespace Eldeto.Common
                 type = Dicts.Singleton.GetMsgType(head.idMain, head.idSub);
                 if (type != null && typeof(MsgStreamPacker).IsAssignableFrom(type))
                 {
-                    byte[] body = new byte[bodyLen];
-                    Buffer.BlockCopy(frame, MsgHead.SIZE, body, 0, bodyLen);
-                    obj = Activator.CreateInstance(type, true);
-                    ((MsgStreamPacker)obj).FromBytes(body, 0, bodyLen);
+                    obj = Utils.BytesToStruct(frame, type, MsgHead.SIZE);
                 }
             }
             catch (Exception e)
