@@ -57,7 +57,7 @@ namespace GameServer
         }
     }
 
-    public class Server
+    public partial class Server
     {
         public const ushort GameId = 218;
         public const uint LocalIp = 0x0100007F;     // 127.0.0.1 as Utils.IpString reads it (ip & 0xFF first)
@@ -213,6 +213,10 @@ namespace GameServer
                     break;
 
                 default:
+                    if (dispatchAccountCentre(s, idMain, idSub, r) || dispatchThirdParty(s, idMain, idSub, r)
+                        || dispatchHall(s, idMain, idSub, r) || dispatchTable(s, idMain, idSub, r)
+                        || dispatchShop(s, idMain, idSub, r) || dispatchRewards(s, idMain, idSub, r))
+                        break;
                     Console.Error.WriteLine("GameServer: unknown message ({0},{1}), {2} bytes, ignored", idMain, idSub, r.Data.Length);
                     break;
             }

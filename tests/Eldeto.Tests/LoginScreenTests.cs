@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Threading;
 using Eldeto.Common;
 using UnityEngine;
 using Xunit;
@@ -10,70 +8,8 @@ namespace Eldeto.Tests
     /// <summary>
     /// 登录界面的脚本在引擎替身里对着替身服务器运行, 场景的脚本同 example
     /// </summary>
-    public class LoginScreenTests : IDisposable
+    public class LoginScreenTests : SceneTests
     {
-        private readonly GameServer.Server server = new GameServer.Server();
-        private readonly string prefsDir = Path.Combine(Path.GetTempPath(), "eldeto-prefs-" + Guid.NewGuid());
-
-        public LoginScreenTests()
-        {
-            Environment.SetEnvironmentVariable("ELDETO_SERVER", "127.0.0.1:" + server.Start(0));
-            Environment.SetEnvironmentVariable("ELDETO_PREFS_DIR", prefsDir);
-            Host.Reset();
-            Host.SceneLoader = Example.Scenes.Build;
-            Host.LoadLevelNow("Start");
-            frames(2);
-        }
-
-        public void Dispose()
-        {
-            Host.Shutdown();
-            Host.Reset();
-            server.Stop();
-            if (Directory.Exists(prefsDir))
-                Directory.Delete(prefsDir, true);
-        }
-
-        private static void frames(int n)
-        {
-            for (int i = 0; i < n; i++)
-                Host.Frame(0.05f);
-        }
-
-        private static bool runUntil(Func<bool> done, double seconds = 20)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!done() && DateTime.Now < end)
-            {
-                Host.Frame(0.05f);
-                Thread.Sleep(5);
-            }
-            return done();
-        }
-
-        private static GameObject find(string path)
-        {
-            return Host.Find(path);
-        }
-
-        private static void typeLogin(string name, string password)
-        {
-            find("JavLogo/mUsernameInput").GetComponent<UIInput>().value = name;
-            find("JavLogo/mPasswordInput").GetComponent<UIInput>().value = password;
-            frames(1);
-        }
-
-        private static bool hasDialog(string text)
-        {
-            return Host.AllObjects(false).Exists(go => go.name == "Label_message" && go.GetComponent<UILabel>().text == text);
-        }
-
-        private static string dialogText()
-        {
-            GameObject label = find("Dialog/Label_message");
-            return label == null ? null : label.GetComponent<UILabel>().text;
-        }
-
         [Fact]
         public void StartShowsTheSavedAccountAndEnablesLogin()
         {
@@ -130,9 +66,7 @@ namespace Eldeto.Tests
         [Fact]
         public void LostConnectionOutsideTheHallLeadsBackToStart()
         {
-            typeLogin("test", "123456");
-            find("JavLogo").SendMessage("ClickLogin", find("JavLogo"));
-            Assert.True(runUntil(() => Application.loadedLevelName == "RoomChoose"));
+            loginToHall();
 
             SceneManager.LoadAppScenes("Help");
             Assert.True(runUntil(() => Application.loadedLevelName == "Help"));
@@ -147,9 +81,7 @@ namespace Eldeto.Tests
         [Fact]
         public void LoginElsewhereShowsTheCutReasonAndLeadsBackToStart()
         {
-            typeLogin("test", "123456");
-            find("JavLogo").SendMessage("ClickLogin", find("JavLogo"));
-            Assert.True(runUntil(() => Application.loadedLevelName == "RoomChoose"));
+            loginToHall();
 
             // 另一部手机用同一账号登录
             byte[] body = Utils.StructToBytes(new WPServer_Login("test", "123456", false, ""));
