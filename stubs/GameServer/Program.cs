@@ -8,7 +8,7 @@ namespace GameServer
 {
     public static class Program
     {
-        private const string Usage = "usage: GameServer [--port N] [--until-stdin-closes]   (env ELDETO_SERVER_PORT, ELDETO_TEST_USER, ELDETO_TEST_PASSWORD, ELDETO_LOG=1)";
+        private const string Usage = "usage: GameServer [--port N] [--until-stdin-closes]   (env ELDETO_SERVER_PORT, ELDETO_HTTP_PORT, ELDETO_TEST_USER, ELDETO_TEST_PASSWORD, ELDETO_LOG=1)";
 
         public static int Main(string[] args)
         {
@@ -55,6 +55,19 @@ namespace GameServer
                     server.Stop();
                     return 1;
                 }
+            }
+
+            string httpArg = Environment.GetEnvironmentVariable("ELDETO_HTTP_PORT");
+            int httpPort;
+            if (!int.TryParse(httpArg, out httpPort))
+                httpPort = 8080;
+            try
+            {
+                Console.WriteLine("GameServer serving {0} on http://127.0.0.1:{1}/", Server.WebRoot, server.StartHttp(httpPort));
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("GameServer: cannot serve http on 127.0.0.1:{0}: {1}", httpPort, e.Message);
             }
 
             ManualResetEvent done = new ManualResetEvent(false);

@@ -102,6 +102,8 @@ namespace GameServer
                     l.Stop();
                 m_listeners.Clear();
             }
+            if (m_http != null)
+                m_http.Close();
             lock (m_sessions)
             {
                 foreach (Session s in m_sessions)

@@ -16,6 +16,7 @@ namespace Eldeto.Tests
         protected SceneTests()
         {
             Environment.SetEnvironmentVariable("ELDETO_SERVER", "127.0.0.1:" + server.Start(0));
+            Environment.SetEnvironmentVariable("ELDETO_HTTP_PORT", server.StartHttp(0).ToString());
             Environment.SetEnvironmentVariable("ELDETO_PREFS_DIR", prefsDir);
             Host.Reset();
             Host.SceneLoader = Example.Scenes.Build;
