@@ -25,6 +25,12 @@ namespace Example
             ["shop"] = new[] { "UIShop", "GlobalInit", Comm },
         };
 
+        /// <summary>The scenes that hold other scripts when the game loads them with SceneManager.LoadScenes.</summary>
+        public static readonly Dictionary<string, string[]> ByLoadScenes = new Dictionary<string, string[]>
+        {
+            ["Connecting"] = new[] { "ClickOtherLoginBtn", "GlobalInit", Comm },
+        };
+
         /// <summary>Host.SceneLoader: the NGUI root and camera every scene has, then the scene's scripts.</summary>
         public static void Build(string scene)
         {
@@ -35,7 +41,7 @@ namespace Example
             if (cam.GetComponents<Camera>().Length == 0) cam.AddComponent<Camera>();
             if (cam.GetComponents<UICamera>().Length == 0) cam.AddComponent<UICamera>();
 
-            if (!Map.TryGetValue(scene, out string[] scripts))
+            if (!(SceneManager.ByLoadScenes && ByLoadScenes.TryGetValue(scene, out string[] scripts)) && !Map.TryGetValue(scene, out scripts))
             {
                 Program.Note("scene " + scene + " is not in the scene map: it has only the UI root");
                 return;

@@ -5,8 +5,14 @@ using UnityEngine;
 /// </summary>
 public static class SceneManager
 {
+    /// <summary>
+    /// 最近一次切换是否经由 LoadScenes (第三方登录这样进 Connecting)
+    /// </summary>
+    public static bool ByLoadScenes { get; private set; }
+
     public static void LoadAppScenes(string name)
     {
+        ByLoadScenes = false;
         DebugManager.Log("LoadAppScenes: {0} -> {1}", Application.loadedLevelName, name);
         Application.LoadLevel(name);
     }
@@ -14,6 +20,7 @@ public static class SceneManager
     public static void LoadScenes(string name)
     {
         LoadAppScenes(name);
+        ByLoadScenes = true;
     }
 
     /// <summary>

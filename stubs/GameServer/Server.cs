@@ -241,6 +241,12 @@ namespace GameServer
                 s.Send(3, 6, Body.Make(w => { w.Write(LoginBadNameOrPassword); w.Write(0u); w.WriteStr("用户名或密码错误", 128); }));
                 return;
             }
+            acceptLogin(s, a);
+        }
+
+        /// <summary>The answer to a login of account a: Login_Ret, the server lists and the user data.</summary>
+        private void acceptLogin(Session s, Account a)
+        {
             // the same account logged in elsewhere: the old connection is told why, then closed
             // WP_WPServer_Hint_Msg_Ex{flag = HTEX_CUTREASON, strid, hintStr[256]}
             Session[] others;
