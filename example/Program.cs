@@ -38,6 +38,7 @@ namespace Example
             EnsureServers();
 
             Host.SceneLoader = Scenes.Build;
+            Host.PrefabLoader = Scenes.BuildPrefab;
             Host.Levels.AddRange(Scenes.Map.Keys);
             Host.LevelLoaded += name => printAtFrame = Time.frameCount + 1;
 
@@ -217,7 +218,7 @@ namespace Example
         }
 
         // ---- the screen --------------------------------------------------------------------------
-        /// <summary>Scene name, open dialogs (active objects named *Dialog*/*dialog*), active labels and inputs with their paths.</summary>
+        /// <summary>Scene name, open dialogs (active objects named *Dialog*/*dialog*), active labels, inputs and toggles with their paths.</summary>
         static void PrintScreen()
         {
             screensPrinted++;
@@ -241,6 +242,9 @@ namespace Example
                 foreach (UIInput input in g.GetComponents<UIInput>())
                     if (input.enabled)
                         sb.Append("input: ").Append(Host.PathOf(g)).Append(" = ").Append(Quote(input.value)).Append('\n');
+                foreach (UIToggle toggle in g.GetComponents<UIToggle>())
+                    if (toggle.enabled)
+                        sb.Append("toggle: ").Append(Host.PathOf(g)).Append(" = ").Append(toggle.value ? "on" : "off").Append('\n');
             }
             sb.Append("=== end ===");
             Console.WriteLine(sb.ToString());

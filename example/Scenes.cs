@@ -1,7 +1,9 @@
 // The host's part: what each scene file would have held. "Type" puts the script on a root object named after the
-// type's short name; "path:Type" puts it on the object at that path. Scripts are looked up by name in the loaded
-// assemblies; a missing one is skipped.
+// type's short name; "path:Type" puts it on the object at that path; "field=value" words after it set the script's
+// fields as the scene's inspector did ("inactive" leaves the object inactive). Scripts are looked up by name in the loaded assemblies; a missing one is skipped.
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Example
@@ -13,16 +15,30 @@ namespace Example
         public static readonly Dictionary<string, string[]> Map = new Dictionary<string, string[]>
         {
             ["Start"] = new[] { "JavLogo", "GlobalInit", Comm },
-            ["Connecting"] = new[] { "ClickLoginBtn", "GlobalInit", Comm },
+            ["Connecting"] = new[] { "ClickLoginBtn", "RewardsModule", "GlobalInit", Comm },
             ["Register"] = new[] { "FastRegister", "GlobalInit", Comm },
             ["UserCenter"] = new[] { "Register", "RegisterBack", "GlobalInit", Comm },
             ["ModifyPwd"] = new[] { "ModifyPW", "GlobalInit", Comm },
             ["BindPhone"] = new[] { "BindPhone", "GlobalInit", Comm },
             ["ModifyHead"] = new[] { "ChangeHead", "GlobalInit", Comm },
-            ["Help"] = new[] { "HelpController", "Adapter", "GlobalInit", Comm },
-            ["RoomChoose"] = new[] { "RoomChoose", "RewardsModule", "GlobalInit", Comm },
+            ["Help"] = new[] { "HelpController gameRule=HelpController/TextBox/Panel/text", "Adapter",
+                "Adapter/u_lblAbout:Transform inactive", "feedback/advice:OnInputAdvice", "feedback/advice:UIInput onChange=OnInput",
+                "feedback:Transform inactive", "PageCtrl Pages=HelpController/TextBox,Adapter/u_lblAbout,feedback",
+                "PageCtrl/rule:ClickPageBtn index=0", "PageCtrl/rule/Label:UILabel text=规则", "PageCtrl/about:ClickPageBtn index=1",
+                "PageCtrl/about/Label:UILabel text=关于", "PageCtrl/feedback:ClickPageBtn index=2", "PageCtrl/feedback/Label:UILabel text=反馈",
+                "GlobalInit", Comm },
+            ["RoomChoose"] = new[] { "RoomChoose", "RewardsModule", "btn_set:SoundOff", "btn_help:HelpButton",
+                "RoomChoose/m_guideUser:GuideUser", "RoomChoose/m_guideUser/Label:UILabel text=点击头像完善资料，可以领取奖励", "GlobalInit", Comm },
             ["gaming"] = new[] { "Playing", "RewardsModule", "GlobalInit", Comm },
             ["shop"] = new[] { "UIShop", "GlobalInit", Comm },
+        };
+
+        /// <summary>What each prefab file held (Resources.Load gives a blank object): entries as in Map, under the prefab.</summary>
+        public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>
+        {
+            ["Prefabs/playing/settingBox"] = new[] { ":Settings", "mSoundUICheckbox:UIToggle onChange=SoundStateChange",
+                "mMusicUICheckbox:UIToggle onChange=MusicStateChange", "mAnimUICheckbox:UIToggle onChange=AnimStateChange" },
+            ["Prefabs/hint/hint_box"] = new[] { "Label:HintBox" },
         };
 
         /// <summary>Host.SceneLoader: the NGUI root and camera every scene has, then the scene's scripts.</summary>
@@ -41,18 +57,64 @@ namespace Example
                 return;
             }
             foreach (string entry in scripts)
+                Add(null, entry, "scene " + scene);
+        }
+
+        /// <summary>Host.PrefabLoader: what the prefab file held, from Prefabs.</summary>
+        public static void BuildPrefab(string path, GameObject prefab)
+        {
+            if (Prefabs.TryGetValue(path, out string[] entries))
+                foreach (string entry in entries)
+                    Add(prefab, entry, "prefab " + path);
+        }
+
+        // "[path:]Type [field=value ...]" under the prefab (or the scene when prefab is null). A value is a method name for
+        // an EventDelegate list (the method of the object's or a parent's script), a path (comma-separated for an array)
+        // for an object field, else a number, flag, name or text.
+        static void Add(GameObject prefab, string entry, string where)
+        {
+            string[] words = entry.Split(' ');
+            int colon = words[0].LastIndexOf(':');
+            string typeName = words[0].Substring(colon + 1);
+            System.Type type = Host.FindType(typeName);
+            if (type == null || !typeof(Component).IsAssignableFrom(type))
             {
-                int colon = entry.LastIndexOf(':');
-                string typeName = entry.Substring(colon + 1);
-                System.Type type = Host.FindType(typeName);
-                if (type == null || !typeof(Component).IsAssignableFrom(type))
-                {
-                    Program.Note("scene " + scene + ": script " + typeName + " not found, skipped");
-                    continue;
-                }
-                GameObject go = Host.Placeholder(colon >= 0 ? entry.Substring(0, colon) : type.Name);
-                if (go.GetComponents(type).Length == 0) go.AddComponent(type);
+                Program.Note(where + ": script " + typeName + " not found, skipped");
+                return;
             }
+            string path = colon >= 0 ? words[0].Substring(0, colon) : type.Name;
+            GameObject go = At(prefab, path);
+            Component c = go.GetComponents(type).Length == 0 ? go.AddComponent(type) : go.GetComponent(type);
+            for (int i = 1; i < words.Length; i++)
+            {
+                string[] kv = words[i].Split(new[] { '=' }, 2);
+                if (kv[0] == "inactive") { go.SetActive(false); continue; }
+                FieldInfo f = type.GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) f.SetValue(c, Value(prefab, go, f.FieldType, kv[1]));
+                else { PropertyInfo p = type.GetProperty(kv[0]); p.SetValue(c, Value(prefab, go, p.PropertyType, kv[1])); }
+            }
+        }
+
+        static GameObject At(GameObject prefab, string path)
+        {
+            return prefab == null ? Host.Placeholder(path) : path.Length == 0 ? prefab : prefab.transform.Find(path).gameObject;
+        }
+
+        static object Value(GameObject prefab, GameObject go, System.Type t, string v)
+        {
+            if (t == typeof(List<EventDelegate>))
+            {
+                Transform tr = go.transform;
+                while (tr.GetComponents<MonoBehaviour>().All(m => m.GetType().GetMethod(v, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null))
+                    tr = tr.parent;
+                var target = tr.GetComponents<MonoBehaviour>().First(m => m.GetType().GetMethod(v, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
+                return new List<EventDelegate> { new EventDelegate(target, v) };
+            }
+            if (t == typeof(GameObject)) return At(prefab, v);
+            if (t.IsArray && t.GetElementType() == typeof(GameObject)) return v.Split(',').Select(p => At(prefab, p)).ToArray();
+            if (typeof(Component).IsAssignableFrom(t)) return At(prefab, v).GetComponent(t);
+            if (t.IsEnum) return System.Enum.Parse(t, v);
+            return System.Convert.ChangeType(v, t, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

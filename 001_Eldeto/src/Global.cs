@@ -6,7 +6,12 @@ using UnityEngine;
 public static class Global
 {
     public static uint CurrentUserId_uint;
-    public static int CurrentUserMoney;
+    // 自己的金币 (本游戏的金币即积分): 金币更新 (WP_WPServerUpdateScoreMoney) 写在 HallLogic.m_selfinfo 里
+    public static int CurrentUserMoney
+    {
+        get { return Eldeto.Common.HallLogic.m_selfinfo.iScores; }
+        set { Eldeto.Common.HallLogic.m_selfinfo.iScores = value; }
+    }
     public static int LastScore;
     public static int LastIcon;
     public static int GameServerId;

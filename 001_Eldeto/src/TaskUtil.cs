@@ -41,11 +41,12 @@ public static class TaskUtil
     public static void ShowNewTaskHint(GameObject hint)
     {
         newTaskHint = hint;
+        UIEventListener.Get(hint).onClick = go => ShowTask();
         updateHint();
     }
 
     /// <summary>
-    /// 显示任务列表
+    /// 显示任务列表; 有已完成的任务时可以领奖
     /// </summary>
     public static void ShowTask()
     {
@@ -63,7 +64,28 @@ public static class TaskUtil
                 sb.Append("  奖励: ").Append(string.Join(",", t.priseString.ToArray()));
             sb.Append('\n');
         }
-        Dialog.ShowOnlyMessage(sb.ToString().TrimEnd('\n'));
+        List<TaskData> done = list.FindAll(t => t.iTaskState == TaskData.USERTASK_COMPECTED);
+        if (done.Count == 0)
+        {
+            Dialog.ShowOnlyMessage(sb.ToString().TrimEnd('\n'));
+            return;
+        }
+        Dialog.Show(sb.ToString().TrimEnd('\n'), isOK =>
+        {
+            if (isOK)
+                done.ForEach(fetchPrise);
+        }, "领 奖", "关 闭");
+    }
+
+    /// <summary>
+    /// 领取已完成任务的奖励; 结果在 WP_MSG_ID_TASK_FETCHPRISE_RESP, 金币随后由服务器更新
+    /// </summary>
+    private static void fetchPrise(TaskData task)
+    {
+        WPServer_Task_FetchPrise_Req req = new WPServer_Task_FetchPrise_Req();
+        req.dwUserID = userId;
+        req.iTaskID = task.iTaskID;
+        CommModule.SendMsg(req);
     }
 
     public static void HandleTaskMsgs(MsgItem item)

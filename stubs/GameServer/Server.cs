@@ -296,6 +296,7 @@ namespace GameServer
                 w.Write((ushort)0);
                 w.WriteStr(a.NickName, 33);
             }));
+            onLoginRewards(s, a);
         }
 
         private void onUserData(Session s, BodyReader r)

@@ -25,6 +25,8 @@ namespace UnityEngine
 
         /// <summary>Builds the objects of the named scene (adds GameObjects and their scripts). Set by the host.</summary>
         public static Action<string> SceneLoader;
+        /// <summary>Gives a blank prefab (Resources.Load path, object) what its prefab file held. Set by the host.</summary>
+        public static Action<string, GameObject> PrefabLoader;
         /// <summary>Raised after a level was loaded (its objects exist and have had Awake).</summary>
         public static event Action<string> LevelLoaded;
         /// <summary>Scene names in build order; gives Application.loadedLevel and LoadLevel(int).</summary>

@@ -116,6 +116,16 @@ namespace UnityEngine
         static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
         static object MemberwiseCloneOf(object o) { return memberwiseClone.Invoke(o, null); }
 
+        /// <summary>A copy of a plain element (an NGUI EventDelegate) whose object fields point into the copied tree.</summary>
+        static object RemapInner(object e, Dictionary<Object, Object> map)
+        {
+            if (e == null || e is string || e.GetType().IsValueType) return e;
+            object copy = MemberwiseCloneOf(e);
+            foreach (FieldInfo f in e.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if (f.GetValue(e) is Object o && map.TryGetValue(o, out Object n)) f.SetValue(copy, n);
+            return copy;
+        }
+
         static void Remap(Component c, Dictionary<Object, Object> map)
         {
             for (Type t = c.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
@@ -139,7 +149,7 @@ namespace UnityEngine
                     else if (v is IList list && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
                     {
                         var copy = (IList)Activator.CreateInstance(f.FieldType);
-                        foreach (object e in list) copy.Add(e is Object eo && map.TryGetValue(eo, out Object n3) ? n3 : e);
+                        foreach (object e in list) copy.Add(e is Object eo ? (map.TryGetValue(eo, out Object n3) ? n3 : e) : RemapInner(e, map));
                         f.SetValue(c, copy);
                     }
                 }

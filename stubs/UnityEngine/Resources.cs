@@ -73,6 +73,7 @@ namespace UnityEngine
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 var go = new GameObject(last, false) { placeholder = true };
+                Host.PrefabLoader?.Invoke(path, go);
                 return type == typeof(GameObject) ? (Object)go : go.FindOrSupply(type);
             }
             if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
