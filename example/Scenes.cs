@@ -21,9 +21,9 @@ namespace Example
             ["ModifyPwd"] = new[] { "ModifyPW", "GlobalInit", Comm },
             ["BindPhone"] = new[] { "BindPhone", "GlobalInit", Comm },
             ["ModifyHead"] = new[] { "ChangeHead", "GlobalInit", Comm },
-            ["Help"] = new[] { "HelpController gameRule=HelpController/TextBox/Panel/text", "Adapter",
+            ["Help"] = new[] { "HelpController", "Adapter",
                 "Adapter/u_lblAbout:Transform inactive", "feedback/advice:OnInputAdvice", "feedback/advice:UIInput onChange=OnInput",
-                "feedback:Transform inactive", "PageCtrl Pages=HelpController/TextBox,Adapter/u_lblAbout,feedback",
+                "feedback:Transform inactive", "PageCtrl Pages=HelpController/gameRule,Adapter/u_lblAbout,feedback",
                 "PageCtrl/rule:ClickPageBtn index=0", "PageCtrl/rule/Label:UILabel text=规则", "PageCtrl/about:ClickPageBtn index=1",
                 "PageCtrl/about/Label:UILabel text=关于", "PageCtrl/feedback:ClickPageBtn index=2", "PageCtrl/feedback/Label:UILabel text=反馈",
                 "GlobalInit", Comm },
@@ -39,6 +39,8 @@ namespace Example
             ["Prefabs/playing/settingBox"] = new[] { ":Settings", "mSoundUICheckbox:UIToggle onChange=SoundStateChange",
                 "mMusicUICheckbox:UIToggle onChange=MusicStateChange", "mAnimUICheckbox:UIToggle onChange=AnimStateChange" },
             ["Prefabs/hint/hint_box"] = new[] { "Label:HintBox" },
+            ["Prefabs/RewardsSpecialTimePanel"] = new[] { ":RewardsSpecialTimePanel", "PrizeTypeLabel:UILabel text=限时奖励：积分",
+                "PrizeNumLabel:UILabel text=x1000", "DrawBtn:UIImageButton pressedSprite=btn_draw_pressed" },
         };
 
         /// <summary>Host.SceneLoader: the NGUI root and camera every scene has, then the scene's scripts.</summary>

@@ -70,6 +70,10 @@ public class RewardsModule : MonoBehaviour
         CommModule.Singleton.RegUiMsgHandler(HandleMsgs);
 
         HandleCachedRecoveryMsg();
+        if (Application.loadedLevelName == "RoomChoose")
+        {
+            CommModule.SendActivityReq((int)LoginUserId, GameId, 2);
+        }
     }
     private void Update()
     {
@@ -110,6 +114,10 @@ public class RewardsModule : MonoBehaviour
                 //这里是个空的事件管理处理机，用于外部使用者注册消息处理
                 CallRefreshMoneyBack();
             }
+        }
+        else if (item.idSub == WpMsgs.WP_MSG_ID_ACTIVITY_RESP && ((WPServer_Activity_Resp)item.msg).IsEnd)
+        {
+            ShowSpecialTimePanel((WPServer_Activity_Resp)item.msg);
         }
 
         if (null != m_Handler)
@@ -237,6 +245,23 @@ public class RewardsModule : MonoBehaviour
     public static String GetLanguageText(String key)
     {
         return TextManager.GetLanguageText(TEXT_PATH, key);
+    }
+
+    /// <summary>
+    /// 特定时段奖励: 有未领的就弹出领取面板, 领取时向服务器领奖, 金币由服务器更新
+    /// </summary>
+    void ShowSpecialTimePanel(WPServer_Activity_Resp resp)
+    {
+        foreach (SpecialTimeAwardRespUnit unit in resp.Items)
+        {
+            RewardsPopPanelBase panel = RewardsSpecialTimePanel.ShowPanel(gameObject);
+            if (!panel.SetData(unit))
+            {
+                Destroy(panel.gameObject);
+                continue;
+            }
+            panel.DoDrawPrize = () => HallModule.Singleton.SendFetchPrise(LoginUserId, 0, (PRISE_CATEGORY)panel.PrizeCategory, (PRISE_ITEM)panel.PrizeType, panel.PrizeNum);
+        }
     }
 
     public static void AppendLoginRewards()

@@ -201,6 +201,7 @@ namespace Eldeto.Common
             add(typeof(WP_WPServer_ServerTime), WP, WpMsgs.WP_MSG_ID_SERVER_TIME);
             add(typeof(WP_WPServer_ServerTimeResp), WP, WpMsgs.WP_MSG_ID_SERVER_TIME_RESP);
             add(typeof(_WPServer_Activity_Req), WP, WpMsgs.WP_MSG_ID_ACTIVITY_REQ);
+            add(typeof(WPServer_Activity_Resp), WP, WpMsgs.WP_MSG_ID_ACTIVITY_RESP);
             add(typeof(_WPServer_Dashifeng_Update), WP, WpMsgs.WP_MSG_ID_USER_DASHIFENG_UPDATE);
 
             // 道具, 商城, VIP

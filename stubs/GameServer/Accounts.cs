@@ -71,7 +71,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>A guest account: login name "GOLD" + id, nickname "游客" + id.</summary>
+        /// <summary>A guest account: login name "GOLD_" + id, nickname "游客" + id.</summary>
         public Account AddGuest(string password)
         {
             lock (m_lock)
@@ -79,10 +79,10 @@ namespace GameServer
                 while (true)
                 {
                     uint id = m_nextId;
-                    Account a = Add("GOLD" + id, "游客" + id, password);
+                    Account a = Add("GOLD_" + id, "游客" + id, password);
                     if (a != null)
                         return a;
-                    m_nextId++;     // "GOLD<id>" was taken by a chosen name: try the next id
+                    m_nextId++;     // "GOLD_<id>" was taken by a chosen name: try the next id
                 }
             }
         }
