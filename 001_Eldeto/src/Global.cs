@@ -9,7 +9,7 @@ public static class Global
     public static int CurrentUserMoney;
     public static int LastScore;
     public static int LastIcon;
-    public static int GameServerId;
+    public static int GameServerId { get { return GameLogic.GameServerId; } set { GameLogic.GameServerId = value; } }
     // 大厅断线或被踢时回到的场景 (登录界面)
     public static string BackSceneName = "Start";
     // 断线重回游戏

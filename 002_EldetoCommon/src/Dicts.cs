@@ -175,7 +175,7 @@ namespace Eldeto.Common
             add(typeof(WP_WPServer_UpdateSpecial), WP, WpMsgs.WP_MSG_ID_HALL_UPDATESPECIAL);
             add(typeof(WP_WPServer_GetExtraInfo), WP, WpMsgs.WP_MSG_ID_GET_EXTRAINFO);
             add(typeof(WP_WPServer_RespExtraInfo), WP, WpMsgs.WP_MSG_ID_RESP_EXTRAINFO);
-            add(typeof(WPServer_ScoreLimitList), WP, WpMsgs.WP_MSG_ID_SCORELIMIT_LIST);
+            add(typeof(WPServer_ScoreLimit), WP, WpMsgs.WP_MSG_ID_SCORELIMIT_LIST);
             add(typeof(WPServer_MatchRankReq), WP, WpMsgs.WP_MSG_ID_MATCH_RANK_REQ);
             add(typeof(WPServer_MatchRankList), WP, WpMsgs.WP_MSG_ID_MATCH_RANK_LIST);
             add(typeof(WPServer_ChangePSW), WP, WpMsgs.WP_MSG_ID_CHANGEPSW);

@@ -13,7 +13,8 @@ namespace GameServer
         public string NickName;
         public string PswMd5;       // lower-case hex MD5 of the lower-cased password, as the client sends it
         public int Money = 10000;
-        public int Score;
+        public int Score = 2000;
+        public long Honour;
         public byte Logo = 1;
         public byte Sex = 1;
     }
