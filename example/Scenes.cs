@@ -21,7 +21,7 @@ namespace Example
             ["BindPhone"] = new[] { "BindPhone", "GlobalInit", Comm },
             ["ModifyHead"] = new[] { "ChangeHead", "GlobalInit", Comm },
             ["Help"] = new[] { "HelpController", "Adapter", "GlobalInit", Comm },
-            ["RoomChoose"] = new[] { "RoomChoose", "RewardsModule", "GlobalInit", Comm },
+            ["RoomChoose"] = new[] { "RoomChoose", "userInfo:ModifyInfo", "RewardsModule", "GlobalInit", Comm },
             ["gaming"] = new[] { "Playing", "RewardsModule", "GlobalInit", Comm },
             ["shop"] = new[] { "UIShop", "GlobalInit", Comm },
         };

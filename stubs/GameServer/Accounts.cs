@@ -15,6 +15,7 @@ namespace GameServer
         public int Money = 10000;
         public int Score = 2000;
         public long Honour;
+        public int GoldIngots;
         public byte Logo = 1;
         public byte Sex = 1;
     }

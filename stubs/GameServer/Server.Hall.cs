@@ -40,6 +40,24 @@ namespace GameServer
                         w.Write(HighLimits[room.Level - 1]);
                     }));
                     return true;
+                case (3, 125):  // WP_WPServer_GetExtraInfo{wGameID, userID, ...} -> WP_WPServer_RespExtraInfo{userID, i64Honour, iUserData0-3}
+                {
+                    r.U16();
+                    Account a = accountFor(s, r.U32());
+                    if (a != null)
+                        s.Send(3, 126, Body.Make(w => { w.Write(a.Id); w.Write(a.Honour); w.WriteZeros(16); }));
+                    return true;
+                }
+                case (3, 245):  // WPServer_UserGoldIngotsReq -> WPServer_UserGoldIngotsResp{iGoldIngots}
+                    if (s.Account != null)
+                        s.Send(3, 246, Body.Make(w => w.Write(s.Account.GoldIngots)));
+                    return true;
+                case (7, 54):   // MatchSvr_AwardRoom_Req2{dwUserID, gameID, iReserved1} -> _List_Resp2{dwUserID, flag, bNum, buff[1024]}:
+                {               // no match rooms, no prizes: one empty head-and-tail part
+                    uint userId = r.U32();
+                    s.Send(7, 55, Body.Make(w => { w.Write(userId); w.Write((byte)0x0A); w.Write((byte)0); w.WriteZeros(1024); }));
+                    return true;
+                }
                 case (3, 30):   // WPServer_CONNECT_GS_SIMPLE{dwIP, dwPort, wGameID} -> _Ret{iRes}, WPServer_Hal_ServerInfo21
                     s.Send(3, 31, Body.Make(w => w.Write(0)));
                     s.Send(3, 42, Body.Make(w =>

@@ -202,7 +202,6 @@ namespace GameServer
                     onCommonInfo(s, r);
                     break;
                 case (3, 104):  // WPServer_Get_GameCustomerInfo: the reply is optional
-                case (3, 125):  // WP_WPServer_GetExtraInfo: the reply is optional
                 case (3, 121):  // WPServer_Get_BindInfo: the reply is optional
                     break;
 

@@ -42,5 +42,53 @@ namespace Eldeto.Tests
             Assert.Equal("进入房间失败", dialogText());
             Assert.Equal("RoomChoose", Application.loadedLevelName);
         }
+
+        private static string label(string path)
+        {
+            GameObject go = find(path);
+            return go == null ? null : go.GetComponent<UILabel>().text;
+        }
+
+        [Fact]
+        public void HallShowsTheUsersValuesAndTheRoomLevels()
+        {
+            server.Accounts.ByName("test").Honour = 120;
+            hall();
+
+            Assert.True(runUntil(() => label("server_info3/lmit_label") == "5000"));
+            Assert.Equal("测试玩家", label("Label_username"));
+            Assert.Equal("2000", label("RoomChoose/m_lblScore"));
+            Assert.Equal("120", label("RoomChoose/m_lblHonor"));
+            Assert.Equal(Register.getHeadSpriteName(1), find("headlogo").GetComponent<UISprite>().spriteName);
+            Assert.Equal("无", label("server_info1/lmit_label"));
+            Assert.Equal("1000", label("server_info2/lmit_label"));
+        }
+
+        [Fact]
+        public void TooLittleScoreShowsTheLevelHintAndSendsNothing()
+        {
+            hall();
+            Assert.True(runUntil(() => label("server_info3/lmit_label") == "5000"));
+
+            UICamera.Tap(find("server_item3"));
+            frames(2);
+
+            Assert.Equal("本房间底分500，需要5000积分才能进入。", label("PopMessage(Clone)/Label/Text"));
+            Assert.Empty(server.Seats);
+        }
+
+        [Fact]
+        public void BackFromTheAccountCentreShowsFreshValues()
+        {
+            hall();
+            UICamera.Tap(find("userInfo"));
+            Assert.True(runUntil(() => Application.loadedLevelName == "UserCenter"));
+            server.Accounts.ByName("test").Score = 3000;
+
+            UICamera.Tap(find("RegisterBack"));
+
+            Assert.True(runUntil(() => label("RoomChoose/m_lblScore") == "3000"), "score " + label("RoomChoose/m_lblScore"));
+            Assert.Equal("RoomChoose", Application.loadedLevelName);
+        }
     }
 }
