@@ -27,7 +27,7 @@ namespace Example
                 "PageCtrl/rule:ClickPageBtn index=0", "PageCtrl/rule/Label:UILabel text=规则", "PageCtrl/about:ClickPageBtn index=1",
                 "PageCtrl/about/Label:UILabel text=关于", "PageCtrl/feedback:ClickPageBtn index=2", "PageCtrl/feedback/Label:UILabel text=反馈",
                 "GlobalInit", Comm },
-            ["RoomChoose"] = new[] { "RoomChoose", "RewardsModule", "btn_set:SoundOff", "btn_help:HelpButton",
+            ["RoomChoose"] = new[] { "RoomChoose", "userInfo:ModifyInfo", "RewardsModule", "btn_set:SoundOff", "btn_help:HelpButton",
                 "RoomChoose/m_guideUser:GuideUser", "RoomChoose/m_guideUser/Label:UILabel text=点击头像完善资料，可以领取奖励", "GlobalInit", Comm },
             ["gaming"] = new[] { "Playing", "RewardsModule", "GlobalInit", Comm },
             ["shop"] = new[] { "UIShop", "GlobalInit", Comm },
@@ -44,6 +44,8 @@ namespace Example
         {
             ["Prefabs/playing/settingBox"] = new[] { ":Settings", "mSoundUICheckbox:UIToggle onChange=SoundStateChange",
                 "mMusicUICheckbox:UIToggle onChange=MusicStateChange", "mAnimUICheckbox:UIToggle onChange=AnimStateChange" },
+            ["Prefabs/room_list"] = new[] { ":RoomList", "server_item1:ClickRoom mFieldType=PRIMARY",
+                "server_item2:ClickRoom mFieldType=MIDDLE", "server_item3:ClickRoom mFieldType=SENIOR" },
             ["Prefabs/hint/hint_box"] = new[] { "Label:HintBox" },
             ["Prefabs/RewardsSpecialTimePanel"] = new[] { ":RewardsSpecialTimePanel", "PrizeTypeLabel:UILabel text=限时奖励：积分",
                 "PrizeNumLabel:UILabel text=x1000", "DrawBtn:UIImageButton pressedSprite=btn_draw_pressed" },

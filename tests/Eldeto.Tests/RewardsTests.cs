@@ -8,6 +8,11 @@ namespace Eldeto.Tests
     /// </summary>
     public class RewardsTests : SceneTests
     {
+        public RewardsTests()
+        {
+            server.Accounts.ByName("test").Score = 0;   // 低于底限: 登录时补充
+        }
+
         private static string text(string path)
         {
             GameObject go = find(path);
