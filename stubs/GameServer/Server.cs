@@ -215,7 +215,7 @@ namespace GameServer
 
                 default:
                     if (dispatchAccountCentre(s, idMain, idSub, r) || dispatchThirdParty(s, idMain, idSub, r)
-                        || dispatchHall(s, idMain, idSub, r) || dispatchTable(s, idMain, idSub, r)
+                        || dispatchHall(s, idMain, idSub, r) || dispatchTable(s, idMain, idSub, r) || dispatchChat(s, idMain, idSub, r)
                         || dispatchShop(s, idMain, idSub, r) || dispatchRewards(s, idMain, idSub, r))
                         break;
                     Console.Error.WriteLine("GameServer: unknown message ({0},{1}), {2} bytes, ignored", idMain, idSub, r.Data.Length);
