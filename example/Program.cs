@@ -240,11 +240,13 @@ namespace Example
                     if (label.enabled && !inputLabels.Contains(label))
                         sb.Append("label: ").Append(Host.PathOf(g)).Append(" = ").Append(Quote(label.text)).Append('\n');
                 foreach (UIInput input in g.GetComponents<UIInput>())
-                    if (input.enabled)
-                        sb.Append("input: ").Append(Host.PathOf(g)).Append(" = ").Append(Quote(input.value)).Append('\n');
+                    sb.Append("input: ").Append(Host.PathOf(g)).Append(" = ").Append(Quote(input.value)).Append(input.enabled ? "\n" : " (locked)\n");
                 foreach (UIToggle toggle in g.GetComponents<UIToggle>())
                     if (toggle.enabled)
                         sb.Append("toggle: ").Append(Host.PathOf(g)).Append(" = ").Append(toggle.value ? "on" : "off").Append('\n');
+                foreach (UISprite sprite in g.GetComponents<UISprite>())
+                    if (sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
+                        sb.Append("sprite: ").Append(Host.PathOf(g)).Append(" = ").Append(Quote(sprite.spriteName)).Append('\n');
             }
             sb.Append("=== end ===");
             Console.WriteLine(sb.ToString());

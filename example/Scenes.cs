@@ -17,10 +17,14 @@ namespace Example
             ["Start"] = new[] { "JavLogo", "GlobalInit", Comm },
             ["Connecting"] = new[] { "ClickLoginBtn", "RewardsModule", "GlobalInit", Comm },
             ["Register"] = new[] { "FastRegister", "GlobalInit", Comm },
-            ["UserCenter"] = new[] { "Register", "RegisterBack", "GlobalInit", Comm },
+            ["UserCenter"] = new[] { "Register", "Register/gameInfoPrefab:RegisterGameInfo", "RegisterBack", "GlobalInit", Comm },
             ["ModifyPwd"] = new[] { "ModifyPW", "GlobalInit", Comm },
             ["BindPhone"] = new[] { "BindPhone", "GlobalInit", Comm },
-            ["ModifyHead"] = new[] { "ChangeHead", "GlobalInit", Comm },
+            ["ModifyHead"] = new[] { "ChangeHead", "GlobalInit", Comm,
+                "ChangeHead/Sprite (nv1):ClickHead ilogo=0", "ChangeHead/Sprite (nv2):ClickHead ilogo=1", "ChangeHead/Sprite (nv3):ClickHead ilogo=2",
+                "ChangeHead/Sprite (nv4):ClickHead ilogo=3", "ChangeHead/Sprite (nv5):ClickHead ilogo=4", "ChangeHead/Sprite (nan1):ClickHead ilogo=5",
+                "ChangeHead/Sprite (nan2):ClickHead ilogo=6", "ChangeHead/Sprite (nan3):ClickHead ilogo=7", "ChangeHead/Sprite (nan4):ClickHead ilogo=8",
+                "ChangeHead/Sprite (nan5):ClickHead ilogo=9" },
             ["Help"] = new[] { "HelpController", "Adapter",
                 "Adapter/u_lblAbout:Transform inactive", "feedback/advice:OnInputAdvice", "feedback/advice:UIInput onChange=OnInput",
                 "feedback:Transform inactive", "PageCtrl Pages=HelpController/gameRule,Adapter/u_lblAbout,feedback",
@@ -28,7 +32,7 @@ namespace Example
                 "PageCtrl/about/Label:UILabel text=关于", "PageCtrl/feedback:ClickPageBtn index=2", "PageCtrl/feedback/Label:UILabel text=反馈",
                 "GlobalInit", Comm },
             ["RoomChoose"] = new[] { "RoomChoose", "userInfo:ModifyInfo", "RewardsModule", "btn_set:SoundOff", "btn_help:HelpButton",
-                "RoomChoose/m_guideUser:GuideUser", "RoomChoose/m_guideUser/Label:UILabel text=点击头像完善资料，可以领取奖励", "GlobalInit", Comm },
+                "RoomChoose/m_guideUser:GuideUser", "RoomChoose/m_guideUser/Label:UILabel text=点击头像完善资料，可以领取奖励", "RoomChoose/ChangeUID:ChangeUID", "GlobalInit", Comm },
             ["gaming"] = new[] { "Playing", "RewardsModule", "GlobalInit", Comm },
             ["shop"] = new[] { "UIShop", "GlobalInit", Comm },
         };
@@ -83,16 +87,17 @@ namespace Example
         // for an object field, else a number, flag, name or text.
         static void Add(GameObject prefab, string entry, string where)
         {
-            string[] words = entry.Split(' ');
-            int colon = words[0].LastIndexOf(':');
-            string typeName = words[0].Substring(colon + 1);
+            int eq = entry.IndexOf('=');
+            int colon = entry.LastIndexOf(':', eq < 0 ? entry.Length - 1 : eq);    // a path may hold blanks: "Sprite (nv1)"
+            string[] words = entry.Substring(colon + 1).Split(' ');
+            string typeName = words[0];
             System.Type type = Host.FindType(typeName);
             if (type == null || !typeof(Component).IsAssignableFrom(type))
             {
                 Program.Note(where + ": script " + typeName + " not found, skipped");
                 return;
             }
-            string path = colon >= 0 ? words[0].Substring(0, colon) : type.Name;
+            string path = colon >= 0 ? entry.Substring(0, colon) : type.Name;
             GameObject go = At(prefab, path);
             Component c = go.GetComponents(type).Length == 0 ? go.AddComponent(type) : go.GetComponent(type);
             for (int i = 1; i < words.Length; i++)

@@ -20,7 +20,8 @@ public static class SelfUserInfo
     public static string Password { get { return getString("password"); } set { setString("password", value); } }
     // 第三方账号登录时服务器给的加密密码
     public static string Password_Other { get { return getString("password_other"); } set { setString("password_other", value); } }
-    public static string Nickname { get { return getString("nickname"); } set { setString("nickname", value); } }
+    // 当前用户的昵称 (GlobalData.CurrentUser), 修改资料后即为新昵称
+    public static string Nickname { get { return GlobalData.CurrentUser.Nickname; } set { GlobalData.CurrentUser.Nickname = value ?? string.Empty; } }
     // 快速注册的游客账号为 "GuestAccount"
     public static string IsGuestAccount { get { return getString("guest"); } set { setString("guest", value); } }
     public static string HasModifyInitialPW { get { return getString("modify_initial_pw"); } set { setString("modify_initial_pw", value); } }

@@ -18,6 +18,10 @@ namespace GameServer
         public int GoldIngots;
         public byte Logo = 1;
         public byte Sex = 1;
+        public int Won, Lost;       // games won and lost
+        public bool PswChanged;     // the password was changed since the account was made
+        public string Mobile = "";  // the bound mobile number, "" when none
+        public string PendingMobile, CheckCode;     // the number a check code was sent for, and that code
     }
 
     /// <summary>
@@ -86,6 +90,21 @@ namespace GameServer
                         return a;
                     m_nextId++;     // "GOLD_<id>" was taken by a chosen name: try the next id
                 }
+            }
+        }
+
+        /// <summary>Gives the account a new login name; false when that name is taken by another account.</summary>
+        public bool Rename(Account a, string loginName)
+        {
+            lock (m_lock)
+            {
+                Account other;
+                if (m_byName.TryGetValue(loginName, out other) && other != a)
+                    return false;
+                m_byName.Remove(a.LoginName);
+                a.LoginName = loginName;
+                m_byName[loginName] = a;
+                return true;
             }
         }
 

@@ -192,7 +192,8 @@ namespace GameServer
                 case (3, 110):  // WPServer_PSWChange_Req{iUserID, iUserData} -> _Resp{iUserID, isChanged}
                 {
                     int userId = r.I32();
-                    s.Send(3, 111, Body.Make(w => { w.Write(userId); w.Write(false); }));
+                    Account a = accountFor(s, (uint)userId);
+                    s.Send(3, 111, Body.Make(w => { w.Write(userId); w.Write(a != null && a.PswChanged); }));
                     break;
                 }
                 case (3, 151):  // WPServer_UserData_Req{dwUserId, iReserved} -> WPServer_UserData_Resp
@@ -202,7 +203,6 @@ namespace GameServer
                     onCommonInfo(s, r);
                     break;
                 case (3, 104):  // WPServer_Get_GameCustomerInfo: the reply is optional
-                case (3, 121):  // WPServer_Get_BindInfo: the reply is optional
                     break;
 
                 // registration server (network.SR_LOGON_MSG = 5)
@@ -318,7 +318,9 @@ namespace GameServer
             {
                 w.Write(a.Id);
                 w.Write((int)a.Logo);
-                w.WriteZeros(4 * 8);
+                w.WriteZeros(4 * 3);
+                w.Write(a.Mobile == "" ? 0 : 1);
+                w.WriteZeros(4 * 4);
                 w.WriteZeros(1000 - 40);
             }));
         }
@@ -339,7 +341,9 @@ namespace GameServer
                 w.Write(a.Money);
                 w.Write(0);
                 w.Write(a.Score);
-                w.WriteZeros(4 * 5);
+                w.Write(a.Won);
+                w.Write(a.Lost);
+                w.WriteZeros(4 * 3);
             }));
         }
 
