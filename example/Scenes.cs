@@ -33,7 +33,22 @@ namespace Example
                 "GlobalInit", Comm },
             ["RoomChoose"] = new[] { "RoomChoose", "userInfo:ModifyInfo", "RewardsModule", "btn_set:SoundOff", "btn_help:HelpButton",
                 "RoomChoose/m_guideUser:GuideUser", "RoomChoose/m_guideUser/Label:UILabel text=点击头像完善资料，可以领取奖励", "RoomChoose/ChangeUID:ChangeUID", "GlobalInit", Comm },
-            ["gaming"] = new[] { "Playing", "RewardsModule", "GlobalInit", Comm },
+            ["gaming"] = new[] {
+                "Playing/chatButton:ClickChatBtn u_panChat=Playing/panChat u_panProp=Playing/panProps",
+                "Playing/chatSlideButton:ClickBtnForPan m_panChat=Playing/panChat m_panFace=Playing/panFace",
+                "Playing/propsButton:ClickPropsBtn u_panProps=Playing/panProps u_panChat=Playing/panChat",
+                "Playing/panChat/faceTab:ClickBtnFace m_pan=Playing/panFace m_chat=Playing/panChat HintForDisabled=Playing/panFace/hint",
+                "Playing/panChat/close:HideChatDialog mPanChat=Playing/panChat",
+                "Playing/panChat/phrase1:ClickChatList u_panChat=Playing/panChat", "Playing/panChat/phrase1/Label:UILabel text=快点吧，我等到花儿都谢了",
+                "Playing/panChat/phrase2:ClickChatList u_panChat=Playing/panChat", "Playing/panChat/phrase2/Label:UILabel text=不要走，决战到天亮",
+                "Playing/panChat/phrase3:ClickChatList u_panChat=Playing/panChat", "Playing/panChat/phrase3/Label:UILabel text=和你合作真是太愉快了",
+                "Playing/panFace/chatTab:ClickBtnChat m_pan=Playing/panFace m_chat=Playing/panChat",
+                "Playing/panFace/close:HideChatDialog mPanChat=Playing/panFace",
+                "Playing/panFace/hint/Label:UILabel text=购买魔法表情包后才能使用魔法表情", "Playing/panFace/hint:Transform inactive",
+                "Playing/panFace/faces/face0:PropsFaceEvents m_faceIndex=0", "Playing/panFace/faces/face1:PropsFaceEvents m_faceIndex=1",
+                "Playing/panFace/faces/face2:PropsFaceEvents m_faceIndex=2", "Playing/panFace/faces:InitFaces",
+                "Playing/panChat:Transform inactive", "Playing/panFace:Transform inactive", "Playing/panProps:Transform inactive",
+                "Playing buryButton=Playing/bury/buryButton", "RewardsModule", "GlobalInit", Comm },
             ["shop"] = new[] { "UIShop", "GlobalInit", Comm },
         };
 
@@ -51,6 +66,9 @@ namespace Example
             ["Prefabs/room_list"] = new[] { ":RoomList", "server_item1:ClickRoom mFieldType=PRIMARY",
                 "server_item2:ClickRoom mFieldType=MIDDLE", "server_item3:ClickRoom mFieldType=SENIOR" },
             ["Prefabs/hint/hint_box"] = new[] { "Label:HintBox" },
+            ["Prefabs/face/face_0"] = new[] { ":UISprite spriteName=face_0" },
+            ["Prefabs/face/face_1"] = new[] { ":UISprite spriteName=face_1" },
+            ["Prefabs/face/face_2"] = new[] { ":UISprite spriteName=face_2" },
             ["Prefabs/RewardsSpecialTimePanel"] = new[] { ":RewardsSpecialTimePanel", "PrizeTypeLabel:UILabel text=限时奖励：积分",
                 "PrizeNumLabel:UILabel text=x1000", "DrawBtn:UIImageButton pressedSprite=btn_draw_pressed" },
         };

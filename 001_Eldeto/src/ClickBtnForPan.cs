@@ -9,6 +9,12 @@ public class ClickBtnForPan : MonoBehaviour
     protected GameObject m_pan;
     protected GameObject m_panOther;
 
+    void Start()
+    {
+        m_pan = m_panChat;
+        m_panOther = m_panFace;
+    }
+
     protected void onClick()
     {
         TweenPosition tp = UITweener.Begin<TweenPosition>(m_pan, 0.2f);

@@ -12,7 +12,7 @@ public class PropsFaceEvents : MonoBehaviour
     void Start()
     {
         InitFaces.FaceListBtns[m_faceIndex].isEnabled = ClickBtnFace.PropsFaceEnabled;
-        u_panFace = GameObject.Find("panChat");
+        u_panFace = GameObject.Find("panFace");
     }
 
     void OnClick()

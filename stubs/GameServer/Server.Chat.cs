@@ -1,16 +1,88 @@
 // Stand-in for the game's servers: the game table: chat lines, faces and the player card (survey/game.md §1.18-1.21).
+using System;
+using System.Collections.Generic;
+
 namespace GameServer
 {
     public partial class Server
     {
+        // WPServer_SayIconResp.iResult
+        public const int SayIconOk = 0, SayIconFailed = 2;
+
         /// <summary>True when the message is one of this part's; false leaves it to the next part.</summary>
         private bool dispatchChat(Session s, byte idMain, byte idSub, BodyReader r)
         {
             switch ((idMain, idSub))
             {
+                case (3, 86):   // WPServer_HALL_UserChat{_srcUser, r, g, b, strData[256]} -> the same to the table, from the sender
+                    if (s.Account != null)
+                        sendToTable(s, 86, Body.Make(w => { w.Write(s.Account.Id); w.Write(r.Data, 4, r.Data.Length - 4); }));
+                    return true;
+                case (3, 184):  // WPServer_SayIconReq{iIconMainID, iIconSubID} -> SayIconResp{iResult}; WPServer_SayIcon{dwUserID, ...} to the table
+                {
+                    int main = r.I32(), sub = r.I32();
+                    bool ok = s.Account != null && hasEffect(s.Account, Account.FacePack);
+                    s.Send(3, 185, Body.Make(w => w.Write(ok ? SayIconOk : SayIconFailed)));
+                    if (ok)
+                        sendToTable(s, 186, Body.Make(w => { w.Write(s.Account.Id); w.Write(main); w.Write(sub); }));
+                    return true;
+                }
+                case (3, 193):  // WPServer_UserEffectList_Req{iTargetUserID} -> WPServer_UserEffectList{dwUserID, tmServer, flag, bNum, buff[1024]}
+                {
+                    uint target = r.U32();
+                    Account a = Accounts.ById(target);
+                    List<KeyValuePair<int, int>> effects = new List<KeyValuePair<int, int>>();
+                    if (a != null)
+                        lock (a.Effects)
+                            effects.AddRange(a.Effects);
+                    s.Send(3, 181, Body.Make(w =>
+                    {
+                        w.Write(target);
+                        w.Write(serverSeconds());
+                        w.Write((byte)0x0A);        // head and tail: the whole list
+                        w.Write((byte)effects.Count);
+                        foreach (KeyValuePair<int, int> e in effects)
+                        {
+                            w.Write(e.Key);
+                            w.Write(e.Value);
+                        }
+                        w.WriteZeros(1024 - 8 * effects.Count);
+                    }));
+                    return true;
+                }
                 default:
                     return false;
             }
+        }
+
+        private static uint serverSeconds()
+        {
+            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        /// <summary>An effect the account holds: without an end (0) or ending later.</summary>
+        private static bool hasEffect(Account a, int effect)
+        {
+            int expire;
+            lock (a.Effects)
+                return a.Effects.TryGetValue(effect, out expire) && (expire == 0 || expire > serverSeconds());
+        }
+
+        /// <summary>To every connection seated at the sender's table; the stand-in's players there have none.</summary>
+        private void sendToTable(Session s, byte idSub, byte[] body)
+        {
+            List<Session> table = new List<Session>();
+            lock (Seats)
+            {
+                Seat mine;
+                if (!Seats.TryGetValue(s, out mine))
+                    return;
+                foreach (KeyValuePair<Session, Seat> seat in Seats)
+                    if (seat.Value.Room == mine.Room && seat.Value.Table == mine.Table)
+                        table.Add(seat.Key);
+            }
+            foreach (Session t in table)
+                t.Send(3, idSub, body);
         }
     }
 }

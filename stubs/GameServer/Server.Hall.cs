@@ -133,7 +133,7 @@ namespace GameServer
                 w.WriteZeros(1024 - 65);
             }));
             // WPServer_YourGameData22{lScore, eMoney, dwRight, lTotal, lWin, lLose, ...}: 60 bytes
-            s.Send(3, 39, Body.Make(w => { w.Write(a.Score); w.Write(a.Money); w.WriteZeros(52); }));
+            s.Send(3, 39, Body.Make(w => { w.Write(a.Score); w.Write(a.Money); w.Write(0); w.Write(a.Won + a.Lost); w.Write(a.Won); w.Write(a.Lost); w.WriteZeros(36); }));
             s.Send(3, 37, Body.Make(w => { w.Write(0); w.WriteStr("", 128); }));
         }
 
