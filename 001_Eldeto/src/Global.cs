@@ -5,7 +5,12 @@ using UnityEngine;
 /// </summary>
 public static class Global
 {
-    public static uint CurrentUserId_uint;
+    // 自己的用户ID: 登录返回的用户数据 (WPServer_Login_UserData) 写在 HallLogic.m_selfinfo 里, 界面收到登录结果前已有
+    public static uint CurrentUserId_uint
+    {
+        get { return Eldeto.Common.HallLogic.m_selfinfo.dwUserID; }
+        set { Eldeto.Common.HallLogic.m_selfinfo.dwUserID = value; }
+    }
     // 自己的金币 (本游戏的金币即积分): 金币更新 (WP_WPServerUpdateScoreMoney) 写在 HallLogic.m_selfinfo 里
     public static int CurrentUserMoney
     {
