@@ -424,7 +424,7 @@ namespace UnityEngine
                 if (found == null)
                 {
                     var byShort = asms.Where(a => !a.IsDynamic).SelectMany(SafeTypes).Where(t => t.Name == name && !t.IsNested).ToList();
-                    found = byShort.FirstOrDefault(t => t.Namespace == null) ?? byShort.FirstOrDefault();
+                    found = byShort.FirstOrDefault(t => t.Namespace == null) ?? byShort.FirstOrDefault(t => t.Namespace == "UnityEngine") ?? byShort.FirstOrDefault();
                 }
                 if (found != null) typeCache[name] = found;
                 return found;

@@ -98,6 +98,7 @@ namespace Eldeto.Tests
             Assert.StartsWith("版本: 1.0.0", text("Adapter/u_lblAbout"));
 
             UICamera.Tap(find("PageCtrl/feedback"));
+            frames(1);
             find("feedback/advice").GetComponent<UIInput>().value = new string('字', 503);
             Assert.Equal("还可以输入 [ab252a]-3 [7f7f7f]字", text("feedback/advice/u_lblCntLeft"));
         }
