@@ -38,6 +38,7 @@ namespace Example
             EnsureServers();
 
             Host.SceneLoader = Scenes.Build;
+            Host.PrefabLoader = Scenes.BuildPrefab;
             Host.Levels.AddRange(Scenes.Map.Keys);
             Host.LevelLoaded += name => printAtFrame = Time.frameCount + 1;
 

@@ -1,4 +1,4 @@
-// The host's part: what each scene file would have held. "Type" puts the script on a root object named after the
+// The host's part: what each scene file (and each prefab file) would have held. "Type" puts the script on a root object named after the
 // type's short name; "path:Type" puts it on the object at that path. Scripts are looked up by name in the loaded
 // assemblies; a missing one is skipped.
 using System.Collections.Generic;
@@ -20,9 +20,20 @@ namespace Example
             ["BindPhone"] = new[] { "BindPhone", "GlobalInit", Comm },
             ["ModifyHead"] = new[] { "ChangeHead", "GlobalInit", Comm },
             ["Help"] = new[] { "HelpController", "Adapter", "GlobalInit", Comm },
-            ["RoomChoose"] = new[] { "RoomChoose", "RewardsModule", "GlobalInit", Comm },
+            ["RoomChoose"] = new[] { "RoomChoose", "RewardsModule", "hall_buttons:HallShopButtons", "GlobalInit", Comm },
             ["gaming"] = new[] { "Playing", "RewardsModule", "GlobalInit", Comm },
-            ["shop"] = new[] { "UIShop", "GlobalInit", Comm },
+            ["shop"] = new[] { "UIShop", "UIShop/TabC/gem:UIShopGem", "UIShop/TabC/coin:UIShopCoin", "UIShop/TabC/props:UIShopProps",
+                "UIShop/TabC/entity:UIShopEntity", "UIShop/TabC/vip:UIShopVip", "UIShop/TabC/vip/ItemTemplate:UIVipItemInfo",
+                "UIShop/TabC/vip/ItemTemplate/DescObj/ImgList/img:WebImage", "GlobalInit", Comm },
+        };
+
+        /// <summary>What each prefab held, as Map's entries; "path>Method" is a button that sends Method to the prefab's root.</summary>
+        public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>
+        {
+            ["Prefabs/Mall"] = new[] { "Mall", "main/goods_panel/raw_goods/buy>buy" },
+            ["Prefabs/Props"] = new[] { "PropsUI", "Top/tab/props>OnTabClick", "Top/tab/pack>OnTabClick",
+                "props/props_panel/props_item/buy>buy", "pack/props_panel/props_item/use>UseButClick" },
+            ["Prefabs/VipRightControl"] = new[] { "UIVipRightControl", "RightList/img:WebImage" },
         };
 
         /// <summary>Host.SceneLoader: the NGUI root and camera every scene has, then the scene's scripts.</summary>
@@ -41,18 +52,41 @@ namespace Example
                 return;
             }
             foreach (string entry in scripts)
+                Put(entry, "scene " + scene, (path, type) => Host.Placeholder(path ?? type.Name));
+        }
+
+        /// <summary>Host.PrefabLoader: the scripts of the prefab at path, on its root and below it ("path:Type" under the root);
+        /// "path>Method" is a button there whose UIButtonMessage sends Method to the root.</summary>
+        public static void BuildPrefab(string path, GameObject root)
+        {
+            if (!Prefabs.TryGetValue(path, out string[] entries)) return;
+            foreach (string entry in entries)
             {
-                int colon = entry.LastIndexOf(':');
-                string typeName = entry.Substring(colon + 1);
-                System.Type type = Host.FindType(typeName);
-                if (type == null || !typeof(Component).IsAssignableFrom(type))
+                int arrow = entry.IndexOf('>');
+                if (arrow < 0)
                 {
-                    Program.Note("scene " + scene + ": script " + typeName + " not found, skipped");
+                    Put(entry, "prefab " + path, (p, type) => p == null ? root : root.transform.Find(p).gameObject);
                     continue;
                 }
-                GameObject go = Host.Placeholder(colon >= 0 ? entry.Substring(0, colon) : type.Name);
-                if (go.GetComponents(type).Length == 0) go.AddComponent(type);
+                UIButtonMessage button = root.transform.Find(entry.Substring(0, arrow)).gameObject.AddComponent<UIButtonMessage>();
+                button.target = root;
+                button.functionName = entry.Substring(arrow + 1);
             }
+        }
+
+        /// <summary>Adds an entry's script to the object at its path (a scene's: the type's short name by default; a prefab's: its root).</summary>
+        static void Put(string entry, string where, System.Func<string, System.Type, GameObject> at)
+        {
+            int colon = entry.LastIndexOf(':');
+            string typeName = entry.Substring(colon + 1);
+            System.Type type = Host.FindType(typeName);
+            if (type == null || !typeof(Component).IsAssignableFrom(type))
+            {
+                Program.Note(where + ": script " + typeName + " not found, skipped");
+                return;
+            }
+            GameObject go = at(colon >= 0 ? entry.Substring(0, colon) : null, type);
+            if (go.GetComponents(type).Length == 0) go.AddComponent(type);
         }
     }
 }

@@ -23,7 +23,8 @@ public static class SelfUserInfo
     public static string Nickname { get { return getString("nickname"); } set { setString("nickname", value); } }
     // 快速注册的游客账号为 "GuestAccount"
     public static string IsGuestAccount { get { return getString("guest"); } set { setString("guest", value); } }
-    public static string HasModifyInitialPW { get { return getString("modify_initial_pw"); } set { setString("modify_initial_pw", value); } }
+    // 已在用自己的密码 (不是游客账号, 或服务器说初始密码已改过) 时不为空
+    public static string HasModifyInitialPW { get { return !GlobalData.CurrentUser.IsVisitor() || HallLogic.PswChanged ? "1" : string.Empty; } }
     public static int LastLoginType { get { return PlayerPrefs.GetInt("self_last_login_type", 0); } set { PlayerPrefs.SetInt("self_last_login_type", value); } }
 
     public static int Sex;

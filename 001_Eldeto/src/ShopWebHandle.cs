@@ -12,7 +12,7 @@ public class ShopWebHandle
     /// <param name="data"></param>
     public delegate void Handle(List<System.Collections.Hashtable> data);
 
-    const string TAG_SAVE = "props_xml";
+    const string TAG_SAVE = "gem_xml";
     const string BASE_URL = "http://payment.example/pay/";
 
     int mTypeId;

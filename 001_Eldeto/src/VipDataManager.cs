@@ -170,7 +170,7 @@ public class VipDataManager : MonoBehaviour
     /// </summary>
     private IEnumerator WaitMergeVipList()
     {
-        while(VipItems == null || CardItems == null || ClassRightItems == null)
+        while(VipItems == null || CardItems == null || ClassRightItems == null || RightItems == null)
         {
             yield return new WaitForSeconds(0.3f);
         }

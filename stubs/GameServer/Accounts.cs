@@ -16,6 +16,10 @@ namespace GameServer
         public int Score;
         public byte Logo = 1;
         public byte Sex = 1;
+        public int GoldIngots = 500;    // gems, spent in the shop
+        public int GoldPoint;           // gold points (金券), for the real goods
+        public int Vip, VipExpired;     // the VIP card owned (0 none) and its end (server seconds)
+        public List<PropItem> Props = Server.StartingProps();
     }
 
     /// <summary>

@@ -312,7 +312,10 @@ namespace GameServer
             {
                 w.Write(a.Id);
                 w.Write((int)a.Logo);
-                w.WriteZeros(4 * 8);
+                w.WriteZeros(4 * 5);
+                w.Write(a.GoldPoint);
+                w.Write(a.Vip);
+                w.Write(a.VipExpired);
                 w.WriteZeros(1000 - 40);
             }));
         }

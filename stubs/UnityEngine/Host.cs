@@ -25,6 +25,8 @@ namespace UnityEngine
 
         /// <summary>Builds the objects of the named scene (adds GameObjects and their scripts). Set by the host.</summary>
         public static Action<string> SceneLoader;
+        /// <summary>Puts on a prefab asset (path, root) the scripts its file held, as Resources.Load makes it. Set by the host.</summary>
+        public static Action<string, GameObject> PrefabLoader;
         /// <summary>Raised after a level was loaded (its objects exist and have had Awake).</summary>
         public static event Action<string> LevelLoaded;
         /// <summary>Scene names in build order; gives Application.loadedLevel and LoadLevel(int).</summary>

@@ -20,6 +20,7 @@ namespace Eldeto.Tests
             Environment.SetEnvironmentVariable("ELDETO_PREFS_DIR", prefsDir);
             Host.Reset();
             Host.SceneLoader = Example.Scenes.Build;
+            Host.PrefabLoader = Example.Scenes.BuildPrefab;
             Host.LoadLevelNow("Start");
             frames(2);
         }

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// 大厅的按钮: 商店, 充值(商城), 道具
+/// </summary>
+public class HallShopButtons : MonoBehaviour
+{
+    void OnClickShop()
+    {
+        BaseConfig.Instance().EnterShop();
+    }
+
+    void OnClickMall()
+    {
+        Mall.Show();
+    }
+
+    void OnClickProps()
+    {
+        PropsUI.Show(GlobalData.GAME_ID, (int)GlobalData.CurrentUser.Uid, 1);
+    }
+}
