@@ -32,7 +32,8 @@ namespace Example
                 "PageCtrl/about/Label:UILabel text=关于", "PageCtrl/feedback:ClickPageBtn index=2", "PageCtrl/feedback/Label:UILabel text=反馈",
                 "GlobalInit", Comm },
             ["RoomChoose"] = new[] { "RoomChoose", "userInfo:ModifyInfo", "RewardsModule", "btn_set:SoundOff", "btn_help:HelpButton",
-                "RoomChoose/m_guideUser:GuideUser", "RoomChoose/m_guideUser/Label:UILabel text=点击头像完善资料，可以领取奖励", "RoomChoose/ChangeUID:ChangeUID", "GlobalInit", Comm },
+                "RoomChoose/m_guideUser:GuideUser", "RoomChoose/m_guideUser/Label:UILabel text=点击头像完善资料，可以领取奖励", "RoomChoose/ChangeUID:ChangeUID",
+                "hall_buttons:HallShopButtons", "GlobalInit", Comm },
             ["gaming"] = new[] {
                 "Playing/chatButton:ClickChatBtn u_panChat=Playing/panChat u_panProp=Playing/panProps",
                 "Playing/chatSlideButton:ClickBtnForPan m_panChat=Playing/panChat m_panFace=Playing/panFace",
@@ -51,7 +52,9 @@ namespace Example
                 "Playing/panFace/faces:InitFaces",
                 "Playing/panChat:UIPanel inactive", "Playing/panFace:UIPanel inactive", "Playing/panProps:UIPanel inactive",
                 "Playing buryButton=Playing/bury/buryButton", "RewardsModule", "GlobalInit", Comm },
-            ["shop"] = new[] { "UIShop", "GlobalInit", Comm },
+            ["shop"] = new[] { "UIShop", "UIShop/TabC/gem:UIShopGem", "UIShop/TabC/coin:UIShopCoin", "UIShop/TabC/props:UIShopProps",
+                "UIShop/TabC/entity:UIShopEntity", "UIShop/TabC/vip:UIShopVip", "UIShop/TabC/vip/ItemTemplate:UIVipItemInfo",
+                "UIShop/TabC/vip/ItemTemplate/DescObj/ImgList/img:WebImage", "GlobalInit", Comm },
         };
 
         /// <summary>The scenes that hold other scripts when the game loads them with SceneManager.LoadScenes.</summary>
@@ -67,6 +70,12 @@ namespace Example
                 "mMusicUICheckbox:UIToggle onChange=MusicStateChange", "mAnimUICheckbox:UIToggle onChange=AnimStateChange" },
             ["Prefabs/room_list"] = new[] { ":RoomList", "server_item1:ClickRoom mFieldType=PRIMARY",
                 "server_item2:ClickRoom mFieldType=MIDDLE", "server_item3:ClickRoom mFieldType=SENIOR" },
+            ["Prefabs/Mall"] = new[] { ":Mall", "main/goods_panel/raw_goods/buy:UIButtonMessage target= functionName=buy" },
+            ["Prefabs/Props"] = new[] { ":PropsUI", "Top/tab/props:UIButtonMessage target= functionName=OnTabClick",
+                "Top/tab/pack:UIButtonMessage target= functionName=OnTabClick",
+                "props/props_panel/props_item/buy:UIButtonMessage target= functionName=buy",
+                "pack/props_panel/props_item/use:UIButtonMessage target= functionName=UseButClick" },
+            ["Prefabs/VipRightControl"] = new[] { ":UIVipRightControl", "RightList/img:WebImage" },
             ["Prefabs/hint/hint_box"] = new[] { "Label:HintBox" },
             ["Prefabs/face/face_0"] = new[] { ":UISprite spriteName=face_0" },
             ["Prefabs/face/face_1"] = new[] { ":UISprite spriteName=face_1" },

@@ -15,7 +15,7 @@ namespace GameServer
         public int Money = 10000;
         public int Score = 2000;
         public long Honour;
-        public int GoldIngots;
+        public int GoldIngots = 500;    // gems, spent in the shop
         public byte Logo = 1;
         public byte Sex = 1;
         public int Won, Lost;       // games won and lost
@@ -24,6 +24,9 @@ namespace GameServer
         public string PendingMobile, CheckCode;     // the number a check code was sent for, and that code
         public const int FacePack = 2;  // the face pack's effect (the client's PropsOpType.FacePackReq)
         public readonly Dictionary<int, int> Effects = new Dictionary<int, int>();     // effect id -> its end (server seconds), 0 = none
+        public int GoldPoint;           // gold points (金券), for the real goods
+        public int Vip, VipExpired;     // the VIP card owned (0 none) and its end (server seconds)
+        public List<PropItem> Props = Server.StartingProps();
     }
 
     /// <summary>

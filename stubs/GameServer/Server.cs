@@ -320,7 +320,10 @@ namespace GameServer
                 w.Write((int)a.Logo);
                 w.WriteZeros(4 * 3);
                 w.Write(a.Mobile == "" ? 0 : 1);
-                w.WriteZeros(4 * 4);
+                w.Write(0);
+                w.Write(a.GoldPoint);
+                w.Write(a.Vip);
+                w.Write(a.VipExpired);
                 w.WriteZeros(1000 - 40);
             }));
         }
