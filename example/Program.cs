@@ -217,7 +217,8 @@ namespace Example
         }
 
         // ---- the screen --------------------------------------------------------------------------
-        /// <summary>Scene name, open dialogs (active objects named *Dialog*/*dialog*), active labels and inputs with their paths.</summary>
+        /// <summary>Scene name, open dialogs (active objects named *Dialog*/*dialog*), active labels and inputs with their paths,
+        /// the cards, the tagged marks (ready, trust ...) and the buttons.</summary>
         static void PrintScreen()
         {
             screensPrinted++;
@@ -242,6 +243,28 @@ namespace Example
                     if (input.enabled)
                         sb.Append("input: ").Append(Host.PathOf(g)).Append(" = ").Append(Quote(input.value)).Append('\n');
             }
+            // the cards (objects tagged "poker") by rows of one height and size, left to right, a wide gap parting two
+            // rows; a name that more active objects share takes "#n", the n-th of them, as tap takes it
+            var named = new Dictionary<string, List<GameObject>>();
+            foreach (GameObject g in all)
+                (named.TryGetValue(g.name, out var same) ? same : named[g.name] = new List<GameObject>()).Add(g);
+            string CardName(GameObject g) { return named[g.name].Count > 1 ? g.name + "#" + (named[g.name].IndexOf(g) + 1) : g.name; }
+            foreach (var row in all.Where(g => g.tag == "poker").GroupBy(g => (Math.Round(g.transform.localPosition.y), g.transform.localScale.x)).OrderBy(r => r.Key.Item2).ThenBy(r => r.Key.Item1))
+            {
+                List<GameObject> cards = row.OrderBy(g => g.transform.localPosition.x).ToList();
+                for (int i = 0, start = 0; i < cards.Count; i++)
+                    if (i == cards.Count - 1 || cards[i + 1].transform.localPosition.x - cards[i].transform.localPosition.x > 100)
+                    {
+                        sb.Append(FormattableString.Invariant($"cards x={Math.Round(cards[start].transform.localPosition.x)} y={row.Key.Item1} size={row.Key.Item2:0.#}: "))
+                          .Append(string.Join(" ", cards.GetRange(start, i + 1 - start).Select(CardName))).Append('\n');
+                        start = i + 1;
+                    }
+            }
+            foreach (GameObject g in all.Where(g => g.tag != "Untagged" && g.tag != "poker" && g.tag != "MainCamera" && g.GetComponents<UIButton>().Length == 0))
+                sb.Append("mark: ").Append(Host.PathOf(g)).Append(" (").Append(g.tag).Append(")\n");
+            foreach (GameObject g in all)
+                foreach (UIButton b in g.GetComponents<UIButton>())
+                    sb.Append("button: ").Append(Host.PathOf(g)).Append(b.isEnabled ? "" : " (disabled)").Append('\n');
             sb.Append("=== end ===");
             Console.WriteLine(sb.ToString());
             Console.Out.Flush();

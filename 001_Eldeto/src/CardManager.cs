@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 牌的创建、命名、排序与摆放
 /// 牌对象名为 "花色_点数"(如 heart_5, other_16), 复制出的牌名后带 "(Clone)"
-/// 排序: 大王、小王、级牌(主花色的在前), 然后按黑桃、红桃、梅花、方块, 各花色内从大到小
+/// 排序: 大王、小王、级牌(主花色的在前)、主花色, 然后按黑桃、红桃、梅花、方块, 各花色内从大到小
 /// </summary>
 public class CardManager
 {
@@ -55,7 +55,7 @@ public class CardManager
     }
 
     #region 排序与比较
-    // 牌在排序中的位置: 组(王和级牌为 0 组, 各花色 1..4)*100 + 组内名次(相邻的牌名次差 1, 跳过级牌)
+    // 牌在排序中的位置: 主牌(王、级牌、主花色)为 0 组, 各花色 1..4 组; 组*100 + 组内名次(相邻的牌名次差 1, 跳过级牌)
     private static int SortKey(int number, string type)
     {
         int level = Playing.currentLevel;
@@ -70,6 +70,8 @@ public class CardManager
         int rank = 14 - number;                         // A 0, K 1, ..., 2 12
         if (number < level)
             rank--;                                     // 跳过级牌, 使级牌两边的点数相邻
+        if (type == Playing.mainColor)
+            return 4 + rank;                            // 主花色紧接副花色的级牌: A 与级牌相邻
         return ((int)GetPokerType(type) + 1) * 100 + rank;
     }
 

@@ -2153,7 +2153,7 @@ public class Playing : MonoBehaviour {
         if (currentBanker % 2 == 0) {
             ShowHideUnderCards(underCards, true, true);
 
-            StartCoroutine(PlayingHelper.ShowUnderScore(gameObject, obj.m_nDigScore, obj.m_idb, currentLevel, IsWin(obj.m_iUpgradeScore)));
+            StartCoroutine(PlayingHelper.ShowUnderScore(gameObject, obj.m_nDigScore, GetScoreFromCards(underCards) == 0 ? 0 : obj.m_nDigScore / GetScoreFromCards(underCards), currentLevel, IsWin(obj.m_iUpgradeScore)));
         } else {
             if (!BaseConfig.Instance().IsMatchGaming) {
                 if (IsWin(obj.m_iUpgradeScore)) {
@@ -2682,7 +2682,7 @@ public class Playing : MonoBehaviour {
             }
         }
         ShowClock(second, vect);
-        StartCoroutine("CountTime", station);
+        StartCoroutine("CountTime");
     }
 
     private IEnumerator CountTime() {   // 倒计时

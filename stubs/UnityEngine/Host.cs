@@ -25,6 +25,9 @@ namespace UnityEngine
 
         /// <summary>Builds the objects of the named scene (adds GameObjects and their scripts). Set by the host.</summary>
         public static Action<string> SceneLoader;
+        /// <summary>Gives a prefab what its asset would have held (scripts, tag): called with the Resources path and
+        /// the blank placeholder made for it. Set by the host.</summary>
+        public static Action<string, GameObject> PrefabLoader;
         /// <summary>Raised after a level was loaded (its objects exist and have had Awake).</summary>
         public static event Action<string> LevelLoaded;
         /// <summary>Scene names in build order; gives Application.loadedLevel and LoadLevel(int).</summary>
@@ -235,10 +238,13 @@ namespace UnityEngine
         }
 
         /// <summary>An existing object by its path from the root, else the first whose path ends with it
-        /// (active ones first). Makes no placeholder; null when none.</summary>
+        /// (active ones first); "path#n" is the n-th active one. Makes no placeholder; null when none.</summary>
         public static GameObject Find(string path)
         {
             if (string.IsNullOrEmpty(path)) return null;
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int n))
+                return AllObjects(false).Where(g => PathMatches(g, path.Substring(0, hash).Trim('/'))).ElementAtOrDefault(n - 1);
             string[] parts = path.Trim('/').Split('/');
             foreach (GameObject r in roots.ToArray())
             {
@@ -262,7 +268,8 @@ namespace UnityEngine
         }
 
         // Scenes are not written: public and [SerializeField] fields of a Component or GameObject type that are still
-        // null get a placeholder child named after the field, carrying that component.
+        // null get the object below named after the field (the host may have laid it out), else a placeholder child so
+        // named, carrying that component.
         internal static void FillSceneFields(MonoBehaviour mb)
         {
             if (fillDepth >= 3) return;
@@ -284,7 +291,7 @@ namespace UnityEngine
                         }
                         if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
                         if (ft.IsAbstract && ft != typeof(Collider)) continue;
-                        Transform child = mb.transform.ChildNamed(f.Name) ?? mb.transform.Find(f.Name);
+                        Transform child = mb.transform.ChildNamed(f.Name) ?? mb.transform.Descendant(f.Name) ?? mb.transform.Find(f.Name);
                         object v = ft == typeof(GameObject) ? child.gameObject : (object)child.gameObject.FindOrSupply(ft);
                         f.SetValue(mb, v);
                     }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine, written from the project's callers (not Unity's code): Resources and the assets it gives.
 // A path with a file under the data folder (ELDETO_RESOURCES, else 001_Eldeto/Resources found upwards) gives a TextAsset;
-// other paths give blank placeholders: a GameObject for a prefab, an AudioClip for a sound, a component's object.
+// other paths give blank placeholders: a GameObject for a prefab (with what the host's PrefabLoader gives it), an AudioClip for a sound, a component's object.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -73,6 +73,7 @@ namespace UnityEngine
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 var go = new GameObject(last, false) { placeholder = true };
+                if (type == typeof(GameObject)) Host.PrefabLoader?.Invoke(path, go);
                 return type == typeof(GameObject) ? (Object)go : go.FindOrSupply(type);
             }
             if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)

@@ -91,6 +91,17 @@ namespace UnityEngine
             }
             return t;
         }
+        /// <summary>The first object of that name below this one, depth first; null when none.</summary>
+        internal Transform Descendant(string n)
+        {
+            foreach (Transform c in children)
+            {
+                if (c.go.destroyed) continue;
+                Transform t = c.go.name == n ? c : c.Descendant(n);
+                if (t != null) return t;
+            }
+            return null;
+        }
         internal Transform ChildNamed(string n)
         {
             foreach (Transform c in children) if (!c.go.destroyed && c.go.name == n) return c;
