@@ -1,9 +1,9 @@
 // The host's part: what each scene file would have held. "Type" puts the script on a root object named after the
 // type's short name; "path:Type" puts it on the object at that path ("path:A,B" puts several); words after it set
-// "tag=x" and "pos=x,y" (its local position) on the object and "member=value" on the (last) script: a GameObject or component member gets the object at
-// that path, a string the value. Scripts are looked up by name in the loaded assemblies; a missing one is skipped.
-// Prefabs (what Resources.Load gives) get what their asset would have held the same way, by path prefix ("child:Type"
-// puts the script on a child of the prefab).
+// "tag=x" and "pos=x,y" (its local position) on the object and "member=value" on the (last) script: a GameObject or
+// component member gets the object at that path, a string or enum the value. Scripts are looked up by name in the
+// loaded assemblies; a missing one is skipped. Prefabs (what Resources.Load gives) get what their asset would have
+// held the same way, by the start of their path ("child:Type" puts the script on a child of the prefab).
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -24,7 +24,7 @@ namespace Example
             ["BindPhone"] = new[] { "BindPhone", "GlobalInit", Comm },
             ["ModifyHead"] = new[] { "ChangeHead", "GlobalInit", Comm },
             ["Help"] = new[] { "HelpController", "Adapter", "GlobalInit", Comm },
-            ["RoomChoose"] = new[] { "RoomChoose", "RewardsModule", "GlobalInit", Comm },
+            ["RoomChoose"] = new[] { "RoomChoose", "userInfo:ModifyInfo", "RewardsModule", "GlobalInit", Comm },
             ["gaming"] = new[]
             {
                 "Playing/ready/readyButton:UIButton,ClickReadyButton,UIButtonMessage target=Playing functionName=Ready",
@@ -46,26 +46,31 @@ namespace Example
             ["shop"] = new[] { "UIShop", "GlobalInit", Comm },
         };
 
-        public static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>
+        /// <summary>What each prefab held, by the start of its Resources path, written as in Map ("path" is below the
+        /// prefab's root).</summary>
+        public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>
         {
-            ["Prefabs/poker/"] = "CardObject tag=poker",
-            ["Prefabs/hint/hint_box"] = "Label:HintBox",
-            ["Prefabs/playing/trust_robot"] = "CancelTrust tag=trust_robot",
-            ["Prefabs/playing/ok"] = "tag=ok",
-            ["Prefabs/playing/notice_bury"] = "tag=notice_bury",
-            ["Prefabs/playing/notice_makers_win"] = "tag=maker_win",
-            ["Prefabs/playing/notice_makers_lost"] = "tag=maker_lost",
+            ["Prefabs/room_list"] = new[] { "RoomList", "server_item1:ClickRoom mFieldType=PRIMARY",
+                "server_item2:ClickRoom mFieldType=MIDDLE", "server_item3:ClickRoom mFieldType=SENIOR" },
+            ["Prefabs/poker/"] = new[] { "CardObject tag=poker" },
+            ["Prefabs/hint/hint_box"] = new[] { "Label:HintBox" },
+            ["Prefabs/playing/trust_robot"] = new[] { "CancelTrust tag=trust_robot" },
+            ["Prefabs/playing/ok"] = new[] { "tag=ok" },
+            ["Prefabs/playing/notice_bury"] = new[] { "tag=notice_bury" },
+            ["Prefabs/playing/notice_makers_win"] = new[] { "tag=maker_win" },
+            ["Prefabs/playing/notice_makers_lost"] = new[] { "tag=maker_lost" },
         };
 
         /// <summary>Host.PrefabLoader: what the prefab's asset would have held.</summary>
         public static void BuildPrefab(string path, GameObject prefab)
         {
-            foreach (var entry in Prefabs)
-                if (path.StartsWith(entry.Key))
-                {
-                    int colon = entry.Value.Split(' ')[0].IndexOf(':');
-                    Add(colon < 0 ? prefab : prefab.transform.Find(entry.Value.Substring(0, colon)).gameObject, entry.Value.Substring(colon + 1), "prefab " + path);
-                }
+            foreach (var prefabEntries in Prefabs)
+                if (path.StartsWith(prefabEntries.Key))
+                    foreach (string entry in prefabEntries.Value)
+                    {
+                        int colon = entry.Split(' ')[0].IndexOf(':');
+                        Add(colon < 0 ? prefab : prefab.transform.Find(entry.Substring(0, colon)).gameObject, entry.Substring(colon + 1), "prefab " + path);
+                    }
         }
 
         /// <summary>Host.SceneLoader: the NGUI root and camera every scene has, then the scene's scripts.</summary>
@@ -130,7 +135,7 @@ namespace Example
                 PropertyInfo p = f == null ? last?.GetType().GetProperty(name, any) : null;
                 System.Type t = f?.FieldType ?? p?.PropertyType;
                 if (t == null) { Program.Note(where + ": no member " + name + " on " + words); continue; }
-                object v = t == typeof(string) ? value : t == typeof(GameObject) ? Host.Placeholder(value) : (object)Host.Placeholder(value).GetComponent(t);
+                object v = t.IsEnum ? System.Enum.Parse(t, value) : t == typeof(string) ? value : t == typeof(GameObject) ? Host.Placeholder(value) : (object)Host.Placeholder(value).GetComponent(t);
                 if (f != null) f.SetValue(last, v); else p.SetValue(last, v);
             }
         }
