@@ -498,6 +498,7 @@ namespace Eldeto.Common
             HallLogic.m_selfinfo.byType = login.bType;
             HallLogic.m_selfinfo.bySex = login.bSex;
             HallLogic.m_selfinfo.nickname = login.NickName;
+            HallLogic.m_selfinfo.dwServerID = login.serverID;
 
             m_GameSvrId = m_GameSvrId_OK = login.serverID;
             packer.StartHeartBeat(15000);

@@ -82,6 +82,7 @@ namespace GameServer
                 case (3, 62):   // WPServer_RoomLeft{byRequest} -> WPServer_YouLeftRoom{byRequest}
                     lock (Seats)
                         Seats.Remove(s);
+                    leaveTable(s.Account);
                     s.Send(3, 63, Body.Make(w => w.Write(r.U8())));
                     return true;
                 default:
@@ -118,6 +119,7 @@ namespace GameServer
             }
             lock (Seats)
                 Seats[s] = new Seat { Room = room };
+            Table t = TableOf(a);
             // WPServer_Hall_UserData22{bSize, dataInfo[1024]} with self: {_userID, bState, eMoney, lScores, roomID, roomStation, bSex, strName[49]}
             s.Send(3, 40, Body.Make(w =>
             {
@@ -126,8 +128,8 @@ namespace GameServer
                 w.Write((byte)0);
                 w.Write(a.Money);
                 w.Write(a.Score);
-                w.Write((byte)0);
-                w.Write((byte)0);
+                w.Write(t == null ? (byte)0 : t.Id);                  // roomID, roomStation: the table it still sits at
+                w.Write((byte)(t == null ? 0 : t.SeatOf(a) + 1));
                 w.Write(a.Sex);
                 w.WriteStr(a.NickName, 49);
                 w.WriteZeros(1024 - 65);
@@ -135,6 +137,7 @@ namespace GameServer
             // WPServer_YourGameData22{lScore, eMoney, dwRight, lTotal, lWin, lLose, ...}: 60 bytes
             s.Send(3, 39, Body.Make(w => { w.Write(a.Score); w.Write(a.Money); w.WriteZeros(52); }));
             s.Send(3, 37, Body.Make(w => { w.Write(0); w.WriteStr("", 128); }));
+            resumeTable(s);
         }
 
         /// <summary>A table of its own with the stand-in's three players, or the refusal when the score is outside the room's limits.</summary>
@@ -159,24 +162,9 @@ namespace GameServer
             lock (Seats)
                 seat.Table = (byte)(m_nextTable++ % 255 + 1);
             seat.Station = 1;
+            SeatAt(s, seat.Room, seat.Table);
             s.Send(3, 92, Body.Make(w => { w.Write(seat.Table); w.Write(seat.Station); }));
-            // WP_MSG_ID_TableUser_EX{wUserNum, ST_Simple_TableUser_EX[4]}: the others at the table, ready
-            s.Send(3, 93, Body.Make(w =>
-            {
-                w.Write((ushort)3);
-                for (byte station = 2; station <= 4; station++)
-                {
-                    w.Write(BotId(seat.Table, station));
-                    w.Write(station);
-                    w.Write((byte)(station % 2));   // bSex
-                    w.Write((byte)128);             // byStates: ready
-                    w.Write(a.Money);
-                    w.Write(a.Score);
-                    w.WriteZeros(4 * 3 + 8);        // win, lose, total, honour
-                    w.WriteStr(BotName(station), 49);
-                }
-                w.WriteZeros(84);
-            }));
+            s.Send(3, 93, tableUsers(a, seat.Table));
             // WP_WPServe_UserComeInRoomEX for self
             s.Send(3, 94, Body.Make(w =>
             {
@@ -193,6 +181,27 @@ namespace GameServer
                 w.WriteZeros(4 * 4);        // iUserData0-3
                 w.WriteStr(a.NickName, 49);
             }));
+        }
+
+        /// <summary>WP_MSG_ID_TableUser_EX{wUserNum, ST_Simple_TableUser_EX[4]}: the others at the table, ready.</summary>
+        private static byte[] tableUsers(Account a, byte table)
+        {
+            return Body.Make(w =>
+            {
+                w.Write((ushort)3);
+                for (byte station = 2; station <= 4; station++)
+                {
+                    w.Write(BotId(table, station));
+                    w.Write(station);
+                    w.Write((byte)(station % 2));   // bSex
+                    w.Write((byte)128);             // byStates: ready
+                    w.Write(a.Money);
+                    w.Write(a.Score);
+                    w.WriteZeros(4 * 3 + 8);        // win, lose, total, honour
+                    w.WriteStr(BotName(station), 49);
+                }
+                w.WriteZeros(84);
+            });
         }
 
         /// <summary>The user id of the stand-in's player at a table's station.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the game table: ready, the hand of Upgrade, trust, leaving and changing table (survey/game.md §6).
+// Stand-in for the game's servers: the game table: ready, the hand of Upgrade, trust, changing table and coming back (survey/game.md §6).
 using System;
 using System.Collections.Generic;
 
@@ -12,7 +12,6 @@ namespace GameServer
         public double TablePace = 1;
 
         private readonly Dictionary<uint, Table> m_tables = new Dictionary<uint, Table>();    // by account id
-        private int m_nextTableId;
 
         /// <summary>The table the account sits at, or null.</summary>
         public Table TableOf(Account a)
@@ -21,18 +20,32 @@ namespace GameServer
                 return a != null && m_tables.TryGetValue(a.Id, out Table t) ? t : null;
         }
 
-        /// <summary>A new table in the room with the session's player at the first seat and three seats the stand-in plays.</summary>
-        public Table SeatAt(Session s, Room room)
+        /// <summary>A new table in the room with the session's player at the first station and the stand-in's three.</summary>
+        public Table SeatAt(Session s, Room room, byte id)
         {
-            Table t = new Table(room, (byte)(m_nextTableId++ % 250 + 1), DealSeed, TablePace);
+            Table t = new Table(room, id, DealSeed, TablePace);
             t.Seats[0].Session = s;
             t.Seats[0].Account = s.Account;
-            t.Seats[0].UserId = s.Account.Id;
-            t.Seats[0].NickName = s.Account.NickName;
-            t.Seats[0].Sex = s.Account.Sex;
+            leaveTable(s.Account);
             lock (m_tables)
                 m_tables[s.Account.Id] = t;
             return t;
+        }
+
+        /// <summary>After the hall login of an account that still sits at a table: its seat, the others there and the hand (25,47).</summary>
+        private void resumeTable(Session s)
+        {
+            Table t = TableOf(s.Account);
+            if (t == null)
+                return;
+            lock (t)
+            {
+                int seat = t.SeatOf(s.Account);
+                t.Seats[seat].Session = s;
+                s.Send(3, 92, new[] { t.Id, (byte)(seat + 1) });    // WP_WPServerFindSeatRes{byRoomID, byRoomStation}
+                s.Send(3, 93, tableUsers(s.Account, t.Id));
+                t.Send(seat, 47, t.GameData(seat));
+            }
         }
 
         private void leaveTable(Account a)
@@ -53,13 +66,9 @@ namespace GameServer
             int seat = t == null ? -1 : t.SeatOf(s.Account);
             switch ((idMain, idSub))
             {
-                case (3, 62):   // WPServer_RoomLeft{byRequest} -> WPServer_YouLeftRoom{byRequest}
-                {
-                    byte request = r.U8();
-                    leaveTable(s.Account);
-                    s.Send(3, 63, new[] { request });
+                case (3, 120):  // WP_WPServerFindSeatEx{byRequest = EM_CHANGE_SEAT_EX, ...}: a new table, as FindSeat
+                    onFindSeat(s);
                     return true;
-                }
                 case (3, 46):   // WP_WPServe_User_CutGameServer -> _Ret{byRes, byUserNum, listInfo[1024]}
                     s.Send(3, 47, new byte[1026]);
                     return true;

@@ -287,7 +287,7 @@ namespace GameServer
             {
                 w.Write(a.Id);
                 w.Write(s.DynamicId);
-                w.Write(0u);
+                w.Write((uint)(TableOf(a)?.Room.Id ?? 0));    // serverID: the room of the table it still sits at
                 w.Write(a.Logo);
                 w.Write((byte)0);
                 w.Write(a.Sex);

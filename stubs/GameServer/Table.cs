@@ -24,9 +24,6 @@ namespace GameServer
         {
             public Session Session;     // null while its player is away
             public Account Account;     // null for a seat the stand-in plays
-            public uint UserId;
-            public string NickName;
-            public byte Sex;
             public bool Ready, Trust;
             public List<int> Hand = new List<int>();
 
@@ -56,7 +53,7 @@ namespace GameServer
             m_random = seed.HasValue ? new Random(seed.Value) : new Random();
             m_pace = pace;
             for (int i = 0; i < 4; i++)
-                Seats[i] = new Seat { UserId = (uint)(900000 + id * 4 + i), NickName = "电脑" + (i + 1), Sex = (byte)(i % 2) };
+                Seats[i] = new Seat();
         }
 
         public int SeatOf(Account a) { return Array.FindIndex(Seats, s => s.Account == a); }
@@ -356,6 +353,30 @@ namespace GameServer
             });
         }
         #endregion
+
+        /// <summary>CUpGrade_MY_GameData (gtCutUserComeIn) for a player coming back: the hand as it stands, from the seat's side.</summary>
+        public byte[] GameData(int seat)
+        {
+            int state = Playing ? m_state : GsEnd;
+            return Body.Make(w =>
+            {
+                w.Write(1);     // emGAMEDataType.gtCutUserComeIn
+                w.Write(1); w.Write((byte)(seat + 1)); w.Write(1); w.Write((byte)0); w.Write((byte)1); w.Write((byte)Cards.Ace);
+                w.Write(cardBytes(m_bottom, BottomSize));
+                w.WriteBits(Seats[seat].Hand);
+                foreach (List<int> t in m_trick) w.WriteBits(t);
+                w.WriteZeros(52);   // GUICards m_ocScoreCards
+                w.Write((byte)(m_caller < 0 ? 255 : m_caller)); w.Write((byte)(m_caller < 0 ? 0 : m_callType >= CfPair ? 2 : 1));
+                w.Write(m_rules.Level); w.Write(m_rules.Trump); w.Write(m_levels[1 - Math.Max(0, m_banker) % 2]);
+                w.Write((byte)Math.Max(0, m_banker)); w.Write((byte)m_leader); w.Write((byte)m_max); w.Write((byte)m_turn);
+                w.Write((short)m_points); w.Write((short)0); w.Write(state); w.Write(state);
+                w.Write((byte)0); w.Write((byte)1); w.Write((byte)m_rounds);
+                foreach (Seat s in Seats) w.Write((byte)(s.Trust ? 1 : 0));
+                w.Write((byte)Math.Max(0, m_banker)); w.WriteZeros(4);
+                w.Write(Cards.Point(m_callCard)); w.Write(Cards.Color(m_callCard)); w.Write(m_caller < 0 ? 0 : m_callType); w.Write((byte)0);
+                w.WriteZeros(4); w.Write((byte)Seats[seat].Hand.Count); w.WriteZeros(32);
+            });
+        }
 
         /// <summary>The player leaves: the hand, if any, stops.</summary>
         public void Stop()
