@@ -75,15 +75,15 @@ public class CardManager
         return ((int)GetPokerType(type) + 1) * 100 + rank;
     }
 
-    // 0: 同一张牌; ±1: 排序中相邻; 其它值: 不相邻. 负数表示 a 排在 b 前
+    // 0: 同一张牌; ±1: 排序中相邻; ±50: 不相邻 (从不为 ±12). 负数表示 a 排在 b 前
     private static int Compare(int numberA, string typeA, int numberB, string typeB)
     {
         if (numberA == numberB && typeA == typeB)
             return 0;
         int diff = SortKey(numberA, typeA) - SortKey(numberB, typeB);
         if (diff == 0)                                  // 同名次的不同花色级牌
-            diff = ((int)GetPokerType(typeA) - (int)GetPokerType(typeB)) * 50;
-        return diff;
+            diff = (int)GetPokerType(typeA) - (int)GetPokerType(typeB);
+        return Mathf.Abs(diff) == 1 && SortKey(numberA, typeA) != SortKey(numberB, typeB) ? diff : diff * 50 / Mathf.Abs(diff);
     }
 
     public static int PokerColorComparer(GameObject a, GameObject b)

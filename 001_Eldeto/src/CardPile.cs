@@ -44,7 +44,7 @@ public class CardPile
     /// </summary>
     public static bool IsDouble(List<Poker> cards)
     {
-        if (cards.Count == 2 && cards[0].Number == cards[1].Number)
+        if (cards.Count == 2 && cards[0].Number == cards[1].Number && cards[0].Type == cards[1].Type)
             return true;
         else
             return false;

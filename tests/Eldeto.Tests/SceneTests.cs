@@ -39,12 +39,12 @@ namespace Eldeto.Tests
                 Host.Frame(0.05f);
         }
 
-        protected static bool runUntil(Func<bool> done, double seconds = 20)
+        protected static bool runUntil(Func<bool> done, double seconds = 20, float frame = 0.05f)
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!done() && DateTime.Now < end)
             {
-                Host.Frame(0.05f);
+                Host.Frame(frame);
                 Thread.Sleep(5);
             }
             return done();
