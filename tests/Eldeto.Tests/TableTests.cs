@@ -228,6 +228,7 @@ namespace Eldeto.Tests
     {
         public CardRuleTests()
         {
+            Assert.NotNull(HallModule.Singleton);    // the hall's module comes first, as in the program (the task callbacks are the first module's)
             Playing.currentLevel = 2;
             Playing.mainColor = "heart";
         }
