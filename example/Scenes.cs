@@ -57,6 +57,7 @@ namespace Example
             ["Prefabs/playing/trust_robot"] = new[] { "CancelTrust tag=trust_robot" },
             ["Prefabs/playing/ok"] = new[] { "tag=ok" },
             ["Prefabs/playing/notice_bury"] = new[] { "tag=notice_bury" },
+            ["Prefabs/playing/notice_unRuled"] = new[] { "tag=notice_unRuled" },
             ["Prefabs/playing/notice_makers_win"] = new[] { "tag=maker_win" },
             ["Prefabs/playing/notice_makers_lost"] = new[] { "tag=maker_lost" },
         };
