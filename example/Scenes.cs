@@ -1,6 +1,7 @@
 // The host's part: what each scene file would have held. "Type" puts the script on a root object named after the
-// type's short name; "path:Type" puts it on the object at that path; "field=value" words after it set the script's
-// fields as the scene's inspector did ("inactive" leaves the object inactive). Scripts are looked up by name in the loaded assemblies; a missing one is skipped.
+// type's short name; "path:Type" puts it on the object at that path ("path:A,B" puts several); words after it set
+// the object ("inactive", "tag=x", "pos=x,y" its local position) and "member=value" the (last) script's members as
+// the scene's inspector did. Scripts are looked up by name in the loaded assemblies; a missing one is skipped.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -51,7 +52,21 @@ namespace Example
                 "Playing/panFace/faces/face2:PropsFaceEvents m_faceIndex=2", "Playing/panFace/faces/face2:UISprite spriteName=face_2",
                 "Playing/panFace/faces:InitFaces",
                 "Playing/panChat:UIPanel inactive", "Playing/panFace:UIPanel inactive", "Playing/panProps:UIPanel inactive",
-                "Playing buryButton=Playing/bury/buryButton", "RewardsModule", "GlobalInit", Comm },
+                "Playing/ready/readyButton:UIButton,ClickReadyButton,UIButtonMessage target=Playing functionName=Ready",
+                "Playing/ready/changeButton:UIButton,UIButtonMessage target=Playing functionName=ChangeTable",
+                "Playing/call_main/spadeButton:UIButton,CallMakers tag=spade", "Playing/call_main/heartButton:UIButton,CallMakers tag=heart",
+                "Playing/call_main/clubButton:UIButton,CallMakers tag=club", "Playing/call_main/diamondButton:UIButton,CallMakers tag=diamond",
+                "Playing/call_main/NTButton:UIButton,CallMakers tag=NT",
+                "Playing/bury/buryButton:UIButton,UIButtonMessage target=Playing functionName=SendBuryCards",
+                "Playing/bury/reselectButton:UIButton,UIButtonMessage target=Playing functionName=ReselectCards",
+                "Playing/outCardButton:UIButton,UIButtonMessage target=Playing functionName=OutingCards",
+                "Playing/checkButton:UIButton,UIButtonMessage target=Playing functionName=ViewUnderCards",
+                "Playing/checkBackButton:UIButton,UIButtonMessage target=Playing functionName=CheckBack",
+                "Playing/robotButton:UIButton,ClickRobotBtn", "Playing/exitButton:UIButton,ClickExitBtn parent=Playing",
+                "Playing/background:GamingBgEvent",
+                "Playing/TopUser: pos=0,170", "Playing/LeftUser: pos=-360,20", "Playing/RightUser: pos=360,20",
+                "Playing/BottomUser: pos=-360,-130", "Playing/BottomPoker: pos=0,-240",
+                "Playing", "RewardsModule", "GlobalInit", Comm },
             ["shop"] = new[] { "UIShop", "UIShop/TabC/gem:UIShopGem", "UIShop/TabC/coin:UIShopCoin", "UIShop/TabC/props:UIShopProps",
                 "UIShop/TabC/entity:UIShopEntity", "UIShop/TabC/vip:UIShopVip", "UIShop/TabC/vip/ItemTemplate:UIVipItemInfo",
                 "UIShop/TabC/vip/ItemTemplate/DescObj/ImgList/img:WebImage", "GlobalInit", Comm },
@@ -63,7 +78,8 @@ namespace Example
             ["Connecting"] = new[] { "ClickOtherLoginBtn", "RewardsModule", "GlobalInit", Comm },
         };
 
-        /// <summary>What each prefab file held (Resources.Load gives a blank object): entries as in Map, under the prefab.</summary>
+        /// <summary>What each prefab file held (Resources.Load gives a blank object): entries as in Map, under the prefab
+        /// ("path" is below its root, none is the root); a key ending in "/" is every prefab under that folder.</summary>
         public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>
         {
             ["Prefabs/playing/settingBox"] = new[] { ":Settings", "mSoundUICheckbox:UIToggle onChange=SoundStateChange",
@@ -77,6 +93,13 @@ namespace Example
                 "pack/props_panel/props_item/use:UIButtonMessage target= functionName=UseButClick" },
             ["Prefabs/VipRightControl"] = new[] { ":UIVipRightControl", "RightList/img:WebImage" },
             ["Prefabs/hint/hint_box"] = new[] { "Label:HintBox" },
+            ["Prefabs/poker/"] = new[] { "CardObject tag=poker" },
+            ["Prefabs/playing/trust_robot"] = new[] { "CancelTrust tag=trust_robot" },
+            ["Prefabs/playing/ok"] = new[] { "tag=ok" },
+            ["Prefabs/playing/notice_bury"] = new[] { "tag=notice_bury" },
+            ["Prefabs/playing/notice_unRuled"] = new[] { "tag=notice_unRuled" },
+            ["Prefabs/playing/notice_makers_win"] = new[] { "tag=maker_win" },
+            ["Prefabs/playing/notice_makers_lost"] = new[] { "tag=maker_lost" },
             ["Prefabs/face/face_0"] = new[] { ":UISprite spriteName=face_0" },
             ["Prefabs/face/face_1"] = new[] { ":UISprite spriteName=face_1" },
             ["Prefabs/face/face_2"] = new[] { ":UISprite spriteName=face_2" },
@@ -106,36 +129,52 @@ namespace Example
         /// <summary>Host.PrefabLoader: what the prefab file held, from Prefabs.</summary>
         public static void BuildPrefab(string path, GameObject prefab)
         {
-            if (Prefabs.TryGetValue(path, out string[] entries))
-                foreach (string entry in entries)
-                    Add(prefab, entry, "prefab " + path);
+            foreach (KeyValuePair<string, string[]> held in Prefabs)
+                if (path == held.Key || held.Key.EndsWith("/") && path.StartsWith(held.Key))
+                    foreach (string entry in held.Value)
+                        Add(prefab, entry, "prefab " + path);
         }
 
-        // "[path:]Type [field=value ...]" under the prefab (or the scene when prefab is null). A value is a method name for
+        // "[path:]Type[,Type] [word ...]" under the prefab (or the scene when prefab is null). A value is a method name for
         // an EventDelegate list (the method of the object's or a parent's script), a path (comma-separated for an array)
         // for an object field, else a number, flag, name or text.
         static void Add(GameObject prefab, string entry, string where)
         {
             int eq = entry.IndexOf('=');
             int colon = entry.LastIndexOf(':', eq < 0 ? entry.Length - 1 : eq);    // a path may hold blanks: "Sprite (nv1)"
-            string[] words = entry.Substring(colon + 1).Split(' ');
-            string typeName = words[0];
-            System.Type type = Host.FindType(typeName);
-            if (type == null || !typeof(Component).IsAssignableFrom(type))
+            string[] words = entry.Substring(colon + 1).Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+            string path = colon >= 0 ? entry.Substring(0, colon) : prefab != null ? "" : null;
+            GameObject go = path == null ? null : At(prefab, path);
+            Component c = null;
+            foreach (string typeName in words.Length > 0 && !words[0].Contains('=') && words[0] != "inactive" ? words[0].Split(',') : new string[0])
             {
-                Program.Note(where + ": script " + typeName + " not found, skipped");
-                return;
+                System.Type type = Host.FindType(typeName);
+                if (type == null || !typeof(Component).IsAssignableFrom(type))
+                {
+                    Program.Note(where + ": script " + typeName + " not found, skipped");
+                    return;
+                }
+                go = go ?? At(prefab, type.Name);
+                c = go.GetComponents(type).Length == 0 ? go.AddComponent(type) : go.GetComponent(type);
             }
-            string path = colon >= 0 ? entry.Substring(0, colon) : type.Name;
-            GameObject go = At(prefab, path);
-            Component c = go.GetComponents(type).Length == 0 ? go.AddComponent(type) : go.GetComponent(type);
-            for (int i = 1; i < words.Length; i++)
+            foreach (string word in words)
             {
-                string[] kv = words[i].Split(new[] { '=' }, 2);
-                if (kv[0] == "inactive") { go.SetActive(false); continue; }
-                FieldInfo f = type.GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (f != null) f.SetValue(c, Value(prefab, go, f.FieldType, kv[1]));
-                else { PropertyInfo p = type.GetProperty(kv[0]); p.SetValue(c, Value(prefab, go, p.PropertyType, kv[1])); }
+                string[] kv = word.Split(new[] { '=' }, 2);
+                if (kv[0] == "inactive") go.SetActive(false);
+                else if (kv.Length < 2) continue;
+                else if (kv[0] == "tag") go.tag = kv[1];
+                else if (kv[0] == "pos")
+                {
+                    float[] xy = System.Array.ConvertAll(kv[1].Split(','), v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture));
+                    go.transform.localPosition = new Vector3(xy[0], xy[1], 0);
+                }
+                else
+                {
+                    const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+                    FieldInfo f = c.GetType().GetField(kv[0], any);
+                    if (f != null) f.SetValue(c, Value(prefab, go, f.FieldType, kv[1]));
+                    else { PropertyInfo p = c.GetType().GetProperty(kv[0], any); p.SetValue(c, Value(prefab, go, p.PropertyType, kv[1])); }
+                }
             }
         }
 
