@@ -27,6 +27,9 @@ namespace UnityEngine
         public static Action<string> SceneLoader;
         /// <summary>Gives a blank prefab (Resources.Load path, object) what its prefab file held. Set by the host.</summary>
         public static Action<string, GameObject> PrefabLoader;
+        /// <summary>True for the name of an object that only a prefab's copy gives (no scene holds it): Transform.Find
+        /// answers null for it, as Unity does, instead of a placeholder. Set by the host.</summary>
+        public static Func<string, bool> IsPrefabOnly;
         /// <summary>Raised after a level was loaded (its objects exist and have had Awake).</summary>
         public static event Action<string> LevelLoaded;
         /// <summary>Scene names in build order; gives Application.loadedLevel and LoadLevel(int).</summary>

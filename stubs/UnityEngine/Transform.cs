@@ -69,6 +69,7 @@ namespace UnityEngine
                 Transform next = t.ChildNamed(part);
                 if (next == null)
                 {
+                    if (Host.IsPrefabOnly != null && Host.IsPrefabOnly(part)) return null;
                     var g = new GameObject(part, false) { placeholder = true };
                     g.transform.SetParentRaw(t);
                     if (t.go.inScene) Host.AttachToScene(g);

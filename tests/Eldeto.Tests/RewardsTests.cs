@@ -37,7 +37,8 @@ namespace Eldeto.Tests
         public void AFinishedTasksPrizeIsFetchedAndTheCoinsChange()
         {
             loginToHall();
-            Assert.True(runUntil(() => find("taskHint") != null && find("taskHint").activeSelf && TaskDataManager.getInstance().visibleList.Count == 2));
+            Assert.True(runUntil(() => find("taskHint") != null && find("taskHint").activeSelf && TaskDataManager.getInstance().visibleList.Count == 2
+                && TaskDataManager.getInstance().visibleList.TrueForAll(t => t.priseString != null && t.priseString.Count > 0)));
 
             UICamera.Tap(find("taskHint"));
             Assert.Equal("每日登录  1/1  已完成  奖励: 200积分\n对局三次  0/3  进行中  奖励: 500积分", dialogText());
@@ -121,6 +122,7 @@ namespace Eldeto.Tests
             Assert.True(runUntil(() => Application.loadedLevelName == "RoomChoose"));
             frames(2);
             Assert.True(find("RoomChoose/m_guideUser").activeSelf);
+            Assert.True(runUntil(() => Eldeto.Common.HallLogic.UserDataEx.userData.dwUserId != 0));
 
             find("RoomChoose/m_guideUser").SendMessage("clickToHide");
             Application.LoadLevel("RoomChoose");

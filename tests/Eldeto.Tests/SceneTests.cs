@@ -21,6 +21,7 @@ namespace Eldeto.Tests
             Host.Reset();
             Host.SceneLoader = Example.Scenes.Build;
             Host.PrefabLoader = Example.Scenes.BuildPrefab;
+            Host.IsPrefabOnly = name => Array.IndexOf(Example.Scenes.PrefabOnly, name) >= 0;
             Host.LoadLevelNow("Start");
             frames(2);
         }

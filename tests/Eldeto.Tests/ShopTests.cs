@@ -72,6 +72,7 @@ namespace Eldeto.Tests
             loginToHall();
             hall("OnClickShop");
             shopTab(4, "UIShop/TabC/vip/item_1/NameLabel");
+            Assert.True(runUntil(() => HallLogic.SelfGoldIngots == 500));
             server.Accounts.ByName("test").GoldIngots = 100;
 
             find("UIShop/TabC/vip/item_1").SendMessage("OnClickBuy");
@@ -123,6 +124,8 @@ namespace Eldeto.Tests
 
             Host.PressKey(KeyCode.Escape);
             Assert.True(runUntil(() => Application.loadedLevelName == "RoomChoose" && HallLogic.VipId == 2));
+            hall("OnClickVipRights");
+            Assert.True(runUntil(() => label("UI Root/Camera/AnchorBottom/VipRightControl/TitleLabel") == "黄金VIP"));
         }
 
         [Fact]
