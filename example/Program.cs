@@ -219,8 +219,8 @@ namespace Example
         }
 
         // ---- the screen --------------------------------------------------------------------------
-        /// <summary>Scene name, open dialogs (active objects named *Dialog*/*dialog*), active labels, inputs, toggles and
-        /// sprites with their paths, the cards, the tagged marks (ready, trust ...) and the buttons.</summary>
+        /// <summary>Scene name, open dialogs (active objects named *Dialog*/*dialog*), active labels, inputs, toggles, popups
+        /// and sprites with their paths, the cards, the tagged marks (ready, trust ...) and the buttons.</summary>
         static void PrintScreen()
         {
             screensPrinted++;
@@ -246,6 +246,8 @@ namespace Example
                 foreach (UIToggle toggle in g.GetComponents<UIToggle>())
                     if (toggle.enabled)
                         sb.Append("toggle: ").Append(Host.PathOf(g)).Append(" = ").Append(toggle.value ? "on" : "off").Append('\n');
+                foreach (UIPopupList list in g.GetComponents<UIPopupList>())
+                    sb.Append("popup: ").Append(Host.PathOf(g)).Append(" = ").Append(Quote(list.value)).Append(" of ").Append(string.Join(", ", list.items)).Append('\n');
                 foreach (UISprite sprite in g.GetComponents<UISprite>())
                     if (sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
                         sb.Append("sprite: ").Append(Host.PathOf(g)).Append(" = ").Append(Quote(sprite.spriteName)).Append('\n');

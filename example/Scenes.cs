@@ -83,7 +83,9 @@ namespace Example
         public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>
         {
             ["Prefabs/playing/settingBox"] = new[] { ":Settings", "mSoundUICheckbox:UIToggle onChange=SoundStateChange",
-                "mMusicUICheckbox:UIToggle onChange=MusicStateChange", "mAnimUICheckbox:UIToggle onChange=AnimStateChange" },
+                "mMusicUICheckbox:UIToggle onChange=MusicStateChange", "mAnimUICheckbox:UIToggle onChange=AnimStateChange",
+                "mSoundUICheckbox/Label:UILabel,UILocalize key=sound", "mMusicUICheckbox/Label:UILabel,UILocalize key=music",
+                "mAnimUICheckbox/Label:UILabel,UILocalize key=anim", "language:UIPopupList,LanguageSelection" },
             ["Prefabs/room_list"] = new[] { ":RoomList", "server_item1:ClickRoom mFieldType=PRIMARY",
                 "server_item2:ClickRoom mFieldType=MIDDLE", "server_item3:ClickRoom mFieldType=SENIOR" },
             ["Prefabs/Mall"] = new[] { ":Mall", "main/goods_panel/raw_goods/buy:UIButtonMessage target= functionName=buy" },

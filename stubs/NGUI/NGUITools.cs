@@ -1,4 +1,6 @@
 // Stand-in for the NGUI plug-in, written from the project's callers (not NGUI's code): NGUITools, NGUIText, Localization.
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -106,10 +108,49 @@ public static class NGUIText
     }
 }
 
+/// <summary>The texts of each language: the text asset "Localization" of Resources, lines "key,text in the first
+/// language,text in the second ...", the first line naming the languages ("KEY,Chinese,English").</summary>
 public static class Localization
 {
-    static string mLanguage = "Chinese";
-    public static string[] knownLanguages { get { return new[] { "Chinese" }; } }
-    public static string language { get { return mLanguage; } set { mLanguage = value; } }
-    public static string Get(string key) { return key; }
+    static string[] mLanguages;
+    static readonly Dictionary<string, string[]> mTexts = new Dictionary<string, string[]>();
+    static int mIndex;
+
+    public static string[] knownLanguages { get { Load(); return mLanguages; } }
+
+    /// <summary>Choosing a known language tells every object (OnLocalize) to show its texts again.</summary>
+    public static string language
+    {
+        get { Load(); return mLanguages == null ? null : mLanguages[mIndex]; }
+        set
+        {
+            Load();
+            int i = mLanguages == null ? -1 : System.Array.IndexOf(mLanguages, value);
+            if (i < 0 || i == mIndex) return;
+            mIndex = i;
+            NGUITools.Broadcast("OnLocalize");
+        }
+    }
+
+    /// <summary>The key's text in the language; the key itself when it has none.</summary>
+    public static string Get(string key)
+    {
+        Load();
+        string[] texts;
+        return key != null && mTexts.TryGetValue(key, out texts) && mIndex < texts.Length ? texts[mIndex] : key;
+    }
+
+    static void Load()
+    {
+        if (mLanguages != null) return;
+        TextAsset asset = Resources.Load("Localization") as TextAsset;
+        if (asset == null) return;
+        string[] lines = asset.text.Replace("\r", "").Split('\n');
+        mLanguages = lines[0].Split(',').Skip(1).ToArray();
+        foreach (string line in lines.Skip(1))
+        {
+            string[] cells = line.Split(',');
+            if (cells.Length > 1) mTexts[cells[0]] = cells.Skip(1).ToArray();
+        }
+    }
 }

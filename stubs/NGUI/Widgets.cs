@@ -14,6 +14,20 @@ public class UIWidget : MonoBehaviour
     public virtual void MakePixelPerfect() { }
 }
 
+/// <summary>Shows the Localization text of its key on the object's label, again at each change of language.</summary>
+public class UILocalize : MonoBehaviour
+{
+    public string key;
+
+    void Start() { OnLocalize(); }
+
+    void OnLocalize()
+    {
+        UILabel label = GetComponent<UILabel>();
+        if (label != null) label.text = Localization.Get(key);
+    }
+}
+
 public class UILabel : UIWidget
 {
     string mText = "";

@@ -86,6 +86,21 @@ namespace Eldeto.Tests
         }
 
         [Fact]
+        public void TheLanguagePopupListsTheLanguagesAndSwitchesTheTexts()
+        {
+            loginToHall();
+            UICamera.Tap(find("btn_set"));
+            frames(2);
+            UIPopupList languages = find("settingBox(Clone)/language").GetComponent<UIPopupList>();
+            Assert.Equal(new[] { "Chinese", "English" }, languages.items);
+            Assert.Equal("音乐", text("settingBox(Clone)/mMusicUICheckbox/Label"));
+
+            languages.value = "English";
+            Assert.Equal("Music", text("settingBox(Clone)/mMusicUICheckbox/Label"));
+            languages.value = "Chinese";
+        }
+
+        [Fact]
         public void HelpPagesSwitchAndTheFeedbackCountsWhatIsLeft()
         {
             loginToHall();
