@@ -42,11 +42,7 @@ public class DayDoPanel : MonoBehaviour
         List<PerfectAwardUnit> items = WPServer_RespLoginPriseInfoAll.Items;
         for (int i = 0; i < items.Count; i++)
         {
-            GameObject row = Instantiate(ItemTemplate) as GameObject;
-            row.name = "item_" + i;
-            row.transform.parent = ItemTemplate.transform.parent;
-            row.transform.localScale = Vector3.one;
-            row.transform.localPosition = ItemTemplate.transform.localPosition - new Vector3(0, i * ItemHeight, 0);
+            GameObject row = UiUtils.NewRow(ItemTemplate, i, ItemHeight);
             row.transform.FindChild("name").GetComponent<UILabel>().text = RewardsModule.GetLanguageText("award_type_" + items[i].iType);
             row.transform.FindChild("num").GetComponent<UILabel>().text = "x" + items[i].iNum;
             row.SetActive(true);

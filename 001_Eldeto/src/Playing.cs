@@ -2153,7 +2153,8 @@ public class Playing : MonoBehaviour {
         if (currentBanker % 2 == 0) {
             ShowHideUnderCards(underCards, true, true);
 
-            StartCoroutine(PlayingHelper.ShowUnderScore(gameObject, obj.m_nDigScore, GetScoreFromCards(underCards) == 0 ? 0 : obj.m_nDigScore / GetScoreFromCards(underCards), currentLevel, IsWin(obj.m_iUpgradeScore)));
+            int underScore = GetScoreFromCards(underCards);
+            StartCoroutine(PlayingHelper.ShowUnderScore(gameObject, obj.m_nDigScore, underScore == 0 ? 0 : obj.m_nDigScore / underScore, currentLevel, IsWin(obj.m_iUpgradeScore)));
         } else {
             if (!BaseConfig.Instance().IsMatchGaming) {
                 if (IsWin(obj.m_iUpgradeScore)) {

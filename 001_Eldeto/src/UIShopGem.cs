@@ -74,11 +74,7 @@ public class UIShopGem : MonoBehaviour
                 UIShop.Log("gem item " + i + " bad: " + e.Message);
                 continue;
             }
-            GameObject row = Instantiate(ItemTemplate) as GameObject;
-            row.name = "item_" + mRows.Count;
-            row.transform.parent = ItemTemplate.transform.parent;
-            row.transform.localScale = Vector3.one;
-            row.transform.localPosition = ItemTemplate.transform.localPosition - new Vector3(0, mRows.Count * ItemHeight, 0);
+            GameObject row = UiUtils.NewRow(ItemTemplate, mRows.Count, ItemHeight);
             row.transform.FindChild("name").GetComponent<UILabel>().text = info.name;
             row.transform.FindChild("price").GetComponent<UILabel>().text = "￥" + info.price;
             GameObject buy = row.transform.FindChild("buy").gameObject;

@@ -79,11 +79,7 @@ public abstract class UIShopListPage : MonoBehaviour
         for (int i = 0; i < items.Count; i++)
         {
             UiShopListItem item = items[i];
-            GameObject row = Instantiate(ItemTemplate) as GameObject;
-            row.name = "item_" + i;
-            row.transform.parent = ItemTemplate.transform.parent;
-            row.transform.localScale = Vector3.one;
-            row.transform.localPosition = ItemTemplate.transform.localPosition - new Vector3(0, i * ItemHeight, 0);
+            GameObject row = UiUtils.NewRow(ItemTemplate, i, ItemHeight);
             row.transform.FindChild("name").GetComponent<UILabel>().text = item.Name;
             row.transform.FindChild("desc").GetComponent<UILabel>().text = item.Desc;
             row.transform.FindChild("price").GetComponent<UILabel>().text = item.payPrice.ToString();

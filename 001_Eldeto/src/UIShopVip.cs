@@ -26,11 +26,7 @@ public class UIShopVip : MonoBehaviour
         mRows.Clear();
         for (int i = 0; i < items.Length; i++)
         {
-            GameObject row = Instantiate(ItemTemplate) as GameObject;
-            row.name = "item_" + i;
-            row.transform.parent = ItemTemplate.transform.parent;
-            row.transform.localScale = Vector3.one;
-            row.transform.localPosition = ItemTemplate.transform.localPosition - new Vector3(0, i * ItemHeight, 0);
+            GameObject row = UiUtils.NewRow(ItemTemplate, i, ItemHeight);
             row.SetActive(true);
             row.GetComponent<UIVipItemInfo>().SetInfo(items[i]);
             mRows.Add(row);

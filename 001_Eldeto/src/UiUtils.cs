@@ -23,4 +23,17 @@ public static class UiUtils
         anchor.side = side;
         return go.transform;
     }
+
+    /// <summary>
+    /// 列表的第 index 行: ItemTemplate 的一份, 名为 item_index, 放在模板下方 index 个行高处
+    /// </summary>
+    public static GameObject NewRow(GameObject template, int index, float height)
+    {
+        GameObject row = Object.Instantiate(template) as GameObject;
+        row.name = "item_" + index;
+        row.transform.parent = template.transform.parent;
+        row.transform.localScale = Vector3.one;
+        row.transform.localPosition = template.transform.localPosition - new Vector3(0, index * height, 0);
+        return row;
+    }
 }
