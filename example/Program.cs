@@ -39,7 +39,7 @@ namespace Example
 
             Host.SceneLoader = Scenes.Build;
             Host.PrefabLoader = Scenes.BuildPrefab;
-            Host.IsPrefabOnly = name => System.Array.IndexOf(Scenes.PrefabOnly, name) >= 0;
+            Host.IsPrefabOnly = Scenes.IsPrefabOnly;
             Host.Levels.AddRange(Scenes.Map.Keys);
             Host.LevelLoaded += name => printAtFrame = Time.frameCount + 1;
 

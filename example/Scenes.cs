@@ -128,8 +128,11 @@ namespace Example
                 Add(null, entry, "scene " + scene);
         }
 
-        /// <summary>Host.IsPrefabOnly: a copy of a prefab of PrefabOnly, named after it, is made by the code, never held by a scene.</summary>
-        public static readonly string[] PrefabOnly = { "VipRightControl" };
+        /// <summary>Host.IsPrefabOnly: a copy of these prefabs, named after them, is made by the code, never held by a scene.</summary>
+        public static bool IsPrefabOnly(string name)
+        {
+            return name == "VipRightControl";
+        }
 
         /// <summary>Host.PrefabLoader: what the prefab file held, from Prefabs.</summary>
         public static void BuildPrefab(string path, GameObject prefab)

@@ -71,18 +71,9 @@ namespace GameServer
         /// <summary>To every connection seated at the sender's table; the stand-in's players there have none.</summary>
         private void sendToTable(Session s, byte idSub, byte[] body)
         {
-            List<Session> table = new List<Session>();
-            lock (Seats)
-            {
-                Seat mine;
-                if (!Seats.TryGetValue(s, out mine))
-                    return;
-                foreach (KeyValuePair<Session, Seat> seat in Seats)
-                    if (seat.Value.Room == mine.Room && seat.Value.Table == mine.Table)
-                        table.Add(seat.Key);
-            }
-            foreach (Session t in table)
-                t.Send(3, idSub, body);
+            Table t = TableOf(s.Account);
+            if (t != null)
+                t.Broadcast(3, idSub, body);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Eldeto.Tests
             Host.Reset();
             Host.SceneLoader = Example.Scenes.Build;
             Host.PrefabLoader = Example.Scenes.BuildPrefab;
-            Host.IsPrefabOnly = name => Array.IndexOf(Example.Scenes.PrefabOnly, name) >= 0;
+            Host.IsPrefabOnly = Example.Scenes.IsPrefabOnly;
             Host.LoadLevelNow("Start");
             frames(2);
         }
