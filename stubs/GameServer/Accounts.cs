@@ -22,8 +22,6 @@ namespace GameServer
         public bool PswChanged;     // the password was changed since the account was made
         public string Mobile = "";  // the bound mobile number, "" when none
         public string PendingMobile, CheckCode;     // the number a check code was sent for, and that code
-        public const int FacePack = 2;  // the face pack's effect (the client's PropsOpType.FacePackReq)
-        public readonly Dictionary<int, int> Effects = new Dictionary<int, int>();     // effect id -> its end (server seconds), 0 = none
         public int GoldPoint;           // gold points (金券), for the real goods
         public int Vip, VipExpired;     // the VIP card owned (0 none) and its end (server seconds)
         public List<PropItem> Props = Server.StartingProps();
@@ -44,7 +42,7 @@ namespace GameServer
 
         public Accounts()
         {
-            Add(Env("ELDETO_TEST_USER", "test"), TestNickName, Env("ELDETO_TEST_PASSWORD", "123456")).Effects[Account.FacePack] = 0;
+            Add(Env("ELDETO_TEST_USER", "test"), TestNickName, Env("ELDETO_TEST_PASSWORD", "123456"));
         }
 
         private static string Env(string name, string dflt)

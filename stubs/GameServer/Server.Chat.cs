@@ -21,51 +21,15 @@ namespace GameServer
                 case (3, 184):  // WPServer_SayIconReq{iIconMainID, iIconSubID} -> SayIconResp{iResult}; WPServer_SayIcon{dwUserID, ...} to the table
                 {
                     int main = r.I32(), sub = r.I32();
-                    bool ok = s.Account != null && hasEffect(s.Account, Account.FacePack);
+                    bool ok = s.Account != null && hasFacePack(s.Account);
                     s.Send(3, 185, Body.Make(w => w.Write(ok ? SayIconOk : SayIconFailed)));
                     if (ok)
                         sendToTable(s, 186, Body.Make(w => { w.Write(s.Account.Id); w.Write(main); w.Write(sub); }));
                     return true;
                 }
-                case (3, 193):  // WPServer_UserEffectList_Req{iTargetUserID} -> WPServer_UserEffectList{dwUserID, tmServer, flag, bNum, buff[1024]}
-                {
-                    uint target = r.U32();
-                    Account a = Accounts.ById(target);
-                    List<KeyValuePair<int, int>> effects = new List<KeyValuePair<int, int>>();
-                    if (a != null)
-                        lock (a.Effects)
-                            effects.AddRange(a.Effects);
-                    s.Send(3, 181, Body.Make(w =>
-                    {
-                        w.Write(target);
-                        w.Write(serverSeconds());
-                        w.Write((byte)0x0A);        // head and tail: the whole list
-                        w.Write((byte)effects.Count);
-                        foreach (KeyValuePair<int, int> e in effects)
-                        {
-                            w.Write(e.Key);
-                            w.Write(e.Value);
-                        }
-                        w.WriteZeros(1024 - 8 * effects.Count);
-                    }));
-                    return true;
-                }
                 default:
                     return false;
             }
-        }
-
-        private static uint serverSeconds()
-        {
-            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        }
-
-        /// <summary>An effect the account holds: without an end (0) or ending later.</summary>
-        private static bool hasEffect(Account a, int effect)
-        {
-            int expire;
-            lock (a.Effects)
-                return a.Effects.TryGetValue(effect, out expire) && (expire == 0 || expire > serverSeconds());
         }
 
         /// <summary>To every connection seated at the sender's table; the stand-in's players there have none.</summary>

@@ -57,7 +57,7 @@ namespace GameServer
                     Dictionary<int, int> states = taskStates(a);
                     sendTail(s, 213, a.Id, Tasks, (w, t) =>
                     {
-                        w.Write(t.Id); w.Write(states[t.Id]); w.Write(states[t.Id] == TaskAccepted ? 0 : t.Goal);
+                        w.Write(t.Id); w.Write(states[t.Id]); w.Write(states[t.Id] != TaskAccepted ? t.Goal : t.DoneAtLogin ? 0 : a.Won + a.Lost);
                     });
                     return true;
                 }
@@ -116,9 +116,28 @@ namespace GameServer
         }
 
         /// <summary>WP_WPServerUpdateScoreMoney{_userID, eMoney}: the account's coins now.</summary>
+        internal static byte[] Coins(Account a)
+        {
+            return Body.Make(w => { w.Write(a.Id); w.Write(a.Score); });
+        }
+
         private static void sendCoins(Session s, Account a)
         {
-            s.Send(3, 80, Body.Make(w => { w.Write(a.Id); w.Write(a.Score); }));
+            s.Send(3, 80, Coins(a));
+        }
+
+        /// <summary>A hand's end at a table: the seat's share of the result in coins, a game won or lost, and the games task.</summary>
+        public void HandPlayed(Account a, int result)
+        {
+            a.Score += result;
+            if (result > 0)
+                a.Won++;
+            else
+                a.Lost++;
+            Dictionary<int, int> states = taskStates(a);
+            foreach (GameTask t in Tasks)
+                if (!t.DoneAtLogin && states[t.Id] == TaskAccepted && a.Won + a.Lost >= t.Goal)
+                    states[t.Id] = TaskCompleted;
         }
 
         /// <summary>This account's task states; the login task is finished at the first look.</summary>

@@ -103,19 +103,13 @@ namespace GameServer
                 case (3, 236):  // WPServer_VIPConfigReq -> the class rights (237), the rights (238), the cards (239)
                     sendVipConfig(s);
                     return true;
-                case (3, 179):  // WPServer_UserItemReq -> WPServer_UserItemResp{dwUserID, tmServer, flag, bNum, {id, num, sta, expire}...}
+                case (3, 179):  // WPServer_UserItemReq
                     if (a != null)
-                        lock (a.Props)
-                            sendList(s, 180, a.Id, a.Props, (w, p) => { w.Write(p.Id); w.Write(p.Num); w.Write(p.Sta); w.Write(p.Expire); });
+                        sendItems(s, a);
                     return true;
-                case (3, 193):  // WPServer_UserEffectList_Req{iTargetUserID} -> WPServer_UserEffectList: the timed props in use
-                {
-                    Account target = accountFor(s, r.U32());
-                    if (target != null)
-                        lock (target.Props)
-                            sendList(s, 181, target.Id, target.Props.FindAll(p => p.Sta != 0), (w, p) => { w.Write(p.Id); w.Write(p.Expire); });
+                case (3, 193):  // WPServer_UserEffectList_Req{iTargetUserID}
+                    sendEffects(s, r.U32());
                     return true;
-                }
                 case (3, 182):  // WPServer_UseItemReq{iItemID, iParam1, iParam2} -> WPServer_UseItemResp{iItemID, iResult}: a counted prop is used up by one
                 {
                     int id = r.I32();
@@ -149,6 +143,31 @@ namespace GameServer
                 foreach (T item in items)
                     write(w, item);
             }));
+        }
+
+        /// <summary>WPServer_UserItemResp{dwUserID, tmServer, flag, bNum, {id, num, sta, expire}...}: the account's pack.</summary>
+        private static void sendItems(Session s, Account a)
+        {
+            lock (a.Props)
+                sendList(s, 180, a.Id, a.Props, (w, p) => { w.Write(p.Id); w.Write(p.Num); w.Write(p.Sta); w.Write(p.Expire); });
+        }
+
+        /// <summary>WPServer_UserEffectList{dwUserID, tmServer, flag, bNum, {id, expire}...}: the user's timed props in use (none for the stand-in's players).</summary>
+        private void sendEffects(Session s, uint userId)
+        {
+            Account target = Accounts.ById(userId);
+            List<PropItem> timed = new List<PropItem>();
+            if (target != null)
+                lock (target.Props)
+                    timed = target.Props.FindAll(p => p.Sta != 0);
+            sendList(s, 181, userId, timed, (w, p) => { w.Write(p.Id); w.Write(p.Expire); });
+        }
+
+        /// <summary>The face pack, a timed prop, until its end.</summary>
+        private static bool hasFacePack(Account a)
+        {
+            lock (a.Props)
+                return a.Props.Exists(p => p.Id == FacePack && p.Sta != 0 && p.Expire > Now);
         }
 
         private void sendVipConfig(Session s)
@@ -206,6 +225,15 @@ namespace GameServer
                 }
             }
             s.Send(3, 241, Body.Make(w => { w.Write(id); w.Write(fail == null ? 0 : 1); w.Write(stock); w.WriteStr(fail ?? "", 128); }));
+            if (fail != null || g.Type == ShopReal || g.Type == ShopVip)
+                return;
+            if (g.GoodsId == 0)
+                sendCoins(s, a);
+            else
+            {
+                sendItems(s, a);
+                sendEffects(s, a.Id);
+            }
         }
 
         private static void deliver(Account a, ShopGoods g)
@@ -216,7 +244,7 @@ namespace GameServer
                 a.VipExpired = (int)Now + g.GoodsNum * 86400;
             }
             else if (g.GoodsId == 0)
-                a.Money += g.GoodsNum;
+                a.Score += g.GoodsNum;
             else
                 lock (a.Props)
                 {

@@ -67,7 +67,7 @@ namespace Eldeto.Tests
         [Fact]
         public void WithoutTheFacePackTheFaceTabShowsItsHint()
         {
-            server.Accounts.ByName("test").Effects.Clear();
+            server.Accounts.ByName("test").Props.Clear();
             table();
 
             UICamera.Tap(find("Playing/chatButton"));

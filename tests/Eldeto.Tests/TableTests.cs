@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Eldeto.Common;
 using Eldeto.Upgrade;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -165,13 +166,16 @@ namespace Eldeto.Tests
         }
 
         [Fact]
-        public void HandEndsWithScoresAndTheNewLevel()
+        public void HandEndsWithScoresTheNewLevelAndTheCoins()
         {
             bury();
             tap("Playing/robotButton");
 
             Assert.True(play(() => state() == emGameStateUG.gsEnd, 60));
             Assert.Empty(Playing.cardList);
+            Account test = server.Accounts.ByName("test");
+            Assert.Equal(1, test.Won + test.Lost);
+            Assert.True(play(() => HallLogic.m_selfinfo.iScores == test.Score && test.Score != 2000));
             Assert.NotEqual("2", find("Playing/ourPoker").GetComponent<UILabel>().text);
             Assert.True(play(() => find("Playing/ready").activeSelf && state() == emGameStateUG.gsSetRule));
         }
