@@ -17,10 +17,13 @@ namespace Example
         {
             ["Start"] = new[] { "JavLogo", "GlobalInit", Comm },
             ["Connecting"] = new[] { "ClickLoginBtn", "RewardsModule", "GlobalInit", Comm },
-            ["Register"] = new[] { "FastRegister", "GlobalInit", Comm },
+            ["Register"] = new[] { "FastRegister", "FastRegister/mRegisterButton:UIButtonMessage target=FastRegister functionName=SubmitRegister", "GlobalInit", Comm },
             ["UserCenter"] = new[] { "Register", "Register/gameInfoPrefab:RegisterGameInfo", "RegisterBack", "GlobalInit", Comm },
+            ["ModifyInfo"] = new[] { "Register", "Register/gameInfoPrefab:RegisterGameInfo", "ModifyBack", "GlobalInit", Comm },
             ["ModifyPwd"] = new[] { "ModifyPW", "GlobalInit", Comm },
-            ["BindPhone"] = new[] { "BindPhone", "GlobalInit", Comm },
+            ["BindPhone"] = new[] { "BindPhone", "BindPhone/btnGetCode:UIButtonMessage target=BindPhone functionName=GetMobileCode",
+                "BindPhone/btn_bind:UIButtonMessage target=BindPhone functionName=SubmitMobileCode",
+                "BindPhone/btn_unbind:UIButtonMessage target=BindPhone functionName=SubmitMobileCode", "GlobalInit", Comm },
             ["ModifyHead"] = new[] { "ChangeHead", "GlobalInit", Comm,
                 "ChangeHead/Sprite (nv1):ClickHead ilogo=0", "ChangeHead/Sprite (nv2):ClickHead ilogo=1", "ChangeHead/Sprite (nv3):ClickHead ilogo=2",
                 "ChangeHead/Sprite (nv4):ClickHead ilogo=3", "ChangeHead/Sprite (nv5):ClickHead ilogo=4", "ChangeHead/Sprite (nan1):ClickHead ilogo=5",
@@ -33,7 +36,7 @@ namespace Example
                 "PageCtrl/about/Label:UILabel text=关于", "PageCtrl/feedback:ClickPageBtn index=2", "PageCtrl/feedback/Label:UILabel text=反馈",
                 "GlobalInit", Comm },
             ["RoomChoose"] = new[] { "RoomChoose", "userInfo:ModifyInfo", "RewardsModule", "btn_set:SoundOff", "btn_help:HelpButton",
-                "RoomChoose/m_guideUser:GuideUser", "RoomChoose/m_guideUser/Label:UILabel text=点击头像完善资料，可以领取奖励", "RoomChoose/ChangeUID:ChangeUID",
+                "RoomChoose/m_guideUser:GuideUser", "RoomChoose/m_guideUser:UIButtonMessage functionName=clickToHide", "RoomChoose/m_guideUser/Label:UILabel text=点击头像完善资料，可以领取奖励", "RoomChoose/ChangeUID:ChangeUID",
                 "hall_buttons:HallShopButtons", "GlobalInit", Comm },
             ["gaming"] = new[] {
                 "Playing/chatButton:ClickChatBtn u_panChat=Playing/panChat u_panProp=Playing/panProps",
@@ -106,7 +109,8 @@ namespace Example
             ["Prefabs/face/face_1"] = new[] { ":UISprite spriteName=face_1" },
             ["Prefabs/face/face_2"] = new[] { ":UISprite spriteName=face_2" },
             ["Prefabs/RewardsSpecialTimePanel"] = new[] { ":RewardsSpecialTimePanel", "PrizeTypeLabel:UILabel text=限时奖励：积分",
-                "PrizeNumLabel:UILabel text=x1000", "DrawBtn:UIImageButton pressedSprite=btn_draw_pressed" },
+                "PrizeNumLabel:UILabel text=x1000", "DrawBtn:UIImageButton pressedSprite=btn_draw_pressed",
+                "DrawBtn:UIButtonMessage target= functionName=OnClickDraw" },
         };
 
         /// <summary>Host.SceneLoader: the NGUI root and camera every scene has, then the scene's scripts.</summary>

@@ -41,7 +41,7 @@ public class ClickRoom : MonoBehaviour {
         }
 
         if (IsQualifiedToEnterRoom(m_server_id) == false) {
-            PopMessageUtil.showPopMessage(RoomList.LeverRoomHint[(int)mFieldType]);
+            PopMessageUtil.showPopMessage(RoomList.LeverRoomHint[(int)mFieldType],(int)PopMessageUtil.PopTime.LONG);
             return;
         }
         isEntering = true;
@@ -73,9 +73,10 @@ public class ClickRoom : MonoBehaviour {
             Destroy(loading);
         }
 
-        if (stopLoadingAni)
+        if (stopLoadingAni && isEntering)
         {
             stopLoadingAni = false;
+            isEntering = false;
             StopCoroutine("OnTimeOut");
         }
 

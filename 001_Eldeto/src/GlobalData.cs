@@ -54,7 +54,7 @@ public static class GlobalData
 
     public static bool IsModifyPW()
     {
-        return isFromModifyPWScene;
+        return HallLogic.PswChanged;
     }
 
     /// <summary>

@@ -81,6 +81,7 @@ public static class PlatformHelper
     /// </summary>
     public static void logout(string go, string method, string arg)
     {
+        SelfUserInfo.Password_Other = string.Empty;
         GameObject target = string.IsNullOrEmpty(logoutObject) ? null : GameObject.Find(logoutObject);
         if (target != null && GlobalData.IsOtherPlatform())
             target.SendMessage(logoutMethod, arg ?? string.Empty, SendMessageOptions.DontRequireReceiver);

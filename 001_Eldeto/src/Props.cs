@@ -128,6 +128,7 @@ public static class Props
                     foreach (UserItemUnit u in resp.Items)
                         MyProps.Add(new ItemData { iItemID = u.iItemID, iItemNum = u.iItemNum, iSta = u.iSta, iExpireTime = u.iExpireTime });
                     Timelag = new long[] { DateTime.Now.Ticks, resp.tmServer };
+                    PropsUI.reLoadPack();
                     break;
                 }
             case WpMsgs.WP_MSG_ID_USER_EFFECT_LIST:

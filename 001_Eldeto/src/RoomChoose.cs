@@ -372,6 +372,7 @@ public static UserValueTypes UserValuesToUpdate=UserValueTypes.NULL;
     {
         CommModule.Singleton.SendRoomLeft();
         clearLoading();
+        ClickRoom.StopAnimationOnly();
         Dialog.ShowOnlyMessage("进入房间失败");
         StatisticsUtil.addErrorEvent("RoomChoose", "进入房间失败");
 

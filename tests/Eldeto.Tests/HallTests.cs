@@ -41,6 +41,11 @@ namespace Eldeto.Tests
             Assert.True(runUntil(() => dialogText() != null));
             Assert.Equal("进入房间失败", dialogText());
             Assert.Equal("RoomChoose", Application.loadedLevelName);
+
+            UICamera.Tap(find("Dialog/Button_ok"));
+            Assert.True(runUntil(() => dialogText() == null));
+            UICamera.Tap(find("server_item2"));
+            Assert.True(runUntil(() => dialogText() == "进入房间失败"));
         }
 
         private static string label(string path)

@@ -154,6 +154,7 @@ namespace Eldeto.Tests
             UICamera.Tap(find(pack + "/use"));
             tapOk("确定要使用“出牌闪光”道具吗？");
             Assert.True(runUntil(() => dialogText() == "道具使用成功!"), dialogText());
+            Assert.True(runUntil(() => label(pack + "/num") == "2"), label(pack + "/num"));
             Assert.Equal(2, server.Accounts.ByName("test").Props[0].Num);
         }
     }

@@ -31,6 +31,19 @@ namespace Eldeto.Tests
         }
 
         [Fact]
+        public void AfterChangingAccountTheTypedAccountLogsIn()
+        {
+            clickQQLogin("alice");
+            Assert.True(runUntil(() => Application.loadedLevelName == "RoomChoose"), "scene " + Application.loadedLevelName);
+
+            find("RoomChoose/ChangeUID").SendMessage("OnClickChangeUID");
+            Assert.True(runUntil(() => Application.loadedLevelName == "Start"));
+            frames(2);
+            loginToHall();
+            Assert.Equal("test", SelfUserInfo.Username);
+        }
+
+        [Fact]
         public void CancelledSignInGoesBackToStartAndTheOwnLoginStillWorks()
         {
             GameObject start = find("JavLogo");
