@@ -882,17 +882,12 @@ namespace Eldeto.Common
 
             var.FailInfo = string.Format("快速注册失败!{0}（连接服务器出错或通信超时）", Environment.NewLine);
 
-            //应答在注册消息那一条命令里, 不在连接命令里; 任务失败时可能没有应答
-            foreach (MsgCmdItem item in taskResult)
-            {
-                if (item.msgRecvAry.Count == 0 || !(item.msgRecvAry[0] is WRServer_Register_TGIDFast_Res))
-                    continue;
-                WRServer_Register_TGIDFast_Res msg = (WRServer_Register_TGIDFast_Res)item.msgRecvAry[0];
+            MsgCmdItem item = taskResult.ToArray()[taskResult.Count - 1];
+            WRServer_Register_TGIDFast_Res msg = (WRServer_Register_TGIDFast_Res)item.msgRecvAry[0];
             var.LoginName = msg.LoginName;
             var.NickName = msg.NickName;
             var.FailInfo = msg.FailInfo;
             var.Sex = msg.Sex;
-            }
 
             fastRegResult.ResData = VarFastReg.Clone(var);
             HandleUiMessages(1, 4, fastRegResult);

@@ -101,6 +101,16 @@ namespace Eldeto.Common
         {
             writeValue(v);
         }
+
+        /// <summary>
+        /// 写出数组的前n个元素(0为全部); withLen时先写1字节的个数
+        /// </summary>
+        protected void packField(Array a, int n, bool withLen)
+        {
+            int count = n == 0 ? a.Length : Math.Min(n, a.Length);
+            if (withLen) writeValue((byte)count);
+            for (int i = 0; i < count; i++) writeValue(a.GetValue(i));
+        }
         #endregion
 
         #region 读

@@ -224,7 +224,7 @@ namespace Eldeto.Upgrade {
             for(int i = 0; i < UpgradeMsgs._CUpGrade_USER_BASENUMS; ++i) m_MyHandCards[i] = new Card();
         }
         protected override void packMsgBody() {
-            packField(m_MyHandCards);
+            packField(m_MyHandCards, UpgradeMsgs._CUpGrade_USER_BASENUMS, false);
             packField(m_GameState);
         }
         protected override void unpackMsgBody() {
@@ -264,7 +264,7 @@ namespace Eldeto.Upgrade {
             packField(m_bIsGameing);
             packField(m_byroundNums);
             packField(m_idb);
-            packField(m_ocTableCards);
+            packField(m_ocTableCards, 0, false);
             packField(m_iUpgradeScore);
             packField(m_roomScores);
         }
@@ -336,7 +336,7 @@ namespace Eldeto.Upgrade {
         });
         }
         protected override void packMsgBody() {
-            packField(_m_ocTableCards);
+            packField(_m_ocTableCards, 0, false);
             packField(m_byUser);
             packField(m_GameState);
             packField(m_byNewCardTurn);
@@ -473,9 +473,9 @@ namespace Eldeto.Upgrade {
         protected override void packMsgBody() {
             packField(m_GameDataType);
             packField(m_Rule);
-            packField(m_ocTableCards);
+            packField(m_ocTableCards,0,false);
             packField(m_MyHandCards);
-            packField(m_PlayedCards);
+            packField(m_PlayedCards,0,false);
             packField(m_ocScoreCards);
             packField(m_byCallChiefUser);
             packField(m_byCallChiefNum);
@@ -548,7 +548,7 @@ namespace Eldeto.Upgrade {
         protected override void packMsgBody() {
             packField(m_byRandUser);
             packField(m_ChiefColor);
-            packField(m_ocTableCards);
+            packField(m_ocTableCards, 0, false);
             packField(m_byBanker);
             packField(m_bHaveCard);
         }
