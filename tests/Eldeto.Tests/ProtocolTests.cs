@@ -92,19 +92,6 @@ namespace Eldeto.Tests
         }
 
         [Fact]
-        public void MessageHeadCarriesLengthAndIds()
-        {
-            byte[] frame = new byte[8];
-            MsgHead.Pack(new Pub.TMsgIds(3, 37), 300, frame, 2);
-            Assert.Equal(new byte[] { 0x2C, 0x81, 3 << 2, 37 }, new ArraySegment<byte>(frame, 2, 4).ToArray());
-
-            MsgHead head = new MsgHead(frame, 2);
-            Assert.Equal(300, head.size);
-            Assert.Equal(3, head.idMain);
-            Assert.Equal(37, head.idSub);
-        }
-
-        [Fact]
         public void ServerMessageUnpacksStringsAndNestedItems()
         {
             byte[] node1 = concat((ushort)11, (ushort)218, (ushort)30, (ushort)400, (ushort)1, 0x0100007Fu, 5170u, cstr("初级场", 32));

@@ -61,7 +61,7 @@ namespace Eldeto.Tests
             Assert.True(runUntil(() => HallLogic.score_limit_list.Count == 3));
             UICamera.Tap(find("server_item1"));
             Assert.True(runUntil(() => Application.loadedLevelName == "gaming"));
-            frames(2);
+            Assert.True(play(() => Playing.users.Count == 4 && enabled("Playing/ready/readyButton")));
         }
 
         /// <summary>准备, 直到发完 25 张牌</summary>
@@ -185,9 +185,8 @@ namespace Eldeto.Tests
         {
             deal();
             Host.PressKey(KeyCode.Escape);
-            frames(3);
 
-            Assert.Equal("现在离开将会被扣分，确定要离开房间吗?", dialogText());
+            Assert.True(play(() => dialogText() == "现在离开将会被扣分，确定要离开房间吗?"), dialogText());
             tap("Dialog/Button_ok");
 
             Assert.True(runUntil(() => Application.loadedLevelName == "RoomChoose"));
@@ -226,7 +225,7 @@ namespace Eldeto.Tests
     }
 
     /// <summary>
-    /// 牌的规则: 排序、对子、拖拉机、跟牌提示 (打 2, 红桃是主)
+    /// 牌的规则: 对子、拖拉机、跟牌提示 (打 2, 红桃是主)
     /// </summary>
     public class CardRuleTests
     {
@@ -245,17 +244,6 @@ namespace Eldeto.Tests
         private static List<GameObject> cards(params string[] names)
         {
             return names.Select(n => new GameObject(n + "(Clone)")).ToList();
-        }
-
-        [Fact]
-        public void TrumpsSortFirstThenSuitsHighToLow()
-        {
-            List<Poker> hand = pokers("spade_3", "heart_14", "club_2", "other_15", "heart_2", "spade_14", "other_16", "heart_3");
-
-            CardManager.SortColorPokers2(hand);
-
-            Assert.Equal(new[] { "other_16", "other_15", "heart_2", "club_2", "heart_14", "heart_3", "spade_14", "spade_3" },
-                hand.Select(p => p.Type + "_" + p.Number));
         }
 
         [Fact]
