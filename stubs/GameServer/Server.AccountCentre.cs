@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the account centre: modify info, password status, bind phone, change logo (survey/account.md J6-J10).
+// Stand-in for the game's servers: the account centre: modify info, password status, bind phone, change logo.
 // The check code of a phone binding is "sent" by printing it on the console.
 using System;
 

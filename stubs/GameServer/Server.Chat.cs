@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the game table: chat lines, faces and the player card (survey/game.md §1.18-1.21).
+// Stand-in for the game's servers: the game table: chat lines, faces and the player card.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the hall: the values it asks for at its start and entering a room (survey/net.md §3.3 C, D).
+// Stand-in for the game's servers: the hall: the values it asks for at its start and entering a room.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: rewards, tasks and coin updates (survey/shop.md J8-J11).
+// Stand-in for the game's servers: rewards, tasks and coin updates.
 // An account's coins are its score (what the hall shows); the ids and layouts are those of the client's own classes.
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the shop, the mall, VIP and props (survey/shop.md): config versions, the shop's lists,
+// Stand-in for the game's servers: the shop, the mall, VIP and props: config versions, the shop's lists,
 // buying with gems (gold ingots), the real-goods stock, the VIP config, the user's props and using one.
 using System;
 using System.Collections.Generic;

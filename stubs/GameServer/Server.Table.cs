@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the game table: ready, the hand of Upgrade, trust, changing table and coming back (survey/game.md §6).
+// Stand-in for the game's servers: the game table: ready, the hand of Upgrade, trust, changing table and coming back.
 using System;
 using System.Collections.Generic;
 

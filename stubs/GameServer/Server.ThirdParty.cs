@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the third-party login (survey/net.md §3.3 B). The platform account is the
+// Stand-in for the game's servers: the third-party login. The platform account is the
 // special input that the phone's sign-in answered with; its first sign-in creates a game account named after it,
 // later ones log in to that account. The platform account ELDETO_PLATFORM_REFUSED names is refused.
 // Binding a local account (the request's id and psw) is not stood in for.

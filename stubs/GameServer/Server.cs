@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: one dispatcher that answers as the center server, the proxy/hall
-// server and the registration server of the client's login conversation (shared/survey/net.md §3).
+// server and the registration server of the client's login conversation.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: one table of four seats and its hands of Upgrade (survey/game.md §6). The player
+// Stand-in for the game's servers: one table of four seats and its hands of Upgrade. The player
 // sits with three seats the stand-in plays itself (legal plays, nothing clever); it deals two decks, takes calls, the
 // bury and the plays, judges each trick and scores the hand. Game messages are idMain 25 (UpgradeMsgs), seats 0-based.
 using System;

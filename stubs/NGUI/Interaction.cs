@@ -18,8 +18,6 @@ public class EventDelegate
     public EventDelegate(Callback call) { mCallback = call; }
     public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
-    public bool isValid { get { return mCallback != null || (target != null && !string.IsNullOrEmpty(methodName)); } }
-
     /// <summary>Calls the delegate, or the target's method of that name (an IEnumerator one runs as a coroutine).</summary>
     public bool Execute()
     {
@@ -50,8 +48,6 @@ public class EventDelegate
             if (d.oneShot) list.Remove(d);
         }
     }
-
-    public static bool IsValid(List<EventDelegate> list) { return list != null && list.Exists(d => d != null && d.isValid); }
 
     public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
     public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
@@ -160,11 +156,8 @@ public class UIInput : MonoBehaviour
     public UILabel label;
     public InputType inputType = InputType.Standard;
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    public List<EventDelegate> onSubmit = new List<EventDelegate>();
     string mValue = "";
     string mDefault;
-
-    public string defaultText { get { return mDefault ?? ""; } set { mDefault = value; UpdateLabel(); } }
 
     /// <summary>Setting a new value updates the label and fires onChange (with current = this).</summary>
     public string value
@@ -184,27 +177,12 @@ public class UIInput : MonoBehaviour
     }
     [Obsolete("Use UIInput.value instead")] public string text { get { return value; } set { this.value = value; } }
 
-    public bool isSelected
-    {
-        get { return UICamera.selectedObject == gameObject; }
-        set { if (value) UICamera.selectedObject = gameObject; else if (isSelected) UICamera.selectedObject = null; }
-    }
-
-    /// <summary>Fires onSubmit, as the Return key does on a selected input.</summary>
-    public void Submit()
-    {
-        UIInput prev = current;
-        current = this;
-        EventDelegate.Execute(onSubmit);
-        current = prev;
-    }
-
     void Awake() { if (mDefault == null && label != null) mDefault = label.text; }
 
     void UpdateLabel()
     {
         if (label == null) return;
-        if (mValue.Length == 0) label.text = defaultText;
+        if (mValue.Length == 0) label.text = mDefault ?? "";
         else label.text = inputType == InputType.Password ? new string('*', mValue.Length) : mValue;
     }
 }
@@ -234,11 +212,8 @@ public class UIPopupList : MonoBehaviour
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
-    public delegate void BoolDelegate(GameObject go, bool state);
 
     public VoidDelegate onClick;
-    public BoolDelegate onPress;
-    public BoolDelegate onSelect;
 
     public static UIEventListener Get(GameObject go)
     {
@@ -247,27 +222,18 @@ public class UIEventListener : MonoBehaviour
     }
 
     void OnClick() { if (onClick != null) onClick(gameObject); }
-    void OnPress(bool pressed) { if (onPress != null) onPress(gameObject, pressed); }
-    void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
 }
 
 /// <summary>Sends functionName to target (or its own object), passing the button's GameObject, when tapped.</summary>
 public class UIButtonMessage : MonoBehaviour
 {
-    public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
     public GameObject target { get; set; }
     public string functionName;
-    public Trigger trigger = Trigger.OnClick;
-    public bool includeChildren;
 
-    void OnClick() { if (enabled && trigger == Trigger.OnClick) Send(); }
-    void OnPress(bool pressed) { if (enabled && ((pressed && trigger == Trigger.OnPress) || (!pressed && trigger == Trigger.OnRelease))) Send(); }
-
-    void Send()
+    void OnClick()
     {
-        if (string.IsNullOrEmpty(functionName)) return;
+        if (!enabled || string.IsNullOrEmpty(functionName)) return;
         GameObject t = target != null ? target : gameObject;
-        if (includeChildren) t.BroadcastMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-        else t.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+        t.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }

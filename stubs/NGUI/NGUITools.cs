@@ -26,10 +26,7 @@ public static class NGUITools
     {
         var go = new GameObject();
         if (parent != null)
-        {
             go.transform.parent = parent.transform;
-            go.layer = parent.layer;
-        }
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
         return go;
@@ -84,7 +81,6 @@ public static class NGUITools
         return null;
     }
 
-    public static GameObject GetRoot(GameObject go) { return go == null ? null : go.transform.root.gameObject; }
 }
 
 public static class NGUIText

@@ -19,8 +19,6 @@ public abstract class UITweener : MonoBehaviour
     float mFactor, mDirection = 1f, mStartAt;
     bool mStarted;
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); Sample(mFactor, false); } }
-
     void Update()
     {
         if (!mStarted) { mStarted = true; mStartAt = Time.time + delay; }
@@ -56,14 +54,6 @@ public abstract class UITweener : MonoBehaviour
         if (!forward && mFactor <= 0f) mFactor = 1f;
         mStarted = false;
         enabled = true;
-    }
-    public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
-    public void ResetToBeginning()
-    {
-        mStarted = false;
-        mFactor = mDirection < 0f ? 1f : 0f;
-        Sample(mFactor, false);
     }
 
     /// <summary>The object's tween of type T (added when missing), restarted with the given duration.</summary>
@@ -117,55 +107,6 @@ public class TweenScale : UITweener
     {
         TweenScale t = Begin(go, duration);
         t.to = scale;
-        return t;
-    }
-}
-
-public class TweenAlpha : UITweener
-{
-    public float from = 1f, to = 1f;
-    protected override void OnUpdate(float f, bool isFinished)
-    {
-        float a = from + (to - from) * f;
-        foreach (UIWidget w in GetComponents<UIWidget>()) w.alpha = a;
-        foreach (UIPanel p in GetComponents<UIPanel>()) p.alpha = a;
-    }
-    public static TweenAlpha Begin(GameObject go, float duration, float alpha)
-    {
-        TweenAlpha t = Begin<TweenAlpha>(go, duration);
-        UIWidget[] w = go.GetComponents<UIWidget>();
-        t.from = w.Length > 0 ? w[0].alpha : 1f;
-        t.to = alpha;
-        return t;
-    }
-}
-
-public class TweenColor : UITweener
-{
-    public Color from = Color.white, to = Color.white;
-    protected override void OnUpdate(float f, bool isFinished)
-    {
-        foreach (UIWidget w in GetComponents<UIWidget>()) w.color = Color.Lerp(from, to, f);
-    }
-    public static TweenColor Begin(GameObject go, float duration, Color color)
-    {
-        TweenColor t = Begin<TweenColor>(go, duration);
-        UIWidget[] w = go.GetComponents<UIWidget>();
-        t.from = w.Length > 0 ? w[0].color : Color.white;
-        t.to = color;
-        return t;
-    }
-}
-
-public class TweenRotation : UITweener
-{
-    public Vector3 from, to;
-    protected override void OnUpdate(float f, bool isFinished) { transform.localRotation = Quaternion.Euler(from + (to - from) * f); }
-    public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
-    {
-        TweenRotation t = Begin<TweenRotation>(go, duration);
-        t.from = go.transform.localEulerAngles;
-        t.to = rot.eulerAngles;
         return t;
     }
 }

@@ -7,9 +7,6 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public Vector2 delta;
-        public GameObject current;
-        public GameObject pressed;
     }
 
     static readonly List<UICamera> cameras = new List<UICamera>();
@@ -17,7 +14,6 @@ public class UICamera : MonoBehaviour
 
     public static MouseOrTouch currentTouch;
     public static Camera currentCamera;
-    public static GameObject hoveredObject;
 
     /// <summary>The camera of the first UICamera; a scene always has one, so an empty scene is given "UI Root/Camera".</summary>
     public static Camera mainCamera
@@ -56,8 +52,7 @@ public class UICamera : MonoBehaviour
         foreach (UIButton b in go.GetComponents<UIButton>()) if (!b.isEnabled) return false;
         foreach (UIImageButton b in go.GetComponents<UIImageButton>()) if (!b.isEnabled) return false;
         currentCamera = mainCamera;
-        currentTouch = new MouseOrTouch { pos = go.transform.position, current = go, pressed = go };
-        hoveredObject = go;
+        currentTouch = new MouseOrTouch { pos = go.transform.position };
         selectedObject = go;
         go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);

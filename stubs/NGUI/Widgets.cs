@@ -110,21 +110,4 @@ public class UIScrollBar : MonoBehaviour
     public float value { get; set; }
 }
 
-public class UIGrid : MonoBehaviour
-{
-    public bool repositionNow;
-    public void Reposition() { repositionNow = false; }
-}
-
-public class UITable : MonoBehaviour
-{
-    public bool repositionNow;
-    public void Reposition() { repositionNow = false; }
-}
-
-public class UIScrollView : MonoBehaviour
-{
-    public void ResetPosition() { }
-}
-
 public class UISpriteAnimation : MonoBehaviour { }

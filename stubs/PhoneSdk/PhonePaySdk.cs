@@ -1,6 +1,6 @@
 // Stand-in for the phone's payment SDKs (the Android billing plug-in, iOS in-app purchase) behind the game's
-// MallAndroidHelper/MallIOSHelper. It takes no money: every payment answers unpaid (state 0) unless a test's own
-// call to SetAnswer sets the answer. Answers are "state|msg" strings, as the plug-in's are.
+// MallAndroidHelper/MallIOSHelper. It takes no money: every payment answers unpaid (state 0), as a "state|msg"
+// string, as the plug-in's answers are.
 using System;
 using UnityEngine;
 
@@ -13,18 +13,8 @@ namespace PhoneSdk
         /// </summary>
         public const string PAY_TYPE = "alipay";
 
-        static int mState = 0;
-        static string mMsg = "未支付";
+        const string UNPAID = "0|未支付";
         static Action<string> mIAPListener;
-
-        /// <summary>
-        /// 只供测试调用: 设定此后每次支付的回答
-        /// </summary>
-        public static void SetAnswer(int state, string msg)
-        {
-            mState = state;
-            mMsg = msg;
-        }
 
         public static string GetPayType()
         {
@@ -39,7 +29,7 @@ namespace PhoneSdk
             Debug.Log("PhonePaySdk.Pay: " + order);
             if (callback != null)
             {
-                callback.SendMessage(method, Answer(), SendMessageOptions.DontRequireReceiver);
+                callback.SendMessage(method, UNPAID, SendMessageOptions.DontRequireReceiver);
             }
         }
 
@@ -59,13 +49,8 @@ namespace PhoneSdk
             Debug.Log("PhonePaySdk.PayIAP: " + order);
             if (mIAPListener != null)
             {
-                mIAPListener(Answer());
+                mIAPListener(UNPAID);
             }
-        }
-
-        static string Answer()
-        {
-            return mState + "|" + mMsg;
         }
     }
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
@@ -40,10 +38,9 @@ namespace UnityEngine
 
         internal bool Holds(IEnumerator routine) { return stack.Contains(routine); }
 
-        internal bool Ready(bool endOfFrame)
+        internal bool Ready()
         {
-            if (waitingOn is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame || Time.frameCount <= yieldFrame) return false;
+            if (Time.frameCount <= yieldFrame) return false;
             switch (waitingOn)
             {
                 case null: return true;

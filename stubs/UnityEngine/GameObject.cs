@@ -31,7 +31,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public Transform transform { get { return tr; } }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
         public bool activeSelf { get { return activeSelfFlag; } }
         public bool activeInHierarchy
@@ -166,16 +165,6 @@ namespace UnityEngine
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("BroadcastMessage " + methodName + " has no receiver! (" + Host.PathOf(this) + ")");
         }
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            for (Transform t = tr; t != null; t = t.parent) any |= Messages.Send(t.go, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver! (" + Host.PathOf(this) + ")");
-        }
 
         // ---- finding -------------------------------------------------------------------------
         /// <summary>Active object by name or path; an inactive one if only that exists; else a placeholder.</summary>
@@ -191,7 +180,6 @@ namespace UnityEngine
             }
             return inactive ?? Host.Placeholder(name.TrimStart('/'));
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return Host.AllObjects(false).FirstOrDefault(g => g.tag == tag);

@@ -37,7 +37,6 @@ namespace UnityEngine
         /// <summary>True once Application.Quit was called.</summary>
         public static bool QuitRequested { get { return Application.quitting; } }
 
-        internal static float RealTime { get { return (float)clock.Elapsed.TotalSeconds; } }
 
         // ---- the frame -----------------------------------------------------------------------
         /// <summary>Runs one frame; delta time is the real time since the previous frame.</summary>
@@ -63,10 +62,9 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in list)
                 if (mb.started && Live(mb)) Messages.CallLifecycle(mb, "Update");
             RunInvokes();
-            RunCoroutines(false);
+            RunCoroutines();
             foreach (MonoBehaviour mb in list)
                 if (mb.started && Live(mb)) Messages.CallLifecycle(mb, "LateUpdate");
-            RunCoroutines(true);
             RunDestroys();
             if (pendingLevel != null)
             {
@@ -372,14 +370,14 @@ namespace UnityEngine
                 if (!c.done && ReferenceEquals(c.owner, owner) && which(c)) c.done = true;
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             if (coroutines.Count == 0) return;
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.done) continue;
                 if (c.owner.destroyed || !c.owner.go.activeInHierarchy) { c.done = true; continue; }
-                if (c.Ready(endOfFrame)) c.Step();
+                if (c.Ready()) c.Step();
             }
             coroutines.RemoveAll(c => c.done);
         }

@@ -26,7 +26,6 @@ namespace UnityEngine
         internal static void Reset() { lock (queued) queued.Clear(); down.Clear(); up.Clear(); }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
     }
 

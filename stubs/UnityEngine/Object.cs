@@ -90,12 +90,11 @@ namespace UnityEngine
             var go = new GameObject(src.name, false);
             go.activeSelfFlag = src.activeSelfFlag;
             go.tag = src.tag;
-            go.layer = src.layer;
             go.placeholder = src.placeholder;
             map[src] = go;
             Transform t = go.transform;
             Transform st = src.transform;
-            t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
+            t.localPosition = st.localPosition; t.localScale = st.localScale;
             map[st] = t;
             if (parent != null) t.SetParentRaw(parent);
             foreach (Component c in src.components)

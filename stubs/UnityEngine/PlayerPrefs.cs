@@ -83,16 +83,6 @@ namespace UnityEngine
         }
         public static void SetInt(string key, int value) { Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture)); }
 
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            string v = Get(key);
-            return v != null && v.StartsWith("f:") && float.TryParse(v.Substring(2), NumberStyles.Float, CultureInfo.InvariantCulture, out float r) ? r : defaultValue;
-        }
-        public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture)); }
-
-        public static bool HasKey(string key) { return Get(key) != null; }
         public static void DeleteKey(string key) { Set(key, null); }
-        public static void DeleteAll() { lock (gate) { Values.Clear(); Save(); } }
     }
 }
