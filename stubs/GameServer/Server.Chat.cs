@@ -1,6 +1,4 @@
 // Stand-in for the game's servers: the game table: chat lines, faces and the player card.
-using System;
-using System.Collections.Generic;
 
 namespace GameServer
 {

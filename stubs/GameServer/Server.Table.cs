@@ -23,7 +23,7 @@ namespace GameServer
         /// <summary>A new table in the room with the session's player at the first station and the stand-in's three.</summary>
         public Table SeatAt(Session s, Room room, byte id)
         {
-            Table t = new Table(this, room, id, DealSeed, TablePace);
+            Table t = new Table(this, room, id);
             t.Seats[0].Session = s;
             t.Seats[0].Account = s.Account;
             leaveTable(s.Account);

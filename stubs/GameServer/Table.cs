@@ -47,13 +47,13 @@ namespace GameServer
         private List<int>[] m_trick = new List<int>[4], m_lastTrick = new List<int>[4];
         private int m_leader, m_turn, m_max, m_plays, m_points;
 
-        public Table(Server server, Room room, byte id, int? seed, double pace)
+        public Table(Server server, Room room, byte id)
         {
             m_server = server;
             Room = room;
             Id = id;
-            m_random = seed.HasValue ? new Random(seed.Value) : new Random();
-            m_pace = pace;
+            m_random = server.DealSeed.HasValue ? new Random(server.DealSeed.Value) : new Random();
+            m_pace = server.TablePace;
             for (int i = 0; i < 4; i++)
                 Seats[i] = new Seat();
         }
@@ -325,6 +325,9 @@ namespace GameServer
             }
             m_levels[winners] = Math.Min(Cards.Ace, m_levels[winners] + up);
             int result = Math.Max(1, up);   // each seat's share: the levels won, and at least 1 for the side that won
+            int[] shares = new int[8];
+            for (int i = 0; i < 4; i++)
+                shares[i] = i % 2 == winners ? result : -result;
             m_rounds++;
             m_state = GsRoundClearing;
             // CUpGrade_MY_PlayCardEnd{BITCards[4] (the last trick), m_GameState, m_NewFirstPlayer, m_NewMaxPlayer}
@@ -341,16 +344,16 @@ namespace GameServer
                 w.Write(m_levels[nextBanker % 2]); w.Write(Cards.Joker); w.Write(m_levels[1 - nextBanker % 2]); w.Write((byte)nextBanker);
                 w.Write((short)m_points); w.Write((short)dig); w.Write((byte)0); w.Write((byte)m_rounds); w.Write(serial);
                 w.Write(cardBytes(m_bottom, BottomSize));
-                for (int i = 0; i < 8; i++) w.Write(i < 4 ? (i % 2 == winners ? result : -result) : 0);
+                foreach (int share in shares) w.Write(share);
                 // ROOM_ScoreMoney{UserNum, roomStations[8], _res[3], iScore[8], iMoney[8], zsUseProp[8], iTax, iBonus, IsRecalcuted, iMaxTotalMoney}
                 w.Write((byte)4); w.Write(new byte[] { 1, 2, 3, 4, 0, 0, 0, 0 }); w.WriteZeros(3);
-                for (int i = 0; i < 8; i++) w.Write(i < 4 ? (i % 2 == winners ? result : -result) : 0);
+                foreach (int share in shares) w.Write(share);
                 w.WriteZeros(32 + 8 + 16);
             }));
             for (int i = 0; i < 4; i++)
                 if (Seats[i].Account != null)
                 {
-                    m_server.HandPlayed(Seats[i].Account, i % 2 == winners ? result : -result);
+                    m_server.HandPlayed(Seats[i].Account, shares[i]);
                     send(Seats[i].Session, 3, 80, Server.Coins(Seats[i].Account));
                 }
             m_banker = nextBanker;
