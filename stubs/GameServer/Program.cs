@@ -8,7 +8,7 @@ namespace GameServer
 {
     public static class Program
     {
-        private const string Usage = "usage: GameServer [--port N] [--until-stdin-closes]   (env ELDETO_SERVER_PORT, ELDETO_HTTP_PORT, ELDETO_TEST_USER, ELDETO_TEST_PASSWORD, ELDETO_LOG=1)";
+        private const string Usage = "usage: GameServer [--port N] [--until-stdin-closes]   (env ELDETO_SERVER_PORT, ELDETO_HTTP_PORT, ELDETO_TEST_USER, ELDETO_TEST_PASSWORD, ELDETO_TEST_SCORE, ELDETO_LOG=1)";
 
         public static int Main(string[] args)
         {
