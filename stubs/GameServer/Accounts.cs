@@ -28,8 +28,9 @@ namespace GameServer
     }
 
     /// <summary>
-    /// The accounts: the test account (ELDETO_TEST_USER / ELDETO_TEST_PASSWORD, default test / 123456,
-    /// its coins ELDETO_TEST_SCORE, default 2000) plus those created by registration. Login names are compared without regard to case.
+    /// The accounts: the test account (ELDETO_TEST_USER / ELDETO_TEST_PASSWORD, default test / 123456, its coins
+    /// ELDETO_TEST_SCORE, default an account's own) plus those created by registration. Login names are compared
+    /// without regard to case.
     /// </summary>
     public class Accounts
     {
@@ -42,7 +43,8 @@ namespace GameServer
 
         public Accounts()
         {
-            Add(Env("ELDETO_TEST_USER", "test"), TestNickName, Env("ELDETO_TEST_PASSWORD", "123456")).Score = int.Parse(Env("ELDETO_TEST_SCORE", "2000"));
+            Account test = Add(Env("ELDETO_TEST_USER", "test"), TestNickName, Env("ELDETO_TEST_PASSWORD", "123456"));
+            test.Score = int.Parse(Env("ELDETO_TEST_SCORE", test.Score.ToString()));
         }
 
         private static string Env(string name, string dflt)
