@@ -112,7 +112,7 @@ namespace Eldeto.Common
 
         public override string ToString()
         {
-            return string.Format("{0}: psw={1}, tgid={2}", base.ToString(), this.Password, this.TGID);
+            return string.Format("{0}: psw=***, tgid={1}", base.ToString(), this.TGID);
         }
     }
 

@@ -618,7 +618,7 @@ namespace Eldeto.Common
                base.ToString(), 
                wLoginType, 
                wThirdPartyType, 
-               Password, 
+               "***", 
                Name, 
                BindCode, 
                MachineNumber, 
