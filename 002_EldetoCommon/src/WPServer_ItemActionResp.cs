@@ -46,7 +46,7 @@ namespace Eldeto.Common
     }
     public bool Success
     {
-      get { return !(iResult == 0); }
+      get { return iResult == 0; }
     }
 
     public override string ToString()

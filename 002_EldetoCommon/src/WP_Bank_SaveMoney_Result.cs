@@ -17,6 +17,7 @@ namespace Eldeto.Common
       // 0级包头已经打入，无需再操作
 
       // 数据段
+      unpackField(ref iSaveValue);
       unpackField(ref byResult);
     }
 
