@@ -4,7 +4,7 @@ using Eldeto.Common;
 namespace Eldeto.Common {
     [Serializable]
     public class MatchSvr_AwardRoom_PickUp_bag : BasePacker {
-        public const int _SIZE = 300;
+        public const int _SIZE = 4 + 8 + 4 + 16 + 32 + 256; // 320
 
         public uint dwUserID;
         public long awardID;
@@ -41,15 +41,15 @@ namespace Eldeto.Common {
 
                 public string PhoneNum {
                     get { return Utils.Utf8BytesToUtf8String(phoneNum); }
-                    set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(phoneNum, 0); }
+                    set { byte[] b = Utils.Utf8StringToUtf8Bytes(value); Array.Copy(b, phoneNum, Math.Min(b.Length, phoneNum.Length - 1)); }
                 }
                 public string Name {
                     get { return Utils.Utf8BytesToUtf8String(name); }
-                    set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(name, 0); }
+                    set { byte[] b = Utils.Utf8StringToUtf8Bytes(value); Array.Copy(b, name, Math.Min(b.Length, name.Length - 1)); }
                 }
                 public string Address {
                     get { return Utils.Utf8BytesToUtf8String(address); }
-                    set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(address, 0); }
+                    set { byte[] b = Utils.Utf8StringToUtf8Bytes(value); Array.Copy(b, address, Math.Min(b.Length, address.Length - 1)); }
                 }
     }
 

@@ -217,7 +217,8 @@ namespace Eldeto.Common
             }
             set
             {
-                Utils.Utf8StringToUtf8Bytes(value).CopyTo(this.carrier, 0);
+                byte[] b = Utils.Utf8StringToUtf8Bytes(value);
+                Array.Copy(b, this.carrier, Math.Min(b.Length, this.carrier.Length - 1));
             }
         }
         public string Userinfo
@@ -228,7 +229,8 @@ namespace Eldeto.Common
             }
             set
             {
-                Utils.Utf8StringToUtf8Bytes(value).CopyTo(this.userinfo, 0);
+                byte[] b = Utils.Utf8StringToUtf8Bytes(value);
+                Array.Copy(b, this.userinfo, Math.Min(b.Length, this.userinfo.Length - 1));
             }
         }
         protected override void packMsgBody()

@@ -24,7 +24,8 @@ namespace Eldeto.Common
 			}
 			set
 			{
-				Utils.Utf8StringToUtf8Bytes(value).CopyTo(this.strData, 0);
+				byte[] b = Utils.Utf8StringToUtf8Bytes(value);
+				Array.Copy(b, this.strData, Math.Min(b.Length, this.strData.Length - 1));
 			}
 		}
 

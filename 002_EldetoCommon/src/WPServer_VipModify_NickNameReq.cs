@@ -17,7 +17,7 @@ namespace Eldeto.Common
         public string NickName
         {
             get { return Utils.Utf8BytesToUtf8String(strNickName); }
-            set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(strNickName, 0); }
+            set { byte[] b = Utils.Utf8StringToUtf8Bytes(value); Array.Copy(b, strNickName, Math.Min(b.Length, strNickName.Length - 1)); }
         }
 
         public WPServer_VipModify_NickNameReq(uint userId, string nickName, int opt = 0)

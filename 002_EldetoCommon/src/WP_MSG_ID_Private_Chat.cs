@@ -16,7 +16,7 @@ namespace Eldeto.Common
 		public byte b;
 
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
-		public byte[] strData;
+		public byte[] strData = new byte[256];
 
 		public string ChatString
 		{
@@ -26,7 +26,7 @@ namespace Eldeto.Common
 			}
 			set
 			{
-				Utils.Utf8StringToGBKBytes(value, 0).CopyTo(this.strData, 0);
+				Utils.Utf8StringToGBKBytes(value, this.strData.Length - 1).CopyTo(this.strData, 0);
 			}
 		}
 	}
