@@ -13,7 +13,7 @@ namespace Eldeto.Common
             {
                 char chrVal = (char)strCryptThis[i];
                 string g_strTemp = chrVal.ToString();
-                string g_strKey = g_Key[i].ToString();
+                string g_strKey = g_Key[i % g_Key.Length].ToString();
                 strReturnVal += EnCharCrypt(g_strTemp, g_strKey);
             }
             return strReturnVal;
@@ -27,7 +27,7 @@ namespace Eldeto.Common
                 char chrVal = (char)strCryptThis[i * 2];
                 string g_strTemp = chrVal.ToString();
                 g_strTemp += strCryptThis[i * 2 + 1].ToString();
-                string g_strKey = g_Key[i].ToString();
+                string g_strKey = g_Key[i % g_Key.Length].ToString();
                 strReturnVal += DeCharCrypt(g_strTemp, g_strKey);
             }
             return strReturnVal;
@@ -51,7 +51,7 @@ namespace Eldeto.Common
             int nValue = char1 + char2;
             int nb = nValue % 16;
             int na = (nValue - nb) / 16;
-            strReturnValue = XtoStr(nb).ToString() + XtoStr(na).ToString();
+            strReturnValue = XtoStr(nb).ToString() + XtoStr(na % 16).ToString();
             return strReturnValue;
         }
 
