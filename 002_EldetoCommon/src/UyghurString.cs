@@ -92,7 +92,7 @@ namespace Eldeto.Common
 			new UyghurLetterEncoding(0x06CB, 0xFBDE, 0xFBDE, 0xFBDF, 0xFBDF, BEGTYPE.INBEG),
 			new UyghurLetterEncoding(0x0649, 0xFEEF, 0xFBE8, 0xFBE9, 0xFEF0, BEGTYPE.NOBEG),
 			new UyghurLetterEncoding(0x064A, 0xFEF1, 0xFEF3, 0xFEF4, 0xFEF2, BEGTYPE.NOBEG),
-			new UyghurLetterEncoding(0x0626, 0xFE8B, 0xFE8B, 0xFE8C, 0xFB8C, BEGTYPE.NOBEG),
+			new UyghurLetterEncoding(0x0626, 0xFE8B, 0xFE8B, 0xFE8C, 0xFE8A, BEGTYPE.NOBEG),
 			new UyghurLetterEncoding(0x06C6, 0xFBD9, 0xFBD9, 0xFBDA, 0xFBDA, BEGTYPE.INBEG),
 			new UyghurLetterEncoding(0x06C8, 0xFBDB, 0xFBDB, 0xFBDC, 0xFBDC, BEGTYPE.INBEG),
 			new UyghurLetterEncoding(0x06D0, 0xFBE4, 0xFBE6, 0xFBE7, 0xFBE5, BEGTYPE.NOBEG)
@@ -358,11 +358,7 @@ namespace Eldeto.Common
 				{
 					_offsetTmp = 0;
 				}
-				else
-				{
-					_offsetTmp++;
-				}
-				strBuilder.Insert(index + _offsetTmp, symbol);
+				strBuilder.Insert(index + _offsetTmp++, symbol);
 				_newLine = false;
 			}
 			
