@@ -146,6 +146,46 @@ namespace Eldeto.Tests
         }
 
         [Fact]
+        public void ResultMessagesReadTheirFields()
+        {
+            WPServer_ItemActionResp bought = (WPServer_ItemActionResp)Utils.BytesToStruct(concat(0, 5, 1, 1001, 0), typeof(WPServer_ItemActionResp));
+            Assert.True(bought.Success);
+            WPServer_ItemActionResp poor = (WPServer_ItemActionResp)Utils.BytesToStruct(concat(0, 5, 1, 1001, 1), typeof(WPServer_ItemActionResp));
+            Assert.False(poor.Success);
+
+            WP_Bank_SaveMoney_Result saved = (WP_Bank_SaveMoney_Result)Utils.BytesToStruct(concat(300, (byte)0), typeof(WP_Bank_SaveMoney_Result));
+            Assert.Equal(300, saved.iSaveValue);
+            Assert.True(saved.Success);
+        }
+
+        [Fact]
+        public void RequestsPackTheirSizeAndCutLongTexts()
+        {
+            string longText = new string('好', 100);
+            WPServer_HALL_UserChat chat = new WPServer_HALL_UserChat(7, longText);
+            Assert.Equal(WPServer_HALL_UserChat._SIZE, Utils.StructToBytes(chat).Length);
+            Assert.Equal(new string('好', 85), chat.ChatString);
+            Assert.Equal(WPServer_UseItemReqWithStr._SIZE, Utils.StructToBytes(new WPServer_UseItemReqWithStr(3, longText)).Length);
+            WRServer_Register_Quickly reg = new WRServer_Register_Quickly("tg", "player1", "新玩家", "abc123", false, "", "欧阳娜娜");
+            Assert.Equal(WRServer_Register_Quickly._SIZE, Utils.StructToBytes(reg).Length);
+            MatchSvr_AwardRoom_PickUp_bag bag = new MatchSvr_AwardRoom_PickUp_bag(7, 1, 218, "13800000000", "张三", "北京");
+            Assert.Equal(MatchSvr_AwardRoom_PickUp_bag._SIZE, Utils.StructToBytes(bag).Length);
+
+            WP_MSG_ID_Private_Chat pm = new WP_MSG_ID_Private_Chat();
+            pm.ChatString = "你好";
+            Assert.Equal("你好", pm.ChatString);
+
+            Assert.DoesNotContain("secret", new WRServer_Register_TGIDFast("secret", "tg").ToString());
+        }
+
+        [Fact]
+        public void UyghurTextKeepsItsSpacesAroundDigits()
+        {
+            Assert.Equal("12 \uFEB2\uFE91", UyghurString.Fix("\u0628\u0633 12"));
+            Assert.Equal("\uFEB2\uFE91 12", UyghurString.Fix("12 \u0628\u0633"));
+        }
+
+        [Fact]
         public void DictsAnswersBothWays()
         {
             Pub.TMsgIds ids;
