@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 
@@ -32,17 +33,17 @@ namespace Eldeto.Common
         }
 
         /// <summary>
-        /// 取出一个应答, 没有时最多等timeoutMs毫秒; 超时或被Wake()唤醒时返回null
+        /// 取出一个应答, 没有时最多等timeoutMs毫秒; 超时, 被Wake()唤醒或stopped()为true时返回null
         /// </summary>
-        internal MsgAck Take(int timeoutMs)
+        internal MsgAck Take(int timeoutMs, Func<bool> stopped)
         {
             lock (m_queue)
             {
-                if (m_queue.Count == 0 && timeoutMs > 0)
+                if (m_queue.Count == 0 && timeoutMs > 0 && !stopped())
                 {
                     Monitor.Wait(m_queue, timeoutMs);
                 }
-                return m_queue.Count > 0 ? m_queue.Dequeue() : null;
+                return m_queue.Count > 0 && !stopped() ? m_queue.Dequeue() : null;
             }
         }
 

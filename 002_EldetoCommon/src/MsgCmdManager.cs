@@ -314,7 +314,7 @@ namespace Eldeto.Common
                     return false;
                 }
 
-                MsgAck ack = MsgAckQueue.Singleton.Take(left);
+                MsgAck ack = MsgAckQueue.Singleton.Take(left, () => t.stopped);
                 if (ack == null)
                 {
                     continue;
