@@ -155,7 +155,10 @@ namespace Eldeto.Common
                     // thread/mutex
                     lock (this)
                     {
-                        item = MsgItem.Clone(m_queue.Dequeue());
+                        lock (m_queue)
+                        {
+                            item = MsgItem.Clone(m_queue.Dequeue());
+                        }
                         if (item == null) continue;
                         try
                         {
@@ -201,7 +204,7 @@ namespace Eldeto.Common
             SyComPacker.Singleton.StopUnpacker();
 
             StopAllCoroutines();
-            m_queue.Clear();
+            ClearMsgQueue();
         }
         private void OnApplicationQuit()
         {
@@ -210,7 +213,10 @@ namespace Eldeto.Common
 
         public static void ClearMsgQueue()
         {
-            m_queue.Clear();
+            lock (m_queue)
+            {
+                m_queue.Clear();
+            }
         }
 
         #endregion
