@@ -38,6 +38,7 @@ namespace Eldeto.Common
         {
             m_msgIds = msgIds;
             m_timeout = timeout;
+            m_cntChecked = 0;
             int len = ackMsgIdsAry.Length < 4 ? ackMsgIdsAry.Length : 4;
             m_ackMsgIdsAry = new Pub.TMsgIds[len];
             Array.Copy(ackMsgIdsAry, m_ackMsgIdsAry, len);
