@@ -509,7 +509,7 @@ namespace Eldeto.Common
             get { return (eMatchRequest)this.reqType;}
         }
         public bool Success { get { return this.result==0;} }
-        public eResult Result { get { return (eResult)this.result;} }
+        public eResult Result { get { return (eResult)(sbyte)this.result;} }
         public string FailInfo { get { return Utils.Utf8BytesToUtf8String(this.strfail);} }
         public bool FeeReturned { get{return this.Success? this.strfail[0]=='1' : false; } }
 
