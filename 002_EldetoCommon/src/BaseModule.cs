@@ -432,6 +432,7 @@ namespace Eldeto.Common
             m_gameId = gameId;
             this.m_username = name;
             this.m_password = psw;
+            this.m_password_md5 = "";
 
             MsgCmdItem[] cmd = {
                 new MsgCmdItem(ID_LOGIN3RD, new CmdConnect(Pub.CENTER_SERVER_HOST, Pub.CENTER_SERVER_PORT), null, 30000, MsgCmdItem.CmdType.CMD_CONNECT),
@@ -577,7 +578,7 @@ namespace Eldeto.Common
                 //进入游戏服所选择的参数也会影响下次连接的结果， 故应该重连服务器
                 //放弃这个任务，才能发送下一个指令
                 m_evtStopEnterRoomThread.Set();
-                m_threadEnterRoom.Join(3000); //.NET不支持Abort: 线程看到停止事件后自己退出
+                m_threadEnterRoom.Join(); //.NET不支持Abort: 线程看到停止事件后自己退出
             }
             m_threadEnterRoom = null;
         }
@@ -643,7 +644,7 @@ namespace Eldeto.Common
                             Thread.CurrentThread.ManagedThreadId);
 
                         //room为空， 而且没有房间在设定的人数下可用， 则进入列表末尾房间，以保证游戏能进行下去
-                        if (0 == j)
+                        if (0 == j && HallLogic.LevelServerList[(int)ft].Count > 0)
                         {
                             j = HallLogic.LevelServerList[(int)ft].Count - 1;
                             this.tryEnterRoom((ServerRoom)HallLogic.LevelServerList[(int)ft][j], msgHallLogin);
@@ -699,7 +700,7 @@ namespace Eldeto.Common
             MsgCmdManager.Singleton.RunTask(cmd, var, true);
 
             //等待完成
-            while (!m_evtConnGsDone.WaitOne(50))
+            while (!m_evtConnGsDone.WaitOne(50) && !MsgCmdManager.Singleton.TaskDone)
             {
                 if (m_evtStopEnterRoomThread.WaitOne(0))
                     return true;
@@ -707,7 +708,7 @@ namespace Eldeto.Common
 
             var = (VarEnterRoom)MsgCmdManager.Singleton.Var;
 
-            while (!MsgCmdManager.Singleton.TaskDone)
+            while (!MsgCmdManager.Singleton.TaskDone && !m_evtStopEnterRoomThread.WaitOne(0))
             {
             }
 
@@ -883,11 +884,14 @@ namespace Eldeto.Common
             var.FailInfo = string.Format("快速注册失败!{0}（连接服务器出错或通信超时）", Environment.NewLine);
 
             MsgCmdItem item = taskResult.ToArray()[taskResult.Count - 1];
-            WRServer_Register_TGIDFast_Res msg = (WRServer_Register_TGIDFast_Res)item.msgRecvAry[0];
-            var.LoginName = msg.LoginName;
-            var.NickName = msg.NickName;
-            var.FailInfo = msg.FailInfo;
-            var.Sex = msg.Sex;
+            WRServer_Register_TGIDFast_Res msg = item.msgRecvAry.Count > 0 ? item.msgRecvAry[0] as WRServer_Register_TGIDFast_Res : null;
+            if (msg != null)
+            {
+                var.LoginName = msg.LoginName;
+                var.NickName = msg.NickName;
+                var.FailInfo = msg.FailInfo;
+                var.Sex = msg.Sex;
+            }
 
             fastRegResult.ResData = VarFastReg.Clone(var);
             HandleUiMessages(1, 4, fastRegResult);
@@ -1369,7 +1373,7 @@ namespace Eldeto.Common
 
         public void SendGetCommonInfo(uint userId, ushort gameId, int usrData0 = 0, int usrData1 = 0)
         {
-            SendMsg(new WPServer_Get_CommonInfo(userId, gameId, 0, 0), 100);
+            SendMsg(new WPServer_Get_CommonInfo(userId, gameId, usrData0, usrData1), 100);
         }
 
         public void SendGameCustomerInfo(uint userId, ushort gameId, int usrData0 = 0, int usrData1 = 0)

@@ -847,7 +847,7 @@ namespace Eldeto.Common
         public void ReLogin(ushort gameId)
         {
             m_packer.StopHeartBeat();
-            DoTaskLogin(m_username, m_password, gameId, false);
+            DoTaskLogin(m_username, m_password_md5 == "" ? m_password : m_password_md5, gameId, false, m_bindcode, m_password_md5 != "");
         }
 
         public bool SendBindMobileReq(byte byOP, string strMobile, string strOldMobile, string strVerifyCode)

@@ -55,5 +55,28 @@ namespace Eldeto.Tests
             Assert.Equal(1, waitFor<SCMTaskResult>(1, 252).TaskType);
             Assert.False(waitFor<SCMLoginResult>(1, 2).Success);
         }
+
+        [Fact]
+        public void NoServerFailsTheFastRegistrationWithItsFailureText()
+        {
+            server.Stop();
+
+            HallModule.Singleton.DoTaskFastRegisterTuiGuang("123456", "");
+
+            SCMFastRegResult res = waitFor<SCMFastRegResult>(1, 4);
+            Assert.False(res.Success);
+            Assert.StartsWith("快速注册失败!", res.FailInfo);
+        }
+
+        [Fact]
+        public void ReLoginAfterAnEncryptedPasswordLoginLogsInAgain()
+        {
+            HallModule.Singleton.UserLogin("test", CSecurity.GameLoginPwdEncode("123456"), Pub.GAME_ID, "", true);
+            Assert.True(waitFor<SCMLoginResult>(1, 2).Success);
+
+            HallModule.Singleton.ReLogin(Pub.GAME_ID);
+
+            Assert.True(waitFor<SCMLoginResult>(1, 2).Success);
+        }
     }
 }

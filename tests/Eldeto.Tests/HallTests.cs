@@ -48,6 +48,19 @@ namespace Eldeto.Tests
             Assert.True(runUntil(() => dialogText() == "进入房间失败"));
         }
 
+        [Fact]
+        public void FieldWithoutRoomsLeavesTheHallRunning()
+        {
+            hall();
+            HallLogic.LevelServerList[(int)FIELD_TYPE.PRIMARY].Clear();
+
+            UICamera.Tap(find("server_item1"));
+            HallModule.Singleton.StopTaskEnterRoom();
+
+            Assert.Equal("RoomChoose", Application.loadedLevelName);
+            Assert.Empty(server.Seats);
+        }
+
         private static string label(string path)
         {
             GameObject go = find(path);
