@@ -111,7 +111,7 @@ using static Eldeto.Pub;
 			}
 			else
 			{
-				if (onSendOk != null) { onSendOk(true, SocketResult.OK, len); }
+				if (onSendOk != null) { onSendOk(false, SocketResult.SendFailed, 0); }
 			}
 			return false;
 		}
@@ -150,7 +150,11 @@ using static Eldeto.Pub;
                 WPServer_Heart_RateEx ret = new WPServer_Heart_RateEx(HallLogic.m_selfinfo.dwUserID, m_s_heart_beat_cnt++);
                 // This message must be sended synchronously.
                 SendMsg(ret);
-            m_heartTimer.Change(m_seconds[m_heartBeatCnt], m_seconds[m_heartBeatCnt]);
+            lock (this)
+            {
+                if (m_heartTimer == null) return;   // 已被StopHeartBeat停止
+                m_heartTimer.Change(m_seconds[m_heartBeatCnt], m_seconds[m_heartBeatCnt]);
+            }
 			m_heartBeatCnt++;
 
 			// 3. 检查心跳代数是否超过限定值
@@ -189,12 +193,15 @@ using static Eldeto.Pub;
 		{
 			m_heartBeatCnt = 0;
 			
+			lock (this)
+			{
 			if (m_heartTimer == null)
 			{
 				return;
 			}
 			m_heartTimer.Dispose();
 			m_heartTimer = null;
+			}
 			
 		}
 
@@ -238,8 +245,7 @@ using static Eldeto.Pub;
                 {
                     return false;
                 }
-                SendData(buffer, n);
-                return true;
+                return SendData(buffer, n);
             }
             else if (obj is IPackMsgBody)
             {
@@ -258,8 +264,7 @@ using static Eldeto.Pub;
                 setMsgBody(buffer, body, (ushort)n);
 
                 Debug.LogTime("<= Send Unknown {0}", obj.GetType());
-			    SendData(buffer, len_of_all);
-			    return true;
+			    return SendData(buffer, len_of_all);
             }
 			return false;
 		}
@@ -293,8 +298,7 @@ using static Eldeto.Pub;
 			Debug.Log("<= Send UnknownStruct {0:d} bytes : {1:X2}----{2:X2}, {3}", len_of_all, pids.ids.idMain, pids.ids.idSub, obj);
 			Debug.Log(buffer, 0, len_of_all);
 			
-			SendData(buffer, len_of_all);
-            return true;
+			return SendData(buffer, len_of_all);
         }
 		
         public bool SendMsg(object obj)
