@@ -261,7 +261,7 @@ public class ClickLoginBtn : MonoBehaviour {
 				}else if((data.dwRetVal & 1024u) == 1024u){//系统维护，不允许PLAY用户登陆
 					str = TextManager.Get("verify_msg9");
 					Dialog.Show(str, ClickBtn, true);
-				}else{
+				}else if(str == null){
 					ShowErrorDialog(errMsgStr);
 					
 				}

@@ -297,7 +297,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
                     dialogMessage = TextManager.Get("verify_msg9");
                     Dialog.Show(dialogMessage, ClickBtn, true);
                 }
-                else
+                else if (dialogMessage == "Other")
                 {
                     ShowErrorDialog(errMsgStr);
                 }

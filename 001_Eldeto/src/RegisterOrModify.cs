@@ -303,7 +303,7 @@ public class RegisterOrModify : MonoBehaviour
 
 
 
-                else
+                else if ((loginRet.iRes == -1 && loginRet.FailInfo.Length > 0) || ((loginRet.iRes < 1 || loginRet.iRes > 6) && (loginRet.dwRetVal & 2u) != 2u))
                 {
                     ShowErrorDialog(errMsgStr, TextManager.Get("dialog_prompt3")+"[355]");
                 }

@@ -44,6 +44,7 @@ namespace Eldeto.Tests
 
             Assert.True(runUntil(() => dialogText() != null));
             Assert.Equal(TextManager.Get("verify_msg10"), dialogText());
+            Assert.Single(Host.AllObjects(false), go => go.name == "Dialog");
 
             UICamera.Tap(find("Dialog/Button_ok"));
             Assert.True(runUntil(() => Application.loadedLevelName == "Start"));
