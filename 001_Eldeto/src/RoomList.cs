@@ -127,7 +127,7 @@ public class RoomList : MonoBehaviour
             }
             else
             {
-                result.Add(i, new string[] { baseScore, minPoint, condition });
+                result.Add(i + 1, new string[] { baseScore, minPoint, condition });
             }
             string format = TextManager.Get("hall_notqualifiedtoenterroom");
             LeverRoomHint[i] = format.Replace("{1}", baseScore).Replace("{2}", condition);
