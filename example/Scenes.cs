@@ -135,7 +135,7 @@ namespace Example
         /// <summary>Host.IsPrefabOnly: a copy of these prefabs, named after them, is made by the code, never held by a scene.</summary>
         public static bool IsPrefabOnly(string name)
         {
-            return name == "VipRightControl";
+            return name == "VipRightControl" || name == "room_lock(Clone)";
         }
 
         /// <summary>Host.PrefabLoader: what the prefab file held, from Prefabs.</summary>

@@ -53,6 +53,7 @@ public class RoomList : MonoBehaviour
                             string result = "0".Equals(minLimitString) ? "无" : minLimitString;
                             limitScore.GetComponent<UILabel>().text = result;
                             limitScore.localPosition = new Vector3(30f, -42f, -1f);
+                            limitserver[i] = int.Parse(minLimitString);
                         }
                     }
                 }

@@ -70,10 +70,13 @@ namespace Eldeto.Tests
         }
 
         [Fact]
-        public void TooLittleScoreShowsTheLevelHintAndSendsNothing()
+        public void TooLittleScoreShowsTheLockAndTheLevelHintAndSendsNothing()
         {
             hall();
             Assert.True(runUntil(() => label("server_info3/lmit_label") == "5000"));
+            RoomChoose.UserValuesToUpdate = UserValueTypes.COMMON_INFO;
+            Assert.True(runUntil(() => find("server_item3/room_lock(Clone)") != null));
+            Assert.Null(find("server_item2/room_lock(Clone)"));
 
             UICamera.Tap(find("server_item3"));
             frames(2);
