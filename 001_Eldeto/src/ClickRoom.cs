@@ -78,6 +78,7 @@ public class ClickRoom : MonoBehaviour {
             stopLoadingAni = false;
             isEntering = false;
             StopCoroutine("OnTimeOut");
+            Destroy(loading);
         }
 
     }
@@ -132,9 +133,9 @@ public class ClickRoom : MonoBehaviour {
         else if (jumpHandler == null) 
         {
             jumpHandler = jumpToHall;
+            dialogLevel += 2;
         }
 
-        dialogLevel += 2;
         DialogCanMulti showDialog = new DialogCanMulti();
         string showStr = comeInRoom? TextManager.LoadText("come_room_fail") + " " + str : str;
         showDialog.Show(showStr, jumpHandler, dialogLevel);
