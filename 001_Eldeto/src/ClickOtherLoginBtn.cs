@@ -110,7 +110,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
 
     private int getChannelType(string info)
     {
-        JsonData jd = JsonMapper.ToObject(info);
+        JsonData jd = string.IsNullOrEmpty(info) ? null : JsonMapper.ToObject(info);
         if (info != null && info.Contains("payCode") && jd["payCode"] != null)
         {
             int code = int.Parse(jd["payCode"].ToString());
@@ -434,6 +434,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
         }
         if (loginState == 3)
         {
+            receiveMsg1 = receiveMsg2 = receiveMsg3 = receiveMsg4 = false;
             CommModule.Login_3rdParty((ushort)getChannelType(PlatformHelper.GetThirdParameters()), GlobalData.GAME_ID, string.Empty, string.Empty, GlobalData.VerifyCode, string.Empty, SpecialInput, string.Empty);
             return true;
         }
