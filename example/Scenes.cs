@@ -132,10 +132,10 @@ namespace Example
                 Add(null, entry, "scene " + scene);
         }
 
-        /// <summary>Host.IsPrefabOnly: a copy of these prefabs, named after them, is made by the code, never held by a scene.</summary>
+        /// <summary>Host.IsPrefabOnly: a copy of these prefabs, named after them or with Instantiate's "(Clone)", is made by the code, never held by a scene.</summary>
         public static bool IsPrefabOnly(string name)
         {
-            return name == "VipRightControl" || name == "room_lock(Clone)";
+            return name == "VipRightControl" || name.EndsWith("(Clone)");
         }
 
         /// <summary>Host.PrefabLoader: what the prefab file held, from Prefabs.</summary>

@@ -122,6 +122,10 @@ public class Register : MonoBehaviour
 	/// </summary>
     private void AddLeftPanel()
     {
+        if (this.transform.Find("left_panel/" + this.gameInfoPrefab.name + "(Clone)") != null)
+        {
+            return;
+        }
         GameObject go = GameObject.Instantiate(this.gameInfoPrefab) as GameObject;
         Transform parent_transform = this.transform.Find("left_panel");
         go.transform.parent = parent_transform;
