@@ -279,6 +279,10 @@ public class JavLogo : MonoBehaviour
         }
 
 
+        if (btnGuestLogin == null)
+        {
+            return;
+        }
         if (!string.IsNullOrEmpty(mUsernameInput.value))
         {
             btnGuestLogin.isEnabled = false;
@@ -409,7 +413,7 @@ public class JavLogo : MonoBehaviour
     }
 
 
-    void Destroy()
+    void OnDestroy()
     {
         isNeedAutoLogin = false;
     }
