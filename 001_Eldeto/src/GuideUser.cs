@@ -9,14 +9,14 @@ public class GuideUser : MonoBehaviour
     {
         get
         {
-            int day = System.DateTime.Today.Day;
+            int day = int.Parse(System.DateTime.Today.ToString("yyyyMMdd"));
             return day == PlayerPrefs.GetInt(m_key, 0);
         }
         set
         {
             if (value)
             {
-                PlayerPrefs.SetInt(m_key,System.DateTime.Today.Day);
+                PlayerPrefs.SetInt(m_key,int.Parse(System.DateTime.Today.ToString("yyyyMMdd")));
             }
         }
     }
@@ -24,7 +24,7 @@ public class GuideUser : MonoBehaviour
     public bool GetUserGuideShowedToday(uint UserID)
     {
         m_key = UserID.ToString();
-        int day = System.DateTime.Today.Day;
+        int day = int.Parse(System.DateTime.Today.ToString("yyyyMMdd"));
         return day == PlayerPrefs.GetInt(m_key, 0);
     }
     public void SetUserGuideShowedToday(uint UserID, bool ShowedToday)
@@ -32,7 +32,7 @@ public class GuideUser : MonoBehaviour
         m_key = UserID.ToString();
         if (ShowedToday)
         {
-            PlayerPrefs.SetInt(m_key, System.DateTime.Today.Day);
+            PlayerPrefs.SetInt(m_key, int.Parse(System.DateTime.Today.ToString("yyyyMMdd")));
         }
     }
 
