@@ -200,6 +200,8 @@ public class RewardsModule : MonoBehaviour
         }
         else if (prizeType == (int)PRISE_ITEM.Coin)
         {
+            GlobalData.CurrentUser.Coin += priseNum;
+            SelfUserInfo.Coin += priseNum;
             HallLogic.m_selfinfo.iMoney += priseNum;
             Log("-------RewardsModule.cs-----RefreshUserMoney---Coin=" + GlobalData.CurrentUser.Coin + "---priseNum=" + priseNum);
         }
