@@ -327,7 +327,10 @@ public static UserValueTypes UserValuesToUpdate=UserValueTypes.NULL;
             {
                 Timer.Wait(2, () =>
                 {
-                    OnReceiveAward(item);
+                    if (this != null)
+                    {
+                        OnReceiveAward(item);
+                    }
                 });
             }
         }
