@@ -110,7 +110,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
 
     private int getChannelType(string info)
     {
-        JsonData jd = JsonMapper.ToObject(info);
+        JsonData jd = string.IsNullOrEmpty(info) ? null : JsonMapper.ToObject(info);
         if (info != null && info.Contains("payCode") && jd["payCode"] != null)
         {
             int code = int.Parse(jd["payCode"].ToString());
@@ -297,7 +297,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
                     dialogMessage = TextManager.Get("verify_msg9");
                     Dialog.Show(dialogMessage, ClickBtn, true);
                 }
-                else
+                else if (dialogMessage == "Other")
                 {
                     ShowErrorDialog(errMsgStr);
                 }
@@ -434,6 +434,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
         }
         if (loginState == 3)
         {
+            receiveMsg1 = receiveMsg2 = receiveMsg3 = receiveMsg4 = false;
             CommModule.Login_3rdParty((ushort)getChannelType(PlatformHelper.GetThirdParameters()), GlobalData.GAME_ID, string.Empty, string.Empty, GlobalData.VerifyCode, string.Empty, SpecialInput, string.Empty);
             return true;
         }

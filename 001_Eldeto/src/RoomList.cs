@@ -53,6 +53,7 @@ public class RoomList : MonoBehaviour
                             string result = "0".Equals(minLimitString) ? "无" : minLimitString;
                             limitScore.GetComponent<UILabel>().text = result;
                             limitScore.localPosition = new Vector3(30f, -42f, -1f);
+                            limitserver[i] = int.Parse(minLimitString);
                         }
                     }
                 }
@@ -127,7 +128,7 @@ public class RoomList : MonoBehaviour
             }
             else
             {
-                result.Add(i, new string[] { baseScore, minPoint, condition });
+                result.Add(i + 1, new string[] { baseScore, minPoint, condition });
             }
             string format = TextManager.Get("hall_notqualifiedtoenterroom");
             LeverRoomHint[i] = format.Replace("{1}", baseScore).Replace("{2}", condition);
