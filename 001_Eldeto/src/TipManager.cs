@@ -47,9 +47,9 @@ public class TipManager {
 
         List<GameObject> pairList = getAllPairs(filterList);
 
-        if (2 == pairList.Count)
+        if (pairList.Count >= 2)
         {
-            return pairList;
+            return pairList.GetRange(flag == 0 ? pairList.Count - 2 : 0, 2);
         }
        
         return null;
@@ -94,6 +94,7 @@ public class TipManager {
             {
                 return getContinuousPairs(resList, count);
             }
+            resList.AddRange(filterList.GetRange(filterList.Count - restCount, restCount));
         }
         else
         {
@@ -225,7 +226,7 @@ public class TipManager {
         List<GameObject> newList = new List<GameObject>();
 
         int listCount = srcList.Count;
-        for (int i = 0; i < listCount; i++)
+        for (int i = 0; i < listCount; i += 2)
         {
             GameObject currObj = srcList[i];
 
@@ -237,7 +238,7 @@ public class TipManager {
                     || Mathf.Abs(CardManager.PokerColorComparer(currObj, toCheckObj)) == 12)
                 {
                     DebugManager.Log("找到连对 {0}={1}", currObj.name, toCheckObj.name);
-                    for (int j = i; j < i + 4; j++)
+                    for (int j = i; j < i + 4 && newList.Count < count; j++)
                     {
                         if (j < srcList.Count && !newList.Contains(srcList[j]))
                         {
@@ -245,7 +246,7 @@ public class TipManager {
                         }
                     }
 
-                    if (count == newList.Count)
+                    if (newList.Count >= count)
                     {
                         break;
                     }

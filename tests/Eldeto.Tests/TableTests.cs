@@ -276,5 +276,22 @@ namespace Eldeto.Tests
             Assert.Equal(new[] { "spade_5(Clone)", "spade_5(Clone)" }, TipManager.getDoubleCardsTip(hand, "spade", "heart", 2, 0).Select(c => c.name));
             Assert.Equal(new[] { "other_16(Clone)", "club_2(Clone)", "heart_9(Clone)" }, TipManager.getThrowCardsTip(hand, "heart", "heart", 2, pokers("heart_3", "heart_4", "heart_6")).Select(c => c.name));
         }
+
+        [Fact]
+        public void HintForPairsKeepsPairsWholeAndFillsUpToTheCount()
+        {
+            Func<int, string[], IEnumerable<string>> tip = (count, names) =>
+            {
+                List<GameObject> hand = cards(names);
+                CardManager.SortColorPokers(hand);
+                return TipManager.getContinuousPairsCardsTip(hand, "spade", "heart", 2, count).Select(c => c.name.Replace("(Clone)", ""));
+            };
+
+            Assert.Equal(new[] { "spade_9", "spade_9", "spade_6", "spade_3" }, tip(4, new[] { "spade_13", "spade_9", "spade_9", "spade_6", "spade_3", "club_7" }));
+            Assert.Equal(new[] { "spade_13", "spade_13", "spade_12", "spade_12", "spade_5", "spade_5" },
+                tip(6, new[] { "spade_13", "spade_13", "spade_12", "spade_12", "spade_9", "spade_9", "spade_5", "spade_5", "spade_3" }));
+            Assert.Equal(new[] { "spade_13", "spade_13", "spade_12", "spade_12", "spade_9", "spade_9" },
+                tip(6, new[] { "spade_13", "spade_13", "spade_12", "spade_12", "spade_9", "spade_9", "spade_8", "spade_8", "spade_3" }));
+        }
     }
 }
