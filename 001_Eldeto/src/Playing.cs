@@ -1474,6 +1474,7 @@ public class Playing : MonoBehaviour {
 
         int byRoomStation = GetStationFromUserId(temp._userID);
         DebugManager.LogWarning("OnHallUserLeftRoom station: " + byRoomStation);
+        if (byRoomStation == 0) return;
         StartCoroutine(PlayingHelper.ShowAnimRun(GetTransform((Oritation)byRoomStation).gameObject));
         DelAvatar(GetUser(byRoomStation));
         DisapperOK(byRoomStation);
@@ -2052,7 +2053,8 @@ public class Playing : MonoBehaviour {
         List<Poker> batchpokers = BITCardsToPoker(obj.m_PlayedBatchLittleCards);
         ShowOutCard(batchpokers, (Oritation)getStation(obj.m_byUser + 1));
         yield return new WaitForSeconds(1);
-        users[getStation(obj.m_byUser + 1)].DestroyCards();
+        User user = GetUser(getStation(obj.m_byUser + 1));
+        if (user != null) user.DestroyCards();
         ShowOutCard(pokers, (Oritation)getStation(obj.m_byUser + 1));
         Sound.PlaySound("play_2");
         if (HallLogic.curr_station == obj.m_byUser) {
@@ -2837,6 +2839,7 @@ public class Playing : MonoBehaviour {
         }
     }
     private void ShowOutCard(List<Poker> pokers, Oritation direct) {
+        if (!users.ContainsKey((int)direct)) return;
         List<GameObject> list = GetListFromPokers(pokers);
         // 将牌按照花色排序
         if (list == null || list.Count == 0) return;
@@ -3130,6 +3133,7 @@ public class Playing : MonoBehaviour {
         for (int station = 1; station <= 4; station++) {
             int direct = getStation(station);
             newScores[direct - 1] = scores[station - 1];
+            if (!users.ContainsKey(direct)) continue;
             users[direct].Score += direct == 1 ? 0 : scores[station - 1];
             users[direct].SetWinDrawLoseNum(scores[station - 1]);
         }

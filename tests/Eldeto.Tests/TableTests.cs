@@ -181,6 +181,22 @@ namespace Eldeto.Tests
         }
 
         [Fact]
+        public void PlayGoesRoundAndTheHandEndsWithASeatLeftEmpty()
+        {
+            bury();
+            Playing.users.Remove(4);    // the seat before self, as its leave does
+            tap(Playing.cardList.Last());
+            tap("Playing/outCardButton");
+            Assert.True(play(() => Playing.cardList.Count == 24 && !find("Playing/outCardButton").activeSelf));
+            Assert.True(play(() => find("Playing/outCardButton").activeSelf));
+
+            tap("Playing/robotButton");
+
+            Assert.True(play(() => state() == emGameStateUG.gsEnd, 60));
+            Assert.True(play(() => find("Playing/ready").activeSelf));
+        }
+
+        [Fact]
         public void LeavingDuringAHandAsksFirst()
         {
             deal();
