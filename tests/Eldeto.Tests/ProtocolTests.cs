@@ -116,6 +116,8 @@ namespace Eldeto.Tests
             Assert.False(ret.Success);
             Assert.Equal(0x80u, ret.dwRetVal);
             Assert.Equal("密码错误", ret.FailInfo);
+
+            Assert.StartsWith("cards[]= Card(0:0, 0), Card(0:0, 0)", new Eldeto.Upgrade.CUpGrade_MY_UserFillUpCards().ToString());
         }
 
         private static WPServer_ConfigVIPRightInfo fragment(byte flag, params int[] rightIds)

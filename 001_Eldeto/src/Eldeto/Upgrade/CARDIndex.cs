@@ -333,6 +333,7 @@ namespace Eldeto.Upgrade {
         }
         public string ToString() {
             return string.Format("cards[]= {0}", new object[] {
+                string.Join(", ", Array.ConvertAll(_m_ocTableCards, c => c.ToString()))
         });
         }
         protected override void packMsgBody() {
