@@ -287,9 +287,7 @@ internal class PropsUI : MonoBehaviour {
 		//更新可见区域
 		NGUITools.AddWidgetCollider (transform.FindChild("pack/props_panel").gameObject);
 		//更新显示
-		if (list.Count > 0) {
-			gameObject.transform.FindChild ("pack/tip").gameObject.SetActive (false);
-		}
+		gameObject.transform.FindChild ("pack/tip").gameObject.SetActive (list.Count == 0);
 	}
 
 	/// <summary>
@@ -303,6 +301,7 @@ internal class PropsUI : MonoBehaviour {
 		foreach (GameObject go in unit.PackListMap.Keys) {
 			Destroy (go);
 		}
+		unit.PackListMap.Clear ();
 		unit.InitPackList ();
 	}
 
@@ -312,9 +311,9 @@ internal class PropsUI : MonoBehaviour {
 	/// <param name="obj">Object.</param>
 	private void UseButClick(GameObject obj) {		
 		ItemData item = PackListMap [obj.transform.parent.gameObject];
-		Props.dialog (PropsDialogType.UseConfirm, "确定要使用“" + Props.ItemList [item.iItemID].ItemName + "”道具吗？", delegate(bool state) {
+		Props.dialog (PropsDialogType.UseConfirm, "确定要使用“" + GetPropsName (item.iItemID) + "”道具吗？", delegate(bool state) {
 			if(state){
-				Props.Log(TAG_LOG, "use+" + Props.ItemList[item.iItemID].ItemName);
+				Props.Log(TAG_LOG, "use+" + GetPropsName (item.iItemID));
 				PropsMsgSend.SEND_MSG_USE_ITEM_REQ (item.iItemID, 0, 0);
 				SetUseTimeCheck(true);
 			}

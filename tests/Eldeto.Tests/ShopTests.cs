@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Eldeto.Common;
 using UnityEngine;
 using Xunit;
@@ -156,6 +157,31 @@ namespace Eldeto.Tests
             Assert.True(runUntil(() => dialogText() == "道具使用成功!"), dialogText());
             Assert.True(runUntil(() => label(pack + "/num") == "2"), label(pack + "/num"));
             Assert.Equal(2, server.Accounts.ByName("test").Props[0].Num);
+        }
+
+        [Fact]
+        public void PackPropTheConfigDoesNotNameStillAsksBeforeUse()
+        {
+            server.Accounts.ByName("test").Props = new List<GameServer.PropItem> { new GameServer.PropItem { Id = 3, Num = 1 } };
+            loginToHall();
+            hall("OnClickProps");
+            UICamera.Tap(find("UI Root/Camera/Props(Clone)/Top/tab/pack"));
+            string pack = "UI Root/Camera/Props(Clone)/pack/props_panel/props_item(Clone)";
+            Assert.True(runUntil(() => label(pack + "/num") == "1"), label(pack + "/num"));
+
+            UICamera.Tap(find(pack + "/use"));
+            tapOk("确定要使用“props_name_3”道具吗？");
+        }
+
+        [Fact]
+        public void VipWithoutClassRightsLeavesItsIconRow()
+        {
+            Transform row = new GameObject("ImgList").transform;
+            new GameObject("img").transform.parent = row;
+
+            UIVipItemInfo.PutVipRightImgs(row, new string[0], 205);
+
+            Assert.Equal(1, row.childCount);
         }
     }
 }
