@@ -57,6 +57,7 @@ public class UIVipItemInfo : MonoBehaviour
 
     public static void PutVipRightImgs(Transform parent, string[] imgList,float perWidth)
     {
+        if (imgList.Length == 0) return;
         WebImage[] imgs = new WebImage[imgList.Length];
         imgs[0] = parent.GetChild(0).GetComponent<WebImage>();
         float posX = imgs[0].transform.localPosition.x, posY = imgs[0].transform.localPosition.y, posZ = imgs[0].transform.localPosition.z;
