@@ -18,13 +18,13 @@ public class Score  {
 		int height = Screen.height;
 		Vector3 vect;
 		vect = new Vector3(0, -240, 0);
-		AddScore(vect, score[0]>0? "+":"-", score[0]);
+		AddScore(vect, score[0]>=0? "+":"-", score[0]);
 		vect = new Vector3(0, 200, 0);
-		AddScore(vect, score[2]>0? "+":"-", score[2]);
+		AddScore(vect, score[2]>=0? "+":"-", score[2]);
 		vect = new Vector3(-300, 0, 0);
-		AddScore(vect, score[3]>0? "+":"-", score[3]);
+		AddScore(vect, score[3]>=0? "+":"-", score[3]);
 		vect = new Vector3(150, 0, 0);
-		AddScore(vect, score[1]>0? "+":"-", score[1]);
+		AddScore(vect, score[1]>=0? "+":"-", score[1]);
 		
 		foreach (GameObject scoreObj in scoreList) {
 			scoreObj.SetActive(true);
