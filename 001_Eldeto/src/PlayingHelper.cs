@@ -296,7 +296,7 @@ public class PlayingHelper {
             gameObj.transform.localScale = new Vector3(1, 1, 1);
         }
 		yield return new WaitForSeconds(1.0f);
-        gameObj.SetActive(false);
+        MonoBehaviour.Destroy(gameObj);
 	}
 	
 	
@@ -316,7 +316,7 @@ public class PlayingHelper {
             gameObj.transform.localScale = new Vector3(1, 1, 1);
         }
 		yield return new WaitForSeconds(1.0f);
-        gameObj.SetActive(false);
+        MonoBehaviour.Destroy(gameObj);
 	}
 	
 	
