@@ -15,14 +15,19 @@ namespace Eldeto.Game.PublicModule.AwardRoom
 
         private static GameObject awardHint;
         private static bool registered;
+        private static bool showWhenLoaded;
 
         /// <summary>
         /// 显示奖品列表
         /// </summary>
         public static void Show()
         {
-            if (!IsLoadAwardList)
+            showWhenLoaded = !IsLoadAwardList;
+            if (showWhenLoaded)
+            {
                 Request();
+                return;
+            }
             if (AwardList.Count == 0)
             {
                 Dialog.ShowOnlyMessage("领奖室里还没有奖品");
@@ -76,6 +81,8 @@ namespace Eldeto.Game.PublicModule.AwardRoom
                 AwardList = new List<AwardRoom_Unit2>(resp.Items);
                 IsLoadAwardList = true;
                 retSetAwardNum(AwardList.Count);
+                if (showWhenLoaded)
+                    Show();
             }
             return true;
         }
