@@ -181,6 +181,22 @@ namespace Eldeto.Tests
         }
 
         [Fact]
+        public void PlayGoesRoundAndTheHandEndsWithASeatLeftEmpty()
+        {
+            bury();
+            Playing.users.Remove(4);    // the seat before self, as its leave does
+            tap(Playing.cardList.Last());
+            tap("Playing/outCardButton");
+            Assert.True(play(() => Playing.cardList.Count == 24 && !find("Playing/outCardButton").activeSelf));
+            Assert.True(play(() => find("Playing/outCardButton").activeSelf));
+
+            tap("Playing/robotButton");
+
+            Assert.True(play(() => state() == emGameStateUG.gsEnd, 60));
+            Assert.True(play(() => find("Playing/ready").activeSelf));
+        }
+
+        [Fact]
         public void LeavingDuringAHandAsksFirst()
         {
             deal();
@@ -275,6 +291,23 @@ namespace Eldeto.Tests
             Assert.Null(TipManager.getOneCardTip(hand, "spade", "heart", 2, 2, 14));
             Assert.Equal(new[] { "spade_5(Clone)", "spade_5(Clone)" }, TipManager.getDoubleCardsTip(hand, "spade", "heart", 2, 0).Select(c => c.name));
             Assert.Equal(new[] { "other_16(Clone)", "club_2(Clone)", "heart_9(Clone)" }, TipManager.getThrowCardsTip(hand, "heart", "heart", 2, pokers("heart_3", "heart_4", "heart_6")).Select(c => c.name));
+        }
+
+        [Fact]
+        public void HintForPairsKeepsPairsWholeAndFillsUpToTheCount()
+        {
+            Func<int, string[], IEnumerable<string>> tip = (count, names) =>
+            {
+                List<GameObject> hand = cards(names);
+                CardManager.SortColorPokers(hand);
+                return TipManager.getContinuousPairsCardsTip(hand, "spade", "heart", 2, count).Select(c => c.name.Replace("(Clone)", ""));
+            };
+
+            Assert.Equal(new[] { "spade_9", "spade_9", "spade_6", "spade_3" }, tip(4, new[] { "spade_13", "spade_9", "spade_9", "spade_6", "spade_3", "club_7" }));
+            Assert.Equal(new[] { "spade_13", "spade_13", "spade_12", "spade_12", "spade_5", "spade_5" },
+                tip(6, new[] { "spade_13", "spade_13", "spade_12", "spade_12", "spade_9", "spade_9", "spade_5", "spade_5", "spade_3" }));
+            Assert.Equal(new[] { "spade_13", "spade_13", "spade_12", "spade_12", "spade_9", "spade_9" },
+                tip(6, new[] { "spade_13", "spade_13", "spade_12", "spade_12", "spade_9", "spade_9", "spade_8", "spade_8", "spade_3" }));
         }
     }
 }
