@@ -22,7 +22,7 @@ namespace Eldeto.Common
             this.packField(strTGID);
         }
 
-        public string TGID { set { byte[] b = Utils.Utf8StringToUtf8Bytes(value); Array.Copy(b, this.strTGID, Math.Min(b.Length, this.strTGID.Length - 1)); } }
+        public string TGID { set { Utils.Utf8StringToUtf8Bytes(value, this.strTGID.Length - 1).CopyTo(this.strTGID, 0); } }
 
         private byte[] strTGID = new byte[50];   // 渠道ID
 
@@ -118,7 +118,7 @@ namespace Eldeto.Common
         private byte[] strParam = new byte[CHAT_DATA_LEN];	//指定物品数据，此字段与物品功能相关
 
 
-        public string Param{ set { byte[] b = Utils.Utf8StringToUtf8Bytes(value); Array.Copy(b, this.strParam, Math.Min(b.Length, this.strParam.Length - 1)); } }
+        public string Param{ set { Utils.Utf8StringToUtf8Bytes(value, this.strParam.Length - 1).CopyTo(this.strParam, 0); } }
 
         public const int _SIZE = 260;
     }

@@ -41,15 +41,15 @@ namespace Eldeto.Common {
 
                 public string PhoneNum {
                     get { return Utils.Utf8BytesToUtf8String(phoneNum); }
-                    set { byte[] b = Utils.Utf8StringToUtf8Bytes(value); Array.Copy(b, phoneNum, Math.Min(b.Length, phoneNum.Length - 1)); }
+                    set { Utils.Utf8StringToUtf8Bytes(value, phoneNum.Length - 1).CopyTo(phoneNum, 0); }
                 }
                 public string Name {
                     get { return Utils.Utf8BytesToUtf8String(name); }
-                    set { byte[] b = Utils.Utf8StringToUtf8Bytes(value); Array.Copy(b, name, Math.Min(b.Length, name.Length - 1)); }
+                    set { Utils.Utf8StringToUtf8Bytes(value, name.Length - 1).CopyTo(name, 0); }
                 }
                 public string Address {
                     get { return Utils.Utf8BytesToUtf8String(address); }
-                    set { byte[] b = Utils.Utf8StringToUtf8Bytes(value); Array.Copy(b, address, Math.Min(b.Length, address.Length - 1)); }
+                    set { Utils.Utf8StringToUtf8Bytes(value, address.Length - 1).CopyTo(address, 0); }
                 }
     }
 

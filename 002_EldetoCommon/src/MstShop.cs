@@ -217,8 +217,7 @@ namespace Eldeto.Common
             }
             set
             {
-                byte[] b = Utils.Utf8StringToUtf8Bytes(value);
-                Array.Copy(b, this.carrier, Math.Min(b.Length, this.carrier.Length - 1));
+                Utils.Utf8StringToUtf8Bytes(value, this.carrier.Length - 1).CopyTo(this.carrier, 0);
             }
         }
         public string Userinfo
@@ -229,8 +228,7 @@ namespace Eldeto.Common
             }
             set
             {
-                byte[] b = Utils.Utf8StringToUtf8Bytes(value);
-                Array.Copy(b, this.userinfo, Math.Min(b.Length, this.userinfo.Length - 1));
+                Utils.Utf8StringToUtf8Bytes(value, this.userinfo.Length - 1).CopyTo(this.userinfo, 0);
             }
         }
         protected override void packMsgBody()

@@ -43,6 +43,17 @@ namespace Eldeto.Common
             return Encoding.UTF8.GetBytes(str ?? "");
         }
 
+        /// <summary>
+        /// 字符串转UTF-8字节; len大于0时截为len字节
+        /// </summary>
+        public static byte[] Utf8StringToUtf8Bytes(string str, int len)
+        {
+            byte[] res = Utf8StringToUtf8Bytes(str);
+            if (len > 0 && res.Length > len)
+                Array.Resize(ref res, len);
+            return res;
+        }
+
         public static string GBKBytesToUtf8String(byte[] data)
         {
             if (data == null) return "";

@@ -24,8 +24,7 @@ namespace Eldeto.Common
 			}
 			set
 			{
-				byte[] b = Utils.Utf8StringToUtf8Bytes(value);
-				Array.Copy(b, this.strData, Math.Min(b.Length, this.strData.Length - 1));
+				Utils.Utf8StringToUtf8Bytes(value, this.strData.Length - 1).CopyTo(this.strData, 0);
 			}
 		}
 

@@ -17,7 +17,7 @@ namespace Eldeto.Common
         public string NickName
         {
             get { return Utils.Utf8BytesToUtf8String(strNickName); }
-            set { byte[] b = Utils.Utf8StringToUtf8Bytes(value); Array.Copy(b, strNickName, Math.Min(b.Length, strNickName.Length - 1)); }
+            set { Utils.Utf8StringToUtf8Bytes(value, strNickName.Length - 1).CopyTo(strNickName, 0); }
         }
 
         public WPServer_VipModify_NickNameReq(uint userId, string nickName, int opt = 0)

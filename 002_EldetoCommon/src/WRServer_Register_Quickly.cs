@@ -25,8 +25,7 @@ namespace Eldeto.Common
             Utils.Utf8StringToUtf8Bytes(password).CopyTo(strPassword, 0);
             bSex = (byte)(sex ? 1 : 0);
             Utils.Utf8StringToUtf8Bytes(idNumber).CopyTo(strIDNumber, 0);
-            byte[] name = Utils.Utf8StringToUtf8Bytes(realName);
-            Array.Copy(name, strRealName, Math.Min(name.Length, strRealName.Length - 1));
+            Utils.Utf8StringToUtf8Bytes(realName, strRealName.Length - 1).CopyTo(strRealName, 0);
         }
 
         protected override void packMsgBody()
