@@ -195,12 +195,12 @@ using static Eldeto.Pub;
 			
 			lock (this)
 			{
-			if (m_heartTimer == null)
-			{
-				return;
-			}
-			m_heartTimer.Dispose();
-			m_heartTimer = null;
+				if (m_heartTimer == null)
+				{
+					return;
+				}
+				m_heartTimer.Dispose();
+				m_heartTimer = null;
 			}
 			
 		}
