@@ -24,7 +24,7 @@ public class ClickPortrait : MonoBehaviour
         if (Playing.users.ContainsKey(direct))
         {
             // 点击头像显示该用户的属性
-            user = (User)Playing.users[direct];
+            user = Playing.users[direct];
             if (Playing.userInfoDialog != null && Playing.userInfoDialog.IsVisible() && (int)Playing.userInfoDialog.User.Direct == direct)
             {
                 Playing.userInfoDialog.SetVisible(false);

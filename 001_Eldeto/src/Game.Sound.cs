@@ -1,5 +1,5 @@
 using System;
-using UnityEngine	;
+using UnityEngine;
 
 
 public class Sound
@@ -53,7 +53,7 @@ public class Sound
         AudioSource audioSource = NGUITools.PlaySound(clip);
 		if (path.Contains (sound_clock))
         {
-            timeAudioSource = (AudioSource)audioSource;
+            timeAudioSource = audioSource;
         }
 	}
 	

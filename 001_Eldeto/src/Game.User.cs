@@ -43,7 +43,7 @@ public class User
     private uint m_userId;
 
 	public string winRate{
-		get{ return string.Format("{0}%",Math.Round((double)((float)dwWinNum*100.0f/(float)((dwTotalNum == 0) ? 1 : dwTotalNum)),2)); }
+		get{ return string.Format("{0}%",Math.Round(dwWinNum*100.0f/((dwTotalNum == 0) ? 1 : dwTotalNum),2)); }
 	}
 
 	public void SetWinNum() {

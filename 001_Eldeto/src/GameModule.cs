@@ -87,28 +87,28 @@ public class GameModule : TemplateGameModule {
         short jokerCardsCount = 0;
         for(emCARDPoint point = emCARDPoint.cp2; point < emCARDPoint.cp6; ++point) {
             for(emCOLORType type = emCOLORType.clSpade; type < emCOLORType.clInvalid; ++type) {
-                playerCardsCount = (int)playedCards[(int)point, (int)type];
+                playerCardsCount = playedCards[(int)point, (int)type];
                 playedCardsReq.dwCards0 += (playerCardsCount << (((int)point << 3) + ((int)type << 1)));
             }
         }
         for(emCARDPoint point = emCARDPoint.cp6; point < emCARDPoint.cp10; ++point) {
             for(emCOLORType type = emCOLORType.clSpade; type < emCOLORType.clInvalid; ++type) {
-                playerCardsCount = (int)playedCards[(int)point, (int)type];
+                playerCardsCount = playedCards[(int)point, (int)type];
                 playedCardsReq.dwCards1 += (playerCardsCount << ((((int)point - 4) << 3) + ((int)type << 1)));
             }
         }
         for(emCARDPoint point = emCARDPoint.cp10; (int)point < 12; ++point) {
             for(emCOLORType type = emCOLORType.clSpade; type < emCOLORType.clInvalid; ++type) {
-                playerCardsCount = (int)playedCards[(int)point, (int)type];
+                playerCardsCount = playedCards[(int)point, (int)type];
                 playedCardsReq.dwCards2 += (playerCardsCount << ((((int)point - 8) << 3) + ((int)type << 1)));
             }
         }
         for(emCOLORType type = emCOLORType.clSpade; type < emCOLORType.clInvalid; ++type) {
-            jokerCardsCount = (short)playedCards[12, (int)type];
+            jokerCardsCount = playedCards[12, (int)type];
             playedCardsReq.wCards3 += (ushort)(jokerCardsCount << ((int)type << 1));
         }
         for(emCARDPoint point = emCARDPoint.cpJa; point <= emCARDPoint.cpJb; ++point) {
-            jokerCardsCount = (short)playedCards[(int)point, 0];
+            jokerCardsCount = playedCards[(int)point, 0];
             playedCardsReq.wCards3 += (ushort)(jokerCardsCount << (8 + (((int)point - (int)emCARDPoint.cpJa) << 1)));
         }
         CUpGrade_MY_PlayCards m_prePlayCardsReq = new CUpGrade_MY_PlayCards();
