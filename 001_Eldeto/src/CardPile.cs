@@ -21,8 +21,7 @@ public class CardPile
     /// </summary>
     static int GetNumByColor(List<GameObject> cards, Poker.PokerColor color)
     {
-        int count = cards.FindAll(card => CardManager.GetPokerColor(card) == color && !(Playing.currentLevel == CardManager.GetPokerNumber(card.name))).Count;
-        return count;
+        return cards.FindAll(card => CardManager.GetPokerColor(card) == color && !(Playing.currentLevel == CardManager.GetPokerNumber(card.name))).Count;
     }
     #endregion
 
@@ -32,8 +31,7 @@ public class CardPile
     /// </summary>
     static int GetKingAndLevelCards(List<GameObject> cards)
     {
-        int count = cards.FindAll(card => (CardManager.GetPokerNumber(card.name) == Playing.currentLevel || CardManager.GetPokerNumber(card.name) > 14)).Count;
-        return count;
+        return cards.FindAll(card => (CardManager.GetPokerNumber(card.name) == Playing.currentLevel || CardManager.GetPokerNumber(card.name) > 14)).Count;
     }
     #endregion
 
