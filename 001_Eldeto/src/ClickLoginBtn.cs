@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Net.Sockets;
 using Eldeto.Common;
+using Eldeto.Upgrade;
 using System.Text.RegularExpressions;
 
 public class ClickLoginBtn : MonoBehaviour {
@@ -106,7 +107,7 @@ public class ClickLoginBtn : MonoBehaviour {
 		}
 		if(item.msg is SCMTaskResult){
 			SCMTaskResult res = (SCMTaskResult)item.msg;
-			if(res.TaskType == 192){
+			if(res.TaskType == HttpTask.USER_HTTP_REGIST){
 				StatisticsUtil.addErrorCodeEvent("Connecting", ""+res.ErrorCode);
 			}else if(res.TaskType == 1){
 				isGuest = false;
@@ -270,13 +271,13 @@ public class ClickLoginBtn : MonoBehaviour {
 				}
 				return false;
 			}
-		}else if(item.idMain == 3){
-			if(item.idSub == 37){
+		}else if(item.idMain == WpMsgs.WPS_SERVER_MSG){
+			if(item.idSub == WpMsgs.WP_MSG_ID_HALL_LOGIN_RET){
 				WPServer_HallLogin_Ret result = (WPServer_HallLogin_Ret)item.msg;
 				if(result.iRes != 0){
 					Dialog.Show(result.FailInfo, ClickBtn, true);
 				}
-			}else if(item.idSub == 40){
+			}else if(item.idSub == WpMsgs.WP_MSG_ID_HALL_USERDATA22){
 				Hashtable data22_hashtable = (Hashtable)item.msg;
 				if(data22_hashtable.ContainsKey(HallLogic.m_selfinfo.dwUserID)){
 					WPServer_Hall_UserData22_Node userdata = (WPServer_Hall_UserData22_Node)data22_hashtable[HallLogic.m_selfinfo.dwUserID];
@@ -286,20 +287,20 @@ public class ClickLoginBtn : MonoBehaviour {
 						SceneManager.LoadAppScenes("RoomChoose");
 					}
 				}
-			}else if(item.idSub == 51){
+			}else if(item.idSub == WpMsgs.WP_MSG_ID_HALL_CUTUSER_RETURN){
 				BaseConfig.Instance().HandleCutUserReturn((WP_WPServe_CutUser_Return)item.msg);
-			}else if(item.idSub == 66){
+			}else if(item.idSub == WpMsgs.WP_MSG_ID_HALL_HINT_MSG){
 				WP_WPServer_Hint_Msg s = (WP_WPServer_Hint_Msg)item.msg;
 				StatisticsUtil.addErrorEvent("Connecting", "HINT_MSG "+s.HintString);
 				Dialog.Show(s.HintString, ClickBtn, true);
-			}else if(item.idSub == 50){
+			}else if(item.idSub == WpMsgs.WP_MSG_ID_HALL_HINT_MSG_EX){
 				WP_WPServer_Hint_Msg_Ex s = (WP_WPServer_Hint_Msg_Ex)item.msg;
 				StatisticsUtil.addErrorEvent("Connecting", "HINT_MSG_EX "+s.HintString);
 				Dialog.Show(s.HintString, ClickBtn, true);
-			}else if(item.idSub == 144){//WPSOCKET_CLOSE_REASON_SERVER = 0x90, /* 其它服务器断开连接  */
+			}else if(item.idSub == WpMsgs.WP_MSG_ID_SERVER_CUT){//WPSOCKET_CLOSE_REASON_SERVER = 0x90, /* 其它服务器断开连接  */
 				StatisticsUtil.addErrorEvent("Connecting", "SERVER_CUT 网络连接断开，请重新登录");
 				Dialog.Show("网络连接断开，请重新登录！", ClickBtn, true);
-			}else if(item.idSub == 123){
+			}else if(item.idSub == WpMsgs.WP_MSG_ID_MOBILE_BIND_USERID){
                 WPServer_Mobile_Bind_UserID s = (WPServer_Mobile_Bind_UserID)item.msg;
                 DebugManager.LogWarning("bind info ret.myUserID " + s.myUserID);
                 DebugManager.LogWarning("bind info ret.strMobile " + s.strMobile);
@@ -309,8 +310,8 @@ public class ClickLoginBtn : MonoBehaviour {
 					GlobalData.bind_mobile_number = string.Empty;
 				}
 			}
-		}else if(item.idMain == 25){
-			if(item.idSub == 47){//断线重入，加载游戏场景
+		}else if(item.idMain == UpgradeMsgs.WGS_JY_UPGRADE_MSG){
+			if(item.idSub == UpgradeMsgs.WCUpGrade_MSG_GAMEDATA){//断线重入，加载游戏场景
 				DebugManager.Log("断线重入，加载游戏场景");
 				GlobalData.cutReturnData = item;
 				CommModule.Active = false;

@@ -1,4 +1,5 @@
 using Eldeto.Common;
+using Eldeto.Upgrade;
 using UnityEngine;
 using System.Collections;
 using System;
@@ -139,7 +140,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
         if (item.msg is SCMTaskResult)
         {
             SCMTaskResult taskResult = (SCMTaskResult)item.msg;
-            if (taskResult.TaskType == 192)
+            if (taskResult.TaskType == HttpTask.USER_HTTP_REGIST)
             {
                 StatisticsUtil.addErrorCodeEvent("Connecting", string.Empty + taskResult.ErrorCode);
             }
@@ -306,9 +307,9 @@ public class ClickOtherLoginBtn : MonoBehaviour
             }
         }
 
-        if (item.idMain == 3)
+        if (item.idMain == WpMsgs.WPS_SERVER_MSG)
         {//大厅协议
-            if (item.idSub == 37)
+            if (item.idSub == WpMsgs.WP_MSG_ID_HALL_LOGIN_RET)
             {
                 //广场登陆返回
                 WPServer_HallLogin_Ret result2 = (WPServer_HallLogin_Ret)item.msg;
@@ -320,7 +321,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
                     Dialog.Show(result2.FailInfo, ClickBtn, true);
                 }
             }
-            else if (item.idSub == 40)
+            else if (item.idSub == WpMsgs.WP_MSG_ID_HALL_USERDATA22)
             {
                 Hashtable updateNode = (Hashtable)item.msg;
                 if (updateNode.ContainsKey(HallLogic.m_selfinfo.dwUserID))
@@ -336,30 +337,30 @@ public class ClickOtherLoginBtn : MonoBehaviour
                     }
                 }
             }
-            else if (item.idSub == 51)
+            else if (item.idSub == WpMsgs.WP_MSG_ID_HALL_CUTUSER_RETURN)
             {
                 BaseConfig.Instance().HandleCutUserReturn((WP_WPServe_CutUser_Return)item.msg);
 
             }
-            else if (item.idSub == 66)
+            else if (item.idSub == WpMsgs.WP_MSG_ID_HALL_HINT_MSG)
             {
                 WP_WPServer_Hint_Msg resMsg = (WP_WPServer_Hint_Msg)item.msg;
                 StatisticsUtil.addErrorEvent("Connecting", "HINT_MSG " + resMsg.HintString);
                 Dialog.Show(resMsg.HintString, ClickBtn, true);
             }
-            else if (item.idSub == 50)
+            else if (item.idSub == WpMsgs.WP_MSG_ID_HALL_HINT_MSG_EX)
             {
                 WP_WPServer_Hint_Msg_Ex resMsg = (WP_WPServer_Hint_Msg_Ex)item.msg;
                 StatisticsUtil.addErrorEvent("Connecting", "HINT_MSG_EX " + resMsg.HintString);
                 Dialog.Show(resMsg.HintString, ClickBtn, true);
             }
-            else if (item.idSub == 144)
+            else if (item.idSub == WpMsgs.WP_MSG_ID_SERVER_CUT)
             {
                 StatisticsUtil.addErrorEvent("Connecting", "SERVER_CUT 网络连接断开，请重新登录");
                 Dialog.Show("网络连接断开，请重新登录！", ClickBtn, true);
             }
         }
-        else if (item.idSub == 123)
+        else if (item.idSub == WpMsgs.WP_MSG_ID_MOBILE_BIND_USERID)
         {
             WPServer_Mobile_Bind_UserID bindInfo = (WPServer_Mobile_Bind_UserID)item.msg;
             DebugManager.LogWarning("bind info ret.myUserID " + bindInfo.myUserID);
@@ -373,11 +374,11 @@ public class ClickOtherLoginBtn : MonoBehaviour
                 GlobalData.bind_mobile_number = string.Empty;
             }
         }
-        else if (item.idMain == 25)
+        else if (item.idMain == UpgradeMsgs.WGS_JY_UPGRADE_MSG)
         {//牌房协议
             switch (item.idSub)
             {
-                case 47:
+                case UpgradeMsgs.WCUpGrade_MSG_GAMEDATA:
                     DebugManager.Log("断线重入，加载游戏场景");
                     GlobalData.cutReturnData = item;
                     CommModule.Active = false;
