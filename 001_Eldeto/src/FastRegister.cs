@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Text.RegularExpressions;
 using Eldeto.Common;
+using Eldeto.Common.Config;
 
 public class FastRegister : MonoBehaviour
 {
@@ -188,7 +189,7 @@ public class FastRegister : MonoBehaviour
                 }
             }
         }
-        else if (item.idMain == 1 && item.idSub == 252)
+        else if (item.idMain == Const.WPClient_MAIN_TASK && item.idSub == Const.WPClient_SUB_TASK_RESULT)
         {
             SCMTaskResult resMsg = (SCMTaskResult)item.msg;
             if (resMsg.TaskType == 168 && !resMsg.Success)

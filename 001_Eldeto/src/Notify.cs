@@ -1,5 +1,6 @@
 using UnityEngine;
 using Eldeto.Common;
+using Eldeto.Common.Config;
 
 internal class Notify
 {
@@ -29,7 +30,7 @@ internal class Notify
                     }
             }
         }
-        else if (item.idMain == (byte)MdmType.MDM_ID_WP_CLIENT_NET_STATE && item.idSub == 255)
+        else if (item.idMain == (byte)MdmType.MDM_ID_WP_CLIENT_NET_STATE && item.idSub == Const.WPClient_SUB_CONNECT_STATUS)
         {
             SCMDisconnectOrHeartMissed msg = (SCMDisconnectOrHeartMissed)item.msg;
             if (msg.IsError)
