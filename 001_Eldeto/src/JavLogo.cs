@@ -234,36 +234,36 @@ public class JavLogo : MonoBehaviour
         }
           
     }
-    private float time1 = 0.8f;
-    private float time = 0;
-    float time3 = 1f;
-    float time2 = 0;
+    private float quitDelay = 0.8f;
+    private float quitTimer = 0;
+    float backKeyInterval = 1f;
+    float backKeyTimer = 0;
     bool canclick = false;
     void Update()
     {
-        time2 += Time.deltaTime;
+        backKeyTimer += Time.deltaTime;
         if (!canclick)
         {
-            if (time2 > time3 * 0.5f)
+            if (backKeyTimer > backKeyInterval * 0.5f)
             {
                 canclick = true;
             }
         }
         if (Application.platform == RuntimePlatform.Android && Input.GetKeyUp(KeyCode.Escape))
         {
-            if (time2 >= time3)
+            if (backKeyTimer >= backKeyInterval)
             {
-                time2 = 0;
+                backKeyTimer = 0;
                 QuitGame();
             }
         }
 
         if (canQuit)
         {
-            time += Time.deltaTime;
-            if (time >= time1)
+            quitTimer += Time.deltaTime;
+            if (quitTimer >= quitDelay)
             {
-                time = 0;
+                quitTimer = 0;
                 canQuit = false;
                 Application.Quit();
             }
