@@ -20,10 +20,10 @@ public class ClickOtherLoginBtn : MonoBehaviour
     private int loginState = 0;
     private WPServer_3rdPartyData_Special result = null;
 
-    private bool receiveMsg1 = false;
-    private bool receiveMsg2 = false;
-    private bool receiveMsg3 = false;
-    private bool receiveMsg4 = false;
+    private bool receivedSpecial = false;
+    private bool receivedCommon = false;
+    private bool receivedProxy = false;
+    private bool receivedLogin = false;
 
     public static string SpecialInput = string.Empty;
     // Use this for initialization
@@ -164,7 +164,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
 
             DebugManager.Log(" WPServer_3rdPartyData_Special  result.byState=" + result.byState);
             DebugManager.Log(" WPServer_3rdPartyData_Special  result.Info=" + result.Info);
-            receiveMsg1 = true;
+            receivedSpecial = true;
             DealWithMsg();
             return true;
         }
@@ -175,7 +175,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
             commonResult = (WPServer_3rdPartyData_Common)item.msg;
             DebugManager.Log(" WPServer_3rdPartyData_Common  result.byState=" + commonResult.byState);
             DebugManager.Log(" WPServer_3rdPartyData_Common  result.Info=" + commonResult.Info);
-            receiveMsg2 = true;
+            receivedCommon = true;
             DealWithMsg();
             return true;
         }
@@ -185,7 +185,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
             proxyResult = (WPServer_3rdPartyData_Proxy)item.msg;
             DebugManager.Log("WPServer_3rdPartyData_Proxy  result.byState=" + proxyResult.byState);
             DebugManager.Log("WPServer_3rdPartyData_Proxy  name=" + proxyResult.Name);
-            receiveMsg3 = true;
+            receivedProxy = true;
             DealWithMsg();
             return true;
         }
@@ -195,7 +195,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
         {//登陆返回
             loginResult = (SCMLoginResult)item.msg;
             DebugManager.Log("result.Success XXX " + loginResult.Success);
-            receiveMsg4 = true;
+            receivedLogin = true;
             if (loginResult.Success)
             {
                 DealWithMsg();
@@ -408,7 +408,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
 
     bool DealWithMsg()
     {
-        if (receiveMsg1 && receiveMsg2 && receiveMsg3 && receiveMsg4)
+        if (receivedSpecial && receivedCommon && receivedProxy && receivedLogin)
         {
             dealWithLoginMsg();
             return true;
@@ -435,7 +435,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
         }
         if (loginState == 3)
         {
-            receiveMsg1 = receiveMsg2 = receiveMsg3 = receiveMsg4 = false;
+            receivedSpecial = receivedCommon = receivedProxy = receivedLogin = false;
             CommModule.Login_3rdParty((ushort)getChannelType(PlatformHelper.GetThirdParameters()), GlobalData.GAME_ID, string.Empty, string.Empty, GlobalData.VerifyCode, string.Empty, SpecialInput, string.Empty);
             return true;
         }
