@@ -59,7 +59,6 @@ public class ClickRoom : MonoBehaviour {
         CommModule.EnterRoom(mFieldType, null);
         Global.GameServerId = m_server_id;
         string goName = gameObject.name;
-        string room = goName.Substring(goName.Length - 1, 1);
         StatisticsUtil.addRoomEvent(goName.Substring(goName.Length - 1, 1));
     }
 
