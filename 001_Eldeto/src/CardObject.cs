@@ -72,10 +72,10 @@ public class CardObject : MonoBehaviour
     //鼠标拖动处理
     private void OnDrag(Vector2 delta)
     {
-        GameObject gameObject = CardObject.PickObject(UICamera.currentTouch.pos, UICamera.currentCamera);
-        if (gameObject != null && gameObject.tag == "poker")
+        GameObject pickedObject = CardObject.PickObject(UICamera.currentTouch.pos, UICamera.currentCamera);
+        if (pickedObject != null && pickedObject.tag == "poker")
         {
-            endPostion = new Vector2(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y);
+            endPostion = new Vector2(pickedObject.transform.localPosition.x, pickedObject.transform.localPosition.y);
             CardObject.SelectedCardsByVector(Playing.cardList, beginPostion, endPostion);
         }
     }
