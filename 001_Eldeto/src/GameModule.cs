@@ -111,9 +111,9 @@ public class GameModule : TemplateGameModule {
             jokerCardsCount = playedCards[(int)point, 0];
             playedCardsReq.wCards3 += (ushort)(jokerCardsCount << (8 + (((int)point - (int)emCARDPoint.cpJa) << 1)));
         }
-        CUpGrade_MY_PlayCards m_prePlayCardsReq = new CUpGrade_MY_PlayCards();
-        m_prePlayCardsReq.m_PlayedCards = playedCardsReq;
-        return SendMsgUnknownStruct(m_prePlayCardsReq, UpgradeMsgs.WGS_JY_UPGRADE_MSG, UpgradeMsgs.WCUpGrade_MSG_PLAYCARDS);
+        CUpGrade_MY_PlayCards req = new CUpGrade_MY_PlayCards();
+        req.m_PlayedCards = playedCardsReq;
+        return SendMsgUnknownStruct(req, UpgradeMsgs.WGS_JY_UPGRADE_MSG, UpgradeMsgs.WCUpGrade_MSG_PLAYCARDS);
     }
 
     public bool SendSetTrust(byte trust) {
