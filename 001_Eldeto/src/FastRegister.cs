@@ -79,8 +79,8 @@ public class FastRegister : MonoBehaviour
             return;
         }
 
-        int cc = StringUtil.getStrBytesCount( username );
-        if(cc < 4 || cc > 24 || !Regex.IsMatch(username,regex_name))
+        int usernameBytes = StringUtil.getStrBytesCount( username );
+        if(usernameBytes < 4 || usernameBytes > 24 || !Regex.IsMatch(username,regex_name))
         {
             Dialog.Show(TextManager.Get("register_username_error"), ClickDialog, true);
             return;
@@ -98,8 +98,8 @@ public class FastRegister : MonoBehaviour
             return;
         }
 		
-		int dd = StringUtil.getStrBytesCount( nickname );
-        if(dd < 4 || dd > 24 || !Regex.IsMatch(nickname,regex_name))
+		int nicknameBytes = StringUtil.getStrBytesCount( nickname );
+        if(nicknameBytes < 4 || nicknameBytes > 24 || !Regex.IsMatch(nickname,regex_name))
         {
             Dialog.Show(TextManager.Get("register_nickname_error"), ClickDialog, true);
             return;
