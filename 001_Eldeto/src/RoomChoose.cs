@@ -11,7 +11,7 @@ public class RoomChoose : MonoBehaviour
     /// </summary>
 public static UserValueTypes UserValuesToUpdate=UserValueTypes.NULL;
 
-    private const int SUB_FIND_SEAT_RES = 92;
+    private const int SUB_FIND_SEAT_RES = WpMsgs.WP_MSG_ID_HALL_FINDSEAT_RES;
 
     public GameObject m_server_item;
     public GameObject m_guideUser;
@@ -48,8 +48,8 @@ public static UserValueTypes UserValuesToUpdate=UserValueTypes.NULL;
         }
 
         PlatformHelper.setLogoutCallback("Camera", "restartWhenThirdLogout", string.Empty);
-        CommModule.SendGsUserNumReq((uint)GlobalData.CurrentUser.Uid, (int)GlobalData.GAME_ID, (int)0);
-        CommModule.GetUserData((uint)HallLogic.UserDataEx.userData.dwUserId, 0);
+        CommModule.SendGsUserNumReq((uint)GlobalData.CurrentUser.Uid, GlobalData.GAME_ID, 0);
+        CommModule.GetUserData(HallLogic.UserDataEx.userData.dwUserId, 0);
         BaseConfig.Instance().HallStart();
 
         if(!CustomConfig.getInstance().isCustomVELVADOR()){
@@ -310,8 +310,8 @@ public static UserValueTypes UserValuesToUpdate=UserValueTypes.NULL;
             {
                 if (Props.ItemList.ContainsKey(units[i].iID))
                 {
-                    string spell = Props.ItemList[units[i].iID].Name;
-                    clippedToTip += "" + units[i].iNum + spell;
+                    string itemName = Props.ItemList[units[i].iID].Name;
+                    clippedToTip += "" + units[i].iNum + itemName;
                 }
                 DebugManager.Log("units[i].awardType={0},{1}", (int)units[i].awardType, units[i].iID);
             }
