@@ -37,7 +37,7 @@ public class RoomList : MonoBehaviour
             Hashtable xmldata = parseXmlData(xml);
             for (int i = 1; i <= xmldata.Count; i++)
             {
-                GameObject serveritem = (GameObject)GameObject.Find(string.Format("server_info{0}", i));
+                GameObject serveritem = GameObject.Find(string.Format("server_info{0}", i));
                 if (serveritem != null)
                 {
                     if (xmldata[i] != null)
@@ -46,7 +46,7 @@ public class RoomList : MonoBehaviour
                         string baseScorestring = info[0];
                         string minPointstring = info[1];
                         string minLimitString = info[2];
-                        GameObject item = (GameObject)GameObject.Find(string.Format("server_item{0}", i));
+                        GameObject item = GameObject.Find(string.Format("server_item{0}", i));
                         if (item != null && item.activeSelf)
                         {
                             Transform limitScore = serveritem.transform.FindChild("lmit_label");
@@ -181,7 +181,7 @@ public class RoomList : MonoBehaviour
         {
             if (limitserver.ContainsKey(i))
             {
-                GameObject item = (GameObject)GameObject.Find(string.Format("server_item{0}", i));
+                GameObject item = GameObject.Find(string.Format("server_item{0}", i));
                 Transform room_lock = item.transform.FindChild("room_lock(Clone)");
                 if (iScore < (int)limitserver[i])
                 {
