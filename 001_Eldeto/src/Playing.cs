@@ -1,4 +1,5 @@
 using Eldeto.Common;
+using Eldeto.Common.Config;
 using Eldeto.Game.PublicModule.Match;
 using Eldeto.Upgrade;
 using System;
@@ -1116,12 +1117,12 @@ public class Playing : MonoBehaviour {
     #region handle command
     private bool UIHandleMessage(MsgItem item) {
         switch (item.idMain) {
-            case 1:
+            case Const.WPClient_MAIN_TASK:
                 switch (item.idSub) {
-                    case 255:
+                    case Const.WPClient_SUB_CONNECT_STATUS:
                         OnHeartBeatMissed(item);
                         break;
-                    case 252:
+                    case Const.WPClient_SUB_TASK_RESULT:
                         // 换桌的时候，若没有立刻收到切换桌子的响应，
                         // 就先收到服务端因未准备返回的清桌消息，然后再收到切换桌子的响应，
                         // 处理起来就比较麻烦了
@@ -1132,120 +1133,120 @@ public class Playing : MonoBehaviour {
                         break;
                 }
                 break;
-            case 3:
+            case WpMsgs.WPS_SERVER_MSG:
                 switch (item.idSub) {
-                    case 94:
+                    case WpMsgs.WP_MSG_ID_HALL_USERCOMEINROOM_EX:
                         OnHallUserComeInRoomEx(item);
                         break;
-                    case 152:   // 获取用户信息的反馈
+                    case WpMsgs.WP_MSG_ID_USERDATA_EX_RESP:   // 获取用户信息的反馈
                         OnGetUserDataEx(item);
                         break;
-                    case 54:
+                    case WpMsgs.WP_MSG_ID_HALL_USERLEFTROOM:
                         OnHallUserLeftRoom(item);
                         break;
-                    case 63:
+                    case WpMsgs.WP_MSG_ID_HALL_YOULEFTROOM:
                         OnHallYouLeftRoom(item);
                         break;
-                    case 83:
+                    case WpMsgs.WP_MSG_ID_HALL_USERREADY:
                         OnHallUserReady(item);
                         break;
-                    case 85:
+                    case WpMsgs.WP_MSG_ID_HALL_GAMEEND:
                         OnHallEnd(item);
                         break;
-                    case 86:
+                    case WpMsgs.WP_MSG_ID_ROOM_USERCHAT:
                         OnRoomChat(item);
                         break;
-                    case 66:
+                    case WpMsgs.WP_MSG_ID_HALL_HINT_MSG:
                         OnHallHintMsg(item);
                         break;
-                    case 50:
+                    case WpMsgs.WP_MSG_ID_HALL_HINT_MSG_EX:
                         OnHallHintMsgEx(item);
                         break;
-                    case 144:
+                    case WpMsgs.WP_MSG_ID_SERVER_CUT:
                         OnServerCut(item);
                         break;
-                    case 114:
+                    case WpMsgs.WP_MSG_ID_PROXY_MESSAGE:
                         OnServerMsg(item);
                         break;
-                    case 61:
+                    case WpMsgs.WP_MSG_ID_HALL_COMEINROOM_FAIL:
                         OnHallComeInRoomFail(item);
                         break;
-                    case 67:
+                    case WpMsgs.WP_MSG_ID_HALL_COMEINROOM_FAIL21:
                         OnHallComeInRoomFail(item);
                         break;
-                    case 162:
+                    case WpMsgs.WP_MSG_ID_GAMEBEGIN_RESP:
                         OnGameBeginResp(item);
                         break;
-                    case 164:
+                    case WpMsgs.WP_MSG_ID_WEALTHBOX_RESP:
                         OnWealthBoxResp(item);
                         break;
-                    case 166:
+                    case WpMsgs.WP_MSG_ID_FETCH_PRISE_RESP:
                         OnFetchPriseResp(item);
                         break;
-                    case 168:   // 界面参数的恢复
+                    case WpMsgs.WP_MSG_ID_RECOVERCURY:   // 界面参数的恢复
                         OnRecoverCury(item);
                         break;
-                    case 185:    // 魔法表情的回应
+                    case WpMsgs.WP_MSG_ID_SAY_ICON_RESP:    // 魔法表情的回应
                         OnSayIconResp(item);
                         break;
-                    case 186:         // 魔法表情的同步
+                    case WpMsgs.WP_MSG_ID_SAY_ICON:         // 魔法表情的同步
                         OnSayIcon(item);
                         break;
-                    case 181: // 刷新自己道具
+                    case WpMsgs.WP_MSG_ID_USER_EFFECT_LIST: // 刷新自己道具
                         OnUserEffectList(item);
                         break;
-                    case 80:
+                    case WpMsgs.WP_MSG_ID_HALL_UPDATEEMONEY:
                         OnUpdateScoreMoney(item);
                         break;
-                    case 126: {
+                    case WpMsgs.WP_MSG_ID_RESP_EXTRAINFO: {
                             OnExtraInfoResp(item);
                             break;
                         }
-                    case 124: {
+                    case WpMsgs.WP_MSG_ID_HALL_UPDATESPECIAL: {
                             OnHallUpdateSpecial(item);
                             break;
                         }
                 }
                 break;
-            case 25:
+            case UpgradeMsgs.WGS_JY_UPGRADE_MSG:
                 switch (item.idSub) {
-                    case 32:
+                    case UpgradeMsgs.WCUpGrade_MSG_GAMEBEGIN:
                         OnMsgGameBegin(item);
                         break;
-                    case 34:
+                    case UpgradeMsgs.WCUpGrade_MSG_USERCALLCHIEF:
                         OnMsgUserCallCheif(item);
                         break;
-                    case 48:
+                    case UpgradeMsgs.WCUpGrade_MSG_DEALEND:
                         OnMsgDealEnd(item);
                         break;
-                    case 36:
+                    case UpgradeMsgs.WCUpGrade_MSG_USERFILLUPCARDS:
                         OnMsgUserFill(item);
                         break;
-                    case 37:
+                    case UpgradeMsgs.WCUpGrade_MSG_USERPLAYCARDS:
                         OnMsgPlayCards(item);
                         break;
-                    case 38:
+                    case UpgradeMsgs.WCUpGrade_MSG_BatchLittleCardsEnd:
                         OnMsgBatchLittleCardsEnd(item);
                         break;
-                    case 53:
+                    case UpgradeMsgs.WCUpGrade_MSG_USER_TRUST:
                         OnMsgUserSetTrust(item);
                         break;
-                    case 55:
+                    case UpgradeMsgs.WCUpGrade_MSG_PLAYCARDEND:
                         OnMsgPlayCardEnd(item);
                         break;
-                    case 56:
+                    case UpgradeMsgs.WCUpGrade_MSG_CLEARPLAYCARDS:
                         OnMsgClearCards(item);
                         break;
-                    case 57:
+                    case UpgradeMsgs.WCUpGrade_MSG_GAMEEND20:
                         OnMsgGameEnd(item);
                         break;
-                    case 74:
+                    case UpgradeMsgs.WCUpGrade_MSG_USERRUNAWAY20:
                         OnMsgUserRunAway(item);
                         break;
-                    case 47:
+                    case UpgradeMsgs.WCUpGrade_MSG_GAMEDATA:
                         OnMsgGameData(item);
                         break;
-                    case 1:
+                    case UpgradeMsgs.WCUpGrade_MSG_SETRULE:
                         OnGameSetRule(item);
                         break;
                 }
