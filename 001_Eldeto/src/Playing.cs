@@ -434,10 +434,10 @@ public class Playing : MonoBehaviour {
             case "spade": {
                     if (spadeSprite.spriteName.EndsWith("on")) {  // 黑桃
                         spadeSprite.spriteName = "spade_disable";
-                        int comp2Count = FindCardsFromList(cardList, type, currentLevel).Count;
-                        DebugManager.Log("黑桃" + currentLevel + "--" + comp2Count);
+                        int levelCardCount = FindCardsFromList(cardList, type, currentLevel).Count;
+                        DebugManager.Log("黑桃" + currentLevel + "--" + levelCardCount);
                         bool m_call_two = false;
-                        if (mainList.Count > 0 && comp2Count == 2)
+                        if (mainList.Count > 0 && levelCardCount == 2)
                             m_call_two = true;
                         gamemodule.SendCallChief(currentLevel, type, m_call_two);
                     }
@@ -446,10 +446,10 @@ public class Playing : MonoBehaviour {
             case "heart": {
                     if (heartSprite.spriteName.EndsWith("on")) {  // 红桃
                         heartSprite.spriteName = "heart_disable";
-                        int comp2Count = FindCardsFromList(cardList, type, currentLevel).Count;
-                        DebugManager.Log("红桃" + currentLevel + "--" + comp2Count);
+                        int levelCardCount = FindCardsFromList(cardList, type, currentLevel).Count;
+                        DebugManager.Log("红桃" + currentLevel + "--" + levelCardCount);
                         bool m_call_two = false;
-                        if (mainList.Count > 0 && comp2Count == 2)
+                        if (mainList.Count > 0 && levelCardCount == 2)
                             m_call_two = true;
                         gamemodule.SendCallChief(currentLevel, type, m_call_two);
                     }
@@ -458,10 +458,10 @@ public class Playing : MonoBehaviour {
             case "club": {
                     if (clubSprite.spriteName.EndsWith("on")) {  // 梅花
                         clubSprite.spriteName = "club_disable";
-                        int comp2Count = FindCardsFromList(cardList, type, currentLevel).Count;
-                        DebugManager.Log("梅花" + currentLevel + "--" + comp2Count);
+                        int levelCardCount = FindCardsFromList(cardList, type, currentLevel).Count;
+                        DebugManager.Log("梅花" + currentLevel + "--" + levelCardCount);
                         bool m_call_two = false;
-                        if (mainList.Count > 0 && comp2Count == 2)
+                        if (mainList.Count > 0 && levelCardCount == 2)
                             m_call_two = true;
                         gamemodule.SendCallChief(currentLevel, type, m_call_two);
                     }
@@ -470,10 +470,10 @@ public class Playing : MonoBehaviour {
             case "diamond": {
                     if (diamondSprite.spriteName.EndsWith("on")) {  // 方块
                         diamondSprite.spriteName = "diamond_disable";
-                        int comp2Count = FindCardsFromList(cardList, type, currentLevel).Count;
-                        DebugManager.Log("方块" + currentLevel + "--" + comp2Count);
+                        int levelCardCount = FindCardsFromList(cardList, type, currentLevel).Count;
+                        DebugManager.Log("方块" + currentLevel + "--" + levelCardCount);
                         bool m_call_two = false;
-                        if (mainList.Count > 0 && comp2Count == 2)
+                        if (mainList.Count > 0 && levelCardCount == 2)
                             m_call_two = true;
                         gamemodule.SendCallChief(currentLevel, type, m_call_two);
                     }
@@ -1940,8 +1940,8 @@ public class Playing : MonoBehaviour {
             }
             ShowOutCard(playedPokers, (Oritation)getStation(obj.m_byUser + 1));
             Sound.PlaySound("play_2");
-            bool keepMove = CardPile.IsContinuePairs(playedPokers);
-            if (keepMove) {
+            bool isTractor = CardPile.IsContinuePairs(playedPokers);
+            if (isTractor) {
                 PlayingHelper.ShowAnimTractor(gameObject);
             }
             if (play_num == 1) {
@@ -2332,19 +2332,19 @@ public class Playing : MonoBehaviour {
                 CALLChief chief = obj1.m_CallStatus;
                 AddGameObjList(mainList, ParseChiefToPokers(chief));
                 ShowTopState(true);
-                List<Poker> cardss = BITCardsToPoker(obj1.m_MyHandCards);
+                List<Poker> handPokers = BITCardsToPoker(obj1.m_MyHandCards);
                 if (HallLogic.curr_station == obj1.m_byBanker) {
                     List<Poker> pokers = new List<Poker>();
                     foreach (Card card in obj1.m_ocTableCards) {
                         pokers.Add(new Poker(ParseToOurPoint(card.Point, card.Type), ParseToOurType(card.Type)));
-                        Poker delte = cardss.Find(delegate(Poker poker) {
+                        Poker buriedPoker = handPokers.Find(delegate(Poker poker) {
                             return poker.Number == ParseToOurPoint(card.Point, card.Type) && poker.Type == ParseToOurType(card.Type);
                         });
-                        cardss.Remove(delte);
+                        handPokers.Remove(buriedPoker);
                         DebugManager.Log("删掉手牌----" + card.Point + "   花色-----"
                             + (Poker.PokerColor)card.Type);
                     }
-                    AddGameObjList(cardList, cardss);
+                    AddGameObjList(cardList, handPokers);
                     ShowHideUsers(false);
                     ShuffleCards(pokers, cardList);
                     ShowBuryState();
@@ -2376,9 +2376,9 @@ public class Playing : MonoBehaviour {
                 if (currentBanker == 1) {
                     ShowCheckButton(true);
                 }
-                BITCards[] playedCardss = obj1.m_PlayedCards;
-                for (int i = 0; i < playedCardss.Length; i++) {
-                    List<Poker> cs = BITCardsToPoker(playedCardss[i]);
+                BITCards[] playedCards = obj1.m_PlayedCards;
+                for (int i = 0; i < playedCards.Length; i++) {
+                    List<Poker> cs = BITCardsToPoker(playedCards[i]);
                     DebugManager.Log("playedCards :" + i + ": " + cs.Count);
                     if (cs.Count != 0) {
                         play_num++;
@@ -2878,9 +2878,9 @@ public class Playing : MonoBehaviour {
     }
 
     private void TwoLineCards(List<GameObject> list) {
-        Vector3 temp2 = new Vector3(pokerPosition.x, pokerPosition.y + cardHeight + 40, pokerPosition.z);
+        Vector3 upperRowPosition = new Vector3(pokerPosition.x, pokerPosition.y + cardHeight + 40, pokerPosition.z);
         CardManager.ArrangeCards(cardList.GetRange(0, cardList.Count / 2),
-            temp2, GetSpaceWidth(854f, list.Count / 2));
+            upperRowPosition, GetSpaceWidth(854f, list.Count / 2));
         CardManager.ArrangeCards(cardList.GetRange(cardList.Count / 2, cardList.Count - cardList.Count / 2),
             pokerPosition, GetSpaceWidth(854f, list.Count / 2));
     }
