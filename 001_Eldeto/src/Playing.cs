@@ -353,7 +353,7 @@ public class Playing : MonoBehaviour {
     /// 发牌动画
     /// </summary>
     /// <param name="pokers"></param>
-    private void StartMoveCard2(List<Poker> pokers) {
+    private void DealCardsAtOnce(List<Poker> pokers) {
         float width = GetSpaceWidth(Screen.width, pokers.Count % 2 == 1 ? pokers.Count : pokers.Count + 1);
         cardList.AddRange(GetListFromPokers(pokers));
 
@@ -2310,7 +2310,7 @@ public class Playing : MonoBehaviour {
             }
             if (obj1.m_GameState == emGameStateUG.gsDealCard) {
                 DebugManager.Log("=============发牌状态===========");
-                StartMoveCard2(BITCardsToPoker(obj1.m_MyHandCards));
+                DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
                 if (obj1.m_byCallChiefUser != 255) {
                     CALLChief chief = obj1.m_CallStatus;
                     List<Poker> pokers = ParseChiefToPokers(chief);
@@ -2320,7 +2320,7 @@ public class Playing : MonoBehaviour {
                 }
             } else if (obj1.m_GameState == emGameStateUG.gsCallChief) {
                 DebugManager.Log("=============叫主状态===========");
-                StartMoveCard2(BITCardsToPoker(obj1.m_MyHandCards));
+                DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
                 if (obj1.m_byCallChiefUser != 255) {
                     CALLChief chief = obj1.m_CallStatus;
                     int direct = getStation(obj1.m_byCallChiefUser + 1);
@@ -2349,7 +2349,7 @@ public class Playing : MonoBehaviour {
                     ShuffleCards(pokers, cardList);
                     ShowBuryState();
                 } else {
-                    StartMoveCard2(BITCardsToPoker(obj1.m_MyHandCards));
+                    DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
                     PlayingHelper.ShowBurying(gameObject, pokerPosition.y + 110);
                     ShowClock(50, new Vector3(-150, pokerPosition.y + 110, 0));
                     StartCoroutine("CountTime");
@@ -2361,7 +2361,7 @@ public class Playing : MonoBehaviour {
                 }
             } else if (obj1.m_GameState == emGameStateUG.gsPlayCard) {
                 DebugManager.Log("=============打牌状态===========");
-                StartMoveCard2(BITCardsToPoker(obj1.m_MyHandCards));
+                DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
                 EnableTouch(cardList);
                 CALLChief chief = obj1.m_CallStatus;
                 AddGameObjList(mainList, ParseChiefToPokers(chief));
@@ -2866,7 +2866,7 @@ public class Playing : MonoBehaviour {
     private void ShuffleCards(List<Poker> pokers, List<GameObject> list) {
         List<GameObject> source = GetListFromPokers(pokers);
         foreach (GameObject obj in source) {
-            AddChild(obj);
+            AddBottomCardIcon(obj);
         }
         list.AddRange(source);
 
@@ -2976,7 +2976,7 @@ public class Playing : MonoBehaviour {
         checkBackButton.SetActive(isShow);
     }
 
-    private void AddChild(GameObject card) {
+    private void AddBottomCardIcon(GameObject card) {
         UISprite sp = NGUITools.AddChild<UISprite>(card);
         sp.atlas = LoadPokerAtlas();
         sp.spriteName = "bottom_card_icon";
@@ -2986,7 +2986,7 @@ public class Playing : MonoBehaviour {
         sp.gameObject.transform.localPosition = new Vector3(-22, -41);
     }
 
-    private void AddChild2(GameObject card) {
+    private void AddLastCardIcon(GameObject card) {
         UISprite sp = NGUITools.AddChild<UISprite>(card);
         sp.atlas = LoadPokerAtlas();
         sp.spriteName = "last_card_icon";
@@ -3030,7 +3030,7 @@ public class Playing : MonoBehaviour {
         } else {
             GameObject last = list[list.Count - 1];
             if (last.transform.childCount == 2) {
-                AddChild(last);
+                AddBottomCardIcon(last);
             }
 
             if (lock_di) {
@@ -3084,7 +3084,7 @@ public class Playing : MonoBehaviour {
             }
             if (list != null && list.Count > 0) {
                 GameObject last = list[list.Count - 1];
-                AddChild2(last);
+                AddLastCardIcon(last);
             }
             ResetDepth(list);
             previousCards.Add(direct, new List<GameObject>(list));
