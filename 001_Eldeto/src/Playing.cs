@@ -141,8 +141,7 @@ public class Playing : MonoBehaviour {
 
     private static double GetStamp(DateTime dt) {
         TimeSpan ts = (dt - TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)));
-        double result = ts.TotalSeconds;
-        return result;
+        return ts.TotalSeconds;
     }
 
     // Use this for initialization
@@ -363,10 +362,9 @@ public class Playing : MonoBehaviour {
         CardManager.ArrangeCards(cardList, pokerPosition, width);
     }
     private int GetCountValue(int value) {
-        int result = cardList.FindAll(delegate(GameObject card) {
+        return cardList.FindAll(delegate(GameObject card) {
             return CardManager.GetPokerNumber(card.name) == value;
         }).Count;
-        return result;
     }
     #region show main
     private void ShowCallMainState(bool isShow) {
@@ -498,11 +496,10 @@ public class Playing : MonoBehaviour {
     #endregion
 
     private List<GameObject> FindCardsFromList(List<GameObject> list, string type, int value) {
-        List<GameObject> list2 = list.FindAll(delegate(GameObject card) {
+        return list.FindAll(delegate(GameObject card) {
             return CardManager.GetPokerColor(card) == CardManager.GetPokerType(type) &&
                 CardManager.GetPokerNumber(card.name) == value;
         });
-        return list2;
     }
 
     private void ResetCollider(List<GameObject> list) {
@@ -2172,7 +2169,7 @@ public class Playing : MonoBehaviour {
         }
         scoreLabel.text = obj.m_nTotalScore + "";
         GameLogic.gameState = emGameStateUG.gsEnd;
-        round_num = (int)obj.m_byroundNums;
+        round_num = obj.m_byroundNums;
     }
 
     private IEnumerator DestroyWin(bool win) {
@@ -2412,7 +2409,7 @@ public class Playing : MonoBehaviour {
         DebugManager.LogError("基础分：" + obj.m_Rule.m_iBaseScore);
 
         if (BaseConfig.Instance().IsMatchGaming) {
-            int cb = (int)obj.m_Rule.m_iBaseScore;
+            int cb = obj.m_Rule.m_iBaseScore;
             if (baseScore != cb) {
                 PALM.ShowBaseScore((uint)obj.m_Rule.m_iBaseScore);
                 baseScore = cb;
@@ -3162,7 +3159,6 @@ public class Playing : MonoBehaviour {
     #endregion
 
     public static UIAtlas LoadPokerAtlas() {
-        UIAtlas sp = Resources.Load("Atlases/Playing_Altas/poker", typeof(UIAtlas)) as UIAtlas;
-        return sp;
+        return Resources.Load("Atlases/Playing_Altas/poker", typeof(UIAtlas)) as UIAtlas;
     }
 }
