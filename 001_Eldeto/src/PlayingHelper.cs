@@ -188,25 +188,25 @@ public class PlayingHelper {
 	/// </summary>
 	/// <param name="parent"></param>
 	/// <returns></returns>
-	public static IEnumerator ShowUnderScore(GameObject parent, int score, int muilty, int nextLevel, bool Iswin) {
+	public static IEnumerator ShowUnderScore(GameObject parent, int score, int multiple, int nextLevel, bool Iswin) {
 		GameObject gameObj = (GameObject)MonoBehaviour.Instantiate(Util.loadPrefab("Prefabs/playing/koudi_result"));
         if (score == 0)
         {
             GameObject sp = gameObj.transform.FindChild("sprite").gameObject;
-            string spName = muilty == 0 ? "koudi_failed" : "koudi_none";
+            string spName = multiple == 0 ? "koudi_failed" : "koudi_none";
             sp.GetComponent<UISprite>().spriteName = spName;
             sp.transform.localPosition = new Vector3(0, 0, 0); 
         }
         else{
             GameObject scoreObj = gameObj.transform.FindChild("score").gameObject;
-            string scoreString = (score / muilty).ToString();
+            string scoreString = (score / multiple).ToString();
             for (int i = 0; i < scoreString.Length; i++)
             {
                 AddChild(scoreObj, scoreString.Substring(i, 1), i*35);
             }
-            if (muilty > 1){
+            if (multiple > 1){
                 AddChild(scoreObj, "x", scoreString.Length * 35); 
-                AddChild(scoreObj, muilty.ToString(), (scoreString.Length+1) * 35); 
+                AddChild(scoreObj, multiple.ToString(), (scoreString.Length+1) * 35); 
             }
         }
 		Vector3 vect = gameObj.transform.localPosition;
