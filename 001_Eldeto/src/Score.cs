@@ -108,14 +108,12 @@ public class Score  {
 
     public static UIAtlas LoadPlusAtlas()
     {
-        UIAtlas atlas = Resources.Load("Atlases/Playing_Altas/score_plus", typeof(UIAtlas)) as UIAtlas;
-        return atlas;
+        return Resources.Load("Atlases/Playing_Altas/score_plus", typeof(UIAtlas)) as UIAtlas;
     }
 
     public static UIAtlas LoadMinusAtlas()
     {
-        UIAtlas atlas = Resources.Load("Atlases/Playing_Altas/score_minus", typeof(UIAtlas)) as UIAtlas;
-        return atlas;
+        return Resources.Load("Atlases/Playing_Altas/score_minus", typeof(UIAtlas)) as UIAtlas;
     }
 	
 	public List<GameObject> ScoreList {
