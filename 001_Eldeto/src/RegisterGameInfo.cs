@@ -17,11 +17,11 @@ public class RegisterGameInfo : MonoBehaviour
     {
         #region 基础信息
         //总局数
-        UILabel win_rate_count = transform.Find("total/Label_total").gameObject.GetComponent<UILabel>();
+        UILabel total_count = transform.Find("total/Label_total").gameObject.GetComponent<UILabel>();
         //获取本地数据
         WPServer_CommonInfo_Res info = HallLogic.UserDataEx.CommonInfo;
         int total = info.iWin + info.iLose + info.iDraw;
-        win_rate_count.text = (total).ToString();
+        total_count.text = (total).ToString();
 
         //胜率
         UILabel win_rate = transform.Find("win_rate/Label_win_rate").gameObject.GetComponent<UILabel>();
@@ -39,34 +39,34 @@ public class RegisterGameInfo : MonoBehaviour
         UILabel most_score = transform.Find("most_score/score").GetComponent<UILabel>();
         UILabel most_lost = transform.Find("most_lost_score/score").GetComponent<UILabel>();
         //大字段，用来存取值
-        string export = HallLogic.UserDataEx.XmlInfo;
-        if (export != null)
+        string xmlInfo = HallLogic.UserDataEx.XmlInfo;
+        if (xmlInfo != null)
         {
-            DebugManager.LogError("xml info " + export);
-            Match matche = Regex.Match(export, "MaxZhuafen=\"(\\d+)\"");
+            DebugManager.LogError("xml info " + xmlInfo);
+            Match matche = Regex.Match(xmlInfo, "MaxZhuafen=\"(\\d+)\"");
             if (matche.Success)
             {
                 most_score.text = matche.Groups[1].Value;
             }
-            matche = Regex.Match(export, "MaxBeiZhua=\"(\\d+)\"");
+            matche = Regex.Match(xmlInfo, "MaxBeiZhua=\"(\\d+)\"");
             if (matche.Success)
             {
                 most_lost.text = matche.Groups[1].Value;
             }
             //搜索5K
-            matche = Regex.Match(export, "cp5=\"(\\d+)\"");
+            matche = Regex.Match(xmlInfo, "cp5=\"(\\d+)\"");
             if (matche.Success)
             {
                 five_score.text = matche.Groups[1].Value;
             }
             //搜索10K
-            matche = Regex.Match(export, "cp10=\"(\\d+)\"");
+            matche = Regex.Match(xmlInfo, "cp10=\"(\\d+)\"");
             if (matche.Success)
             {
                 ten_score.text = matche.Groups[1].Value;
             }
             //搜索AK
-            matche = Regex.Match(export, "cpA=\"(\\d+)\"");
+            matche = Regex.Match(xmlInfo, "cpA=\"(\\d+)\"");
             if (matche.Success)
             {
                 k_score.text = matche.Groups[1].Value;
