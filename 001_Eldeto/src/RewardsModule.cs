@@ -87,11 +87,11 @@ public class RewardsModule : MonoBehaviour
     }
     protected bool HandleMsgs(MsgItem item)
     {
-        if (item.idMain != 3)
+        if (item.idMain != WpMsgs.WPS_SERVER_MSG)
         {
             return false;
         }
-        if (item.idSub == 168)
+        if (item.idSub == WpMsgs.WP_MSG_ID_RECOVERCURY)
         {
             Log("RewardsModule----WPServer_RecoverCury");
             //这个消息不能自己直接处理，因为第一时刻没有代码逻辑处理时，消息处理完后会丢失。
@@ -101,7 +101,7 @@ public class RewardsModule : MonoBehaviour
             s_RecoveryTime = Time.time;
             return true;
         }
-        else if (item.idSub == 80)
+        else if (item.idSub == WpMsgs.WP_MSG_ID_HALL_UPDATEEMONEY)
         {
             WP_WPServerUpdateScoreMoney msg = (WP_WPServerUpdateScoreMoney)(item.msg);
             Log("RewardsModule----WP_WPServerUpdateScoreMoney--userid=" + msg._userID + "; money=" + msg.eMoney);
