@@ -152,7 +152,7 @@ public class RegisterOrModify : MonoBehaviour
         {
             return false;
         }
-        if (item.idMain == 3 && item.idSub == 113)
+        if (item.idMain == WpMsgs.WPS_SERVER_MSG && item.idSub == WpMsgs.WP_MSG_ID_MODIFY_INFO_RES)
         {
             WPServer_Modify_Info_Res ret = (WPServer_Modify_Info_Res)item.msg;
             DebugManager.Log("fill person data  ret.iRes ", ret.iRes);
@@ -186,7 +186,7 @@ public class RegisterOrModify : MonoBehaviour
         }
 
         //vip modify nickname
-        if (item.idMain == 3 && item.idSub == 252)
+        if (item.idMain == WpMsgs.WPS_SERVER_MSG && item.idSub == WpMsgs.WP_MSG_ID_VIP_MODIFY_NICKNAME_RESP)
         {
             WPServer_VipModify_NickNameResp ret = (WPServer_VipModify_NickNameResp)item.msg;
             DebugManager.Log("VIP modify nickname  ret.Success ", ret.Success);
