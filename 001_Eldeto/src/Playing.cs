@@ -1,4 +1,5 @@
 using Eldeto.Common;
+using Eldeto.Common.Config;
 using Eldeto.Game.PublicModule.Match;
 using Eldeto.Upgrade;
 using System;
@@ -140,8 +141,7 @@ public class Playing : MonoBehaviour {
 
     private static double GetStamp(DateTime dt) {
         TimeSpan ts = (dt - TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)));
-        double result = ts.TotalSeconds;
-        return result;
+        return ts.TotalSeconds;
     }
 
     // Use this for initialization
@@ -352,7 +352,7 @@ public class Playing : MonoBehaviour {
     /// 发牌动画
     /// </summary>
     /// <param name="pokers"></param>
-    private void StartMoveCard2(List<Poker> pokers) {
+    private void DealCardsAtOnce(List<Poker> pokers) {
         float width = GetSpaceWidth(Screen.width, pokers.Count % 2 == 1 ? pokers.Count : pokers.Count + 1);
         cardList.AddRange(GetListFromPokers(pokers));
 
@@ -362,10 +362,9 @@ public class Playing : MonoBehaviour {
         CardManager.ArrangeCards(cardList, pokerPosition, width);
     }
     private int GetCountValue(int value) {
-        int result = cardList.FindAll(delegate(GameObject card) {
+        return cardList.FindAll(delegate(GameObject card) {
             return CardManager.GetPokerNumber(card.name) == value;
         }).Count;
-        return result;
     }
     #region show main
     private void ShowCallMainState(bool isShow) {
@@ -433,10 +432,10 @@ public class Playing : MonoBehaviour {
             case "spade": {
                     if (spadeSprite.spriteName.EndsWith("on")) {  // 黑桃
                         spadeSprite.spriteName = "spade_disable";
-                        int comp2Count = FindCardsFromList(cardList, type, currentLevel).Count;
-                        DebugManager.Log("黑桃" + currentLevel + "--" + comp2Count);
+                        int levelCardCount = FindCardsFromList(cardList, type, currentLevel).Count;
+                        DebugManager.Log("黑桃" + currentLevel + "--" + levelCardCount);
                         bool m_call_two = false;
-                        if (mainList.Count > 0 && comp2Count == 2)
+                        if (mainList.Count > 0 && levelCardCount == 2)
                             m_call_two = true;
                         gamemodule.SendCallChief(currentLevel, type, m_call_two);
                     }
@@ -445,10 +444,10 @@ public class Playing : MonoBehaviour {
             case "heart": {
                     if (heartSprite.spriteName.EndsWith("on")) {  // 红桃
                         heartSprite.spriteName = "heart_disable";
-                        int comp2Count = FindCardsFromList(cardList, type, currentLevel).Count;
-                        DebugManager.Log("红桃" + currentLevel + "--" + comp2Count);
+                        int levelCardCount = FindCardsFromList(cardList, type, currentLevel).Count;
+                        DebugManager.Log("红桃" + currentLevel + "--" + levelCardCount);
                         bool m_call_two = false;
-                        if (mainList.Count > 0 && comp2Count == 2)
+                        if (mainList.Count > 0 && levelCardCount == 2)
                             m_call_two = true;
                         gamemodule.SendCallChief(currentLevel, type, m_call_two);
                     }
@@ -457,10 +456,10 @@ public class Playing : MonoBehaviour {
             case "club": {
                     if (clubSprite.spriteName.EndsWith("on")) {  // 梅花
                         clubSprite.spriteName = "club_disable";
-                        int comp2Count = FindCardsFromList(cardList, type, currentLevel).Count;
-                        DebugManager.Log("梅花" + currentLevel + "--" + comp2Count);
+                        int levelCardCount = FindCardsFromList(cardList, type, currentLevel).Count;
+                        DebugManager.Log("梅花" + currentLevel + "--" + levelCardCount);
                         bool m_call_two = false;
-                        if (mainList.Count > 0 && comp2Count == 2)
+                        if (mainList.Count > 0 && levelCardCount == 2)
                             m_call_two = true;
                         gamemodule.SendCallChief(currentLevel, type, m_call_two);
                     }
@@ -469,10 +468,10 @@ public class Playing : MonoBehaviour {
             case "diamond": {
                     if (diamondSprite.spriteName.EndsWith("on")) {  // 方块
                         diamondSprite.spriteName = "diamond_disable";
-                        int comp2Count = FindCardsFromList(cardList, type, currentLevel).Count;
-                        DebugManager.Log("方块" + currentLevel + "--" + comp2Count);
+                        int levelCardCount = FindCardsFromList(cardList, type, currentLevel).Count;
+                        DebugManager.Log("方块" + currentLevel + "--" + levelCardCount);
                         bool m_call_two = false;
-                        if (mainList.Count > 0 && comp2Count == 2)
+                        if (mainList.Count > 0 && levelCardCount == 2)
                             m_call_two = true;
                         gamemodule.SendCallChief(currentLevel, type, m_call_two);
                     }
@@ -497,11 +496,10 @@ public class Playing : MonoBehaviour {
     #endregion
 
     private List<GameObject> FindCardsFromList(List<GameObject> list, string type, int value) {
-        List<GameObject> list2 = list.FindAll(delegate(GameObject card) {
+        return list.FindAll(delegate(GameObject card) {
             return CardManager.GetPokerColor(card) == CardManager.GetPokerType(type) &&
                 CardManager.GetPokerNumber(card.name) == value;
         });
-        return list2;
     }
 
     private void ResetCollider(List<GameObject> list) {
@@ -1116,12 +1114,12 @@ public class Playing : MonoBehaviour {
     #region handle command
     private bool UIHandleMessage(MsgItem item) {
         switch (item.idMain) {
-            case 1:
+            case Const.WPClient_MAIN_TASK:
                 switch (item.idSub) {
-                    case 255:
+                    case Const.WPClient_SUB_CONNECT_STATUS:
                         OnHeartBeatMissed(item);
                         break;
-                    case 252:
+                    case Const.WPClient_SUB_TASK_RESULT:
                         // 换桌的时候，若没有立刻收到切换桌子的响应，
                         // 就先收到服务端因未准备返回的清桌消息，然后再收到切换桌子的响应，
                         // 处理起来就比较麻烦了
@@ -1132,120 +1130,120 @@ public class Playing : MonoBehaviour {
                         break;
                 }
                 break;
-            case 3:
+            case WpMsgs.WPS_SERVER_MSG:
                 switch (item.idSub) {
-                    case 94:
+                    case WpMsgs.WP_MSG_ID_HALL_USERCOMEINROOM_EX:
                         OnHallUserComeInRoomEx(item);
                         break;
-                    case 152:   // 获取用户信息的反馈
+                    case WpMsgs.WP_MSG_ID_USERDATA_EX_RESP:   // 获取用户信息的反馈
                         OnGetUserDataEx(item);
                         break;
-                    case 54:
+                    case WpMsgs.WP_MSG_ID_HALL_USERLEFTROOM:
                         OnHallUserLeftRoom(item);
                         break;
-                    case 63:
+                    case WpMsgs.WP_MSG_ID_HALL_YOULEFTROOM:
                         OnHallYouLeftRoom(item);
                         break;
-                    case 83:
+                    case WpMsgs.WP_MSG_ID_HALL_USERREADY:
                         OnHallUserReady(item);
                         break;
-                    case 85:
+                    case WpMsgs.WP_MSG_ID_HALL_GAMEEND:
                         OnHallEnd(item);
                         break;
-                    case 86:
+                    case WpMsgs.WP_MSG_ID_ROOM_USERCHAT:
                         OnRoomChat(item);
                         break;
-                    case 66:
+                    case WpMsgs.WP_MSG_ID_HALL_HINT_MSG:
                         OnHallHintMsg(item);
                         break;
-                    case 50:
+                    case WpMsgs.WP_MSG_ID_HALL_HINT_MSG_EX:
                         OnHallHintMsgEx(item);
                         break;
-                    case 144:
+                    case WpMsgs.WP_MSG_ID_SERVER_CUT:
                         OnServerCut(item);
                         break;
-                    case 114:
+                    case WpMsgs.WP_MSG_ID_PROXY_MESSAGE:
                         OnServerMsg(item);
                         break;
-                    case 61:
+                    case WpMsgs.WP_MSG_ID_HALL_COMEINROOM_FAIL:
                         OnHallComeInRoomFail(item);
                         break;
-                    case 67:
+                    case WpMsgs.WP_MSG_ID_HALL_COMEINROOM_FAIL21:
                         OnHallComeInRoomFail(item);
                         break;
-                    case 162:
+                    case WpMsgs.WP_MSG_ID_GAMEBEGIN_RESP:
                         OnGameBeginResp(item);
                         break;
-                    case 164:
+                    case WpMsgs.WP_MSG_ID_WEALTHBOX_RESP:
                         OnWealthBoxResp(item);
                         break;
-                    case 166:
+                    case WpMsgs.WP_MSG_ID_FETCH_PRISE_RESP:
                         OnFetchPriseResp(item);
                         break;
-                    case 168:   // 界面参数的恢复
+                    case WpMsgs.WP_MSG_ID_RECOVERCURY:   // 界面参数的恢复
                         OnRecoverCury(item);
                         break;
-                    case 185:    // 魔法表情的回应
+                    case WpMsgs.WP_MSG_ID_SAY_ICON_RESP:    // 魔法表情的回应
                         OnSayIconResp(item);
                         break;
-                    case 186:         // 魔法表情的同步
+                    case WpMsgs.WP_MSG_ID_SAY_ICON:         // 魔法表情的同步
                         OnSayIcon(item);
                         break;
-                    case 181: // 刷新自己道具
+                    case WpMsgs.WP_MSG_ID_USER_EFFECT_LIST: // 刷新自己道具
                         OnUserEffectList(item);
                         break;
-                    case 80:
+                    case WpMsgs.WP_MSG_ID_HALL_UPDATEEMONEY:
                         OnUpdateScoreMoney(item);
                         break;
-                    case 126: {
+                    case WpMsgs.WP_MSG_ID_RESP_EXTRAINFO: {
                             OnExtraInfoResp(item);
                             break;
                         }
-                    case 124: {
+                    case WpMsgs.WP_MSG_ID_HALL_UPDATESPECIAL: {
                             OnHallUpdateSpecial(item);
                             break;
                         }
                 }
                 break;
-            case 25:
+            case UpgradeMsgs.WGS_JY_UPGRADE_MSG:
                 switch (item.idSub) {
-                    case 32:
+                    case UpgradeMsgs.WCUpGrade_MSG_GAMEBEGIN:
                         OnMsgGameBegin(item);
                         break;
-                    case 34:
+                    case UpgradeMsgs.WCUpGrade_MSG_USERCALLCHIEF:
                         OnMsgUserCallCheif(item);
                         break;
-                    case 48:
+                    case UpgradeMsgs.WCUpGrade_MSG_DEALEND:
                         OnMsgDealEnd(item);
                         break;
-                    case 36:
+                    case UpgradeMsgs.WCUpGrade_MSG_USERFILLUPCARDS:
                         OnMsgUserFill(item);
                         break;
-                    case 37:
+                    case UpgradeMsgs.WCUpGrade_MSG_USERPLAYCARDS:
                         OnMsgPlayCards(item);
                         break;
-                    case 38:
+                    case UpgradeMsgs.WCUpGrade_MSG_BatchLittleCardsEnd:
                         OnMsgBatchLittleCardsEnd(item);
                         break;
-                    case 53:
+                    case UpgradeMsgs.WCUpGrade_MSG_USER_TRUST:
                         OnMsgUserSetTrust(item);
                         break;
-                    case 55:
+                    case UpgradeMsgs.WCUpGrade_MSG_PLAYCARDEND:
                         OnMsgPlayCardEnd(item);
                         break;
-                    case 56:
+                    case UpgradeMsgs.WCUpGrade_MSG_CLEARPLAYCARDS:
                         OnMsgClearCards(item);
                         break;
-                    case 57:
+                    case UpgradeMsgs.WCUpGrade_MSG_GAMEEND20:
                         OnMsgGameEnd(item);
                         break;
-                    case 74:
+                    case UpgradeMsgs.WCUpGrade_MSG_USERRUNAWAY20:
                         OnMsgUserRunAway(item);
                         break;
-                    case 47:
+                    case UpgradeMsgs.WCUpGrade_MSG_GAMEDATA:
                         OnMsgGameData(item);
                         break;
-                    case 1:
+                    case UpgradeMsgs.WCUpGrade_MSG_SETRULE:
                         OnGameSetRule(item);
                         break;
                 }
@@ -1939,8 +1937,8 @@ public class Playing : MonoBehaviour {
             }
             ShowOutCard(playedPokers, (Oritation)getStation(obj.m_byUser + 1));
             Sound.PlaySound("play_2");
-            bool keepMove = CardPile.IsContinuePairs(playedPokers);
-            if (keepMove) {
+            bool isTractor = CardPile.IsContinuePairs(playedPokers);
+            if (isTractor) {
                 PlayingHelper.ShowAnimTractor(gameObject);
             }
             if (play_num == 1) {
@@ -2171,7 +2169,7 @@ public class Playing : MonoBehaviour {
         }
         scoreLabel.text = obj.m_nTotalScore + "";
         GameLogic.gameState = emGameStateUG.gsEnd;
-        round_num = (int)obj.m_byroundNums;
+        round_num = obj.m_byroundNums;
     }
 
     private IEnumerator DestroyWin(bool win) {
@@ -2309,7 +2307,7 @@ public class Playing : MonoBehaviour {
             }
             if (obj1.m_GameState == emGameStateUG.gsDealCard) {
                 DebugManager.Log("=============发牌状态===========");
-                StartMoveCard2(BITCardsToPoker(obj1.m_MyHandCards));
+                DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
                 if (obj1.m_byCallChiefUser != 255) {
                     CALLChief chief = obj1.m_CallStatus;
                     List<Poker> pokers = ParseChiefToPokers(chief);
@@ -2319,7 +2317,7 @@ public class Playing : MonoBehaviour {
                 }
             } else if (obj1.m_GameState == emGameStateUG.gsCallChief) {
                 DebugManager.Log("=============叫主状态===========");
-                StartMoveCard2(BITCardsToPoker(obj1.m_MyHandCards));
+                DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
                 if (obj1.m_byCallChiefUser != 255) {
                     CALLChief chief = obj1.m_CallStatus;
                     int direct = getStation(obj1.m_byCallChiefUser + 1);
@@ -2331,24 +2329,24 @@ public class Playing : MonoBehaviour {
                 CALLChief chief = obj1.m_CallStatus;
                 AddGameObjList(mainList, ParseChiefToPokers(chief));
                 ShowTopState(true);
-                List<Poker> cardss = BITCardsToPoker(obj1.m_MyHandCards);
+                List<Poker> handPokers = BITCardsToPoker(obj1.m_MyHandCards);
                 if (HallLogic.curr_station == obj1.m_byBanker) {
                     List<Poker> pokers = new List<Poker>();
                     foreach (Card card in obj1.m_ocTableCards) {
                         pokers.Add(new Poker(ParseToOurPoint(card.Point, card.Type), ParseToOurType(card.Type)));
-                        Poker delte = cardss.Find(delegate(Poker poker) {
+                        Poker buriedPoker = handPokers.Find(delegate(Poker poker) {
                             return poker.Number == ParseToOurPoint(card.Point, card.Type) && poker.Type == ParseToOurType(card.Type);
                         });
-                        cardss.Remove(delte);
+                        handPokers.Remove(buriedPoker);
                         DebugManager.Log("删掉手牌----" + card.Point + "   花色-----"
                             + (Poker.PokerColor)card.Type);
                     }
-                    AddGameObjList(cardList, cardss);
+                    AddGameObjList(cardList, handPokers);
                     ShowHideUsers(false);
                     ShuffleCards(pokers, cardList);
                     ShowBuryState();
                 } else {
-                    StartMoveCard2(BITCardsToPoker(obj1.m_MyHandCards));
+                    DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
                     PlayingHelper.ShowBurying(gameObject, pokerPosition.y + 110);
                     ShowClock(50, new Vector3(-150, pokerPosition.y + 110, 0));
                     StartCoroutine("CountTime");
@@ -2360,7 +2358,7 @@ public class Playing : MonoBehaviour {
                 }
             } else if (obj1.m_GameState == emGameStateUG.gsPlayCard) {
                 DebugManager.Log("=============打牌状态===========");
-                StartMoveCard2(BITCardsToPoker(obj1.m_MyHandCards));
+                DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
                 EnableTouch(cardList);
                 CALLChief chief = obj1.m_CallStatus;
                 AddGameObjList(mainList, ParseChiefToPokers(chief));
@@ -2375,9 +2373,9 @@ public class Playing : MonoBehaviour {
                 if (currentBanker == 1) {
                     ShowCheckButton(true);
                 }
-                BITCards[] playedCardss = obj1.m_PlayedCards;
-                for (int i = 0; i < playedCardss.Length; i++) {
-                    List<Poker> cs = BITCardsToPoker(playedCardss[i]);
+                BITCards[] playedCards = obj1.m_PlayedCards;
+                for (int i = 0; i < playedCards.Length; i++) {
+                    List<Poker> cs = BITCardsToPoker(playedCards[i]);
                     DebugManager.Log("playedCards :" + i + ": " + cs.Count);
                     if (cs.Count != 0) {
                         play_num++;
@@ -2411,7 +2409,7 @@ public class Playing : MonoBehaviour {
         DebugManager.LogError("基础分：" + obj.m_Rule.m_iBaseScore);
 
         if (BaseConfig.Instance().IsMatchGaming) {
-            int cb = (int)obj.m_Rule.m_iBaseScore;
+            int cb = obj.m_Rule.m_iBaseScore;
             if (baseScore != cb) {
                 PALM.ShowBaseScore((uint)obj.m_Rule.m_iBaseScore);
                 baseScore = cb;
@@ -2865,7 +2863,7 @@ public class Playing : MonoBehaviour {
     private void ShuffleCards(List<Poker> pokers, List<GameObject> list) {
         List<GameObject> source = GetListFromPokers(pokers);
         foreach (GameObject obj in source) {
-            AddChild(obj);
+            AddBottomCardIcon(obj);
         }
         list.AddRange(source);
 
@@ -2877,9 +2875,9 @@ public class Playing : MonoBehaviour {
     }
 
     private void TwoLineCards(List<GameObject> list) {
-        Vector3 temp2 = new Vector3(pokerPosition.x, pokerPosition.y + cardHeight + 40, pokerPosition.z);
+        Vector3 upperRowPosition = new Vector3(pokerPosition.x, pokerPosition.y + cardHeight + 40, pokerPosition.z);
         CardManager.ArrangeCards(cardList.GetRange(0, cardList.Count / 2),
-            temp2, GetSpaceWidth(854f, list.Count / 2));
+            upperRowPosition, GetSpaceWidth(854f, list.Count / 2));
         CardManager.ArrangeCards(cardList.GetRange(cardList.Count / 2, cardList.Count - cardList.Count / 2),
             pokerPosition, GetSpaceWidth(854f, list.Count / 2));
     }
@@ -2975,7 +2973,7 @@ public class Playing : MonoBehaviour {
         checkBackButton.SetActive(isShow);
     }
 
-    private void AddChild(GameObject card) {
+    private void AddBottomCardIcon(GameObject card) {
         UISprite sp = NGUITools.AddChild<UISprite>(card);
         sp.atlas = LoadPokerAtlas();
         sp.spriteName = "bottom_card_icon";
@@ -2985,7 +2983,7 @@ public class Playing : MonoBehaviour {
         sp.gameObject.transform.localPosition = new Vector3(-22, -41);
     }
 
-    private void AddChild2(GameObject card) {
+    private void AddLastCardIcon(GameObject card) {
         UISprite sp = NGUITools.AddChild<UISprite>(card);
         sp.atlas = LoadPokerAtlas();
         sp.spriteName = "last_card_icon";
@@ -3029,7 +3027,7 @@ public class Playing : MonoBehaviour {
         } else {
             GameObject last = list[list.Count - 1];
             if (last.transform.childCount == 2) {
-                AddChild(last);
+                AddBottomCardIcon(last);
             }
 
             if (lock_di) {
@@ -3083,7 +3081,7 @@ public class Playing : MonoBehaviour {
             }
             if (list != null && list.Count > 0) {
                 GameObject last = list[list.Count - 1];
-                AddChild2(last);
+                AddLastCardIcon(last);
             }
             ResetDepth(list);
             previousCards.Add(direct, new List<GameObject>(list));
@@ -3161,7 +3159,6 @@ public class Playing : MonoBehaviour {
     #endregion
 
     public static UIAtlas LoadPokerAtlas() {
-        UIAtlas sp = Resources.Load("Atlases/Playing_Altas/poker", typeof(UIAtlas)) as UIAtlas;
-        return sp;
+        return Resources.Load("Atlases/Playing_Altas/poker", typeof(UIAtlas)) as UIAtlas;
     }
 }
