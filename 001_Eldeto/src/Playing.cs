@@ -2098,11 +2098,11 @@ public class Playing : MonoBehaviour {
             DebugManager.LogError("出牌结束的数量：" + pokers.Count);
         }
         if (count > 0) {
-            foreach (GameObject obj1 in users[1].GetCards()) {// 调整自己牌的位置
-                DebugManager.LogError("自己的牌：" + obj1.name);
-                Vector3 pos = obj1.transform.localPosition;
+            foreach (GameObject card in users[1].GetCards()) {// 调整自己牌的位置
+                DebugManager.LogError("自己的牌：" + card.name);
+                Vector3 pos = card.transform.localPosition;
                 pos.y -= cardHeight;
-                obj1.transform.localPosition = pos;
+                card.transform.localPosition = pos;
             }
         }
         HideClock();
@@ -2267,37 +2267,37 @@ public class Playing : MonoBehaviour {
             obj.SetActive(false);
         }
         byte[] bytes = (byte[])item.msg;
-        CUpGrade_MY_GameData obj1 =
+        CUpGrade_MY_GameData gameData =
             (CUpGrade_MY_GameData)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameData), 4);
 
-        if (obj1.m_GameDataType == emGAMEDataType.gtCutUserComeIn) {
-            DebugManager.Log("断线重入状态:" + obj1.m_GameState);
+        if (gameData.m_GameDataType == emGAMEDataType.gtCutUserComeIn) {
+            DebugManager.Log("断线重入状态:" + gameData.m_GameState);
             ShowCallMainState(false);
             HideClock();
-            DebugManager.Log("obj.m_byBanker " + obj1.m_byBanker);
-            currentBanker = getStation(obj1.m_byBanker + 1);
-            if (obj1.m_byCallChiefUser != 255) {
-                CALLChief chief = obj1.m_CallStatus;
-                hasCalledDirect = getStation(obj1.m_byCallChiefUser + 1);
+            DebugManager.Log("obj.m_byBanker " + gameData.m_byBanker);
+            currentBanker = getStation(gameData.m_byBanker + 1);
+            if (gameData.m_byCallChiefUser != 255) {
+                CALLChief chief = gameData.m_CallStatus;
+                hasCalledDirect = getStation(gameData.m_byCallChiefUser + 1);
                 DebugManager.LogError("本次叫主： " + hasCalledDirect);
             }
 
-            ShowZhuang(getStation(obj1.m_byBanker + 1));
+            ShowZhuang(getStation(gameData.m_byBanker + 1));
 
-            currentLevel = ParseToOurCardPoint((int)obj1.m_ChiefIndex.PointIdx);
-            mainColor = ParseToOurType((byte)obj1.m_ChiefIndex.ColorIdx);
+            currentLevel = ParseToOurCardPoint((int)gameData.m_ChiefIndex.PointIdx);
+            mainColor = ParseToOurType((byte)gameData.m_ChiefIndex.ColorIdx);
 
             if (currentBanker == 1 || currentBanker == 3) {
                 ourPoker.text = CardManager.GetPokerName(currentLevel);
-                otherPoker.text = CardManager.GetPokerName(ParseToOurCardPoint((int)obj1.m_VicePoint));
+                otherPoker.text = CardManager.GetPokerName(ParseToOurCardPoint((int)gameData.m_VicePoint));
             } else {
                 otherPoker.text = CardManager.GetPokerName(currentLevel);
-                ourPoker.text = CardManager.GetPokerName(ParseToOurCardPoint((int)obj1.m_VicePoint));
+                ourPoker.text = CardManager.GetPokerName(ParseToOurCardPoint((int)gameData.m_VicePoint));
             }
             SetLevelColor(currentBanker);
 
-            for (int i = 0; i < obj1.m_bIsTrust.Length; i++) {
-                if (obj1.m_bIsTrust[i] == 1) {
+            for (int i = 0; i < gameData.m_bIsTrust.Length; i++) {
+                if (gameData.m_bIsTrust[i] == 1) {
                     ShowRobot((Oritation)getStation(i + 1));
                     if (getStation(i + 1) == 1)// 自己处于托管时，自动取消托管
                     {
@@ -2305,34 +2305,34 @@ public class Playing : MonoBehaviour {
                     }
                 }
             }
-            if (obj1.m_GameState == emGameStateUG.gsDealCard) {
+            if (gameData.m_GameState == emGameStateUG.gsDealCard) {
                 DebugManager.Log("=============发牌状态===========");
-                DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
-                if (obj1.m_byCallChiefUser != 255) {
-                    CALLChief chief = obj1.m_CallStatus;
+                DealCardsAtOnce(BITCardsToPoker(gameData.m_MyHandCards));
+                if (gameData.m_byCallChiefUser != 255) {
+                    CALLChief chief = gameData.m_CallStatus;
                     List<Poker> pokers = ParseChiefToPokers(chief);
-                    int direct = getStation(obj1.m_byCallChiefUser + 1);
+                    int direct = getStation(gameData.m_byCallChiefUser + 1);
                     hasCalledDirect = direct;
                     ShowChiefCards(pokers, direct);
                 }
-            } else if (obj1.m_GameState == emGameStateUG.gsCallChief) {
+            } else if (gameData.m_GameState == emGameStateUG.gsCallChief) {
                 DebugManager.Log("=============叫主状态===========");
-                DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
-                if (obj1.m_byCallChiefUser != 255) {
-                    CALLChief chief = obj1.m_CallStatus;
-                    int direct = getStation(obj1.m_byCallChiefUser + 1);
+                DealCardsAtOnce(BITCardsToPoker(gameData.m_MyHandCards));
+                if (gameData.m_byCallChiefUser != 255) {
+                    CALLChief chief = gameData.m_CallStatus;
+                    int direct = getStation(gameData.m_byCallChiefUser + 1);
                     List<Poker> pokers = ParseChiefToPokers(chief);
                     ShowChiefCards(pokers, direct);
                 }
-            } else if (obj1.m_GameState == emGameStateUG.gsFillUpCard) {
+            } else if (gameData.m_GameState == emGameStateUG.gsFillUpCard) {
                 DebugManager.Log("=============埋底状态===========");
-                CALLChief chief = obj1.m_CallStatus;
+                CALLChief chief = gameData.m_CallStatus;
                 AddGameObjList(mainList, ParseChiefToPokers(chief));
                 ShowTopState(true);
-                List<Poker> handPokers = BITCardsToPoker(obj1.m_MyHandCards);
-                if (HallLogic.curr_station == obj1.m_byBanker) {
+                List<Poker> handPokers = BITCardsToPoker(gameData.m_MyHandCards);
+                if (HallLogic.curr_station == gameData.m_byBanker) {
                     List<Poker> pokers = new List<Poker>();
-                    foreach (Card card in obj1.m_ocTableCards) {
+                    foreach (Card card in gameData.m_ocTableCards) {
                         pokers.Add(new Poker(ParseToOurPoint(card.Point, card.Type), ParseToOurType(card.Type)));
                         Poker buriedPoker = handPokers.Find(delegate(Poker poker) {
                             return poker.Number == ParseToOurPoint(card.Point, card.Type) && poker.Type == ParseToOurType(card.Type);
@@ -2346,26 +2346,26 @@ public class Playing : MonoBehaviour {
                     ShuffleCards(pokers, cardList);
                     ShowBuryState();
                 } else {
-                    DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
+                    DealCardsAtOnce(BITCardsToPoker(gameData.m_MyHandCards));
                     PlayingHelper.ShowBurying(gameObject, pokerPosition.y + 110);
                     ShowClock(50, new Vector3(-150, pokerPosition.y + 110, 0));
                     StartCoroutine("CountTime");
                     DebugManager.Log("等待庄家埋底......");
-                    if (GameLogic.gameState > obj1.m_GameState) {
+                    if (GameLogic.gameState > gameData.m_GameState) {
                         EnableTouch(cardList);
                         PlayingHelper.DestroyBurying();
                     }
                 }
-            } else if (obj1.m_GameState == emGameStateUG.gsPlayCard) {
+            } else if (gameData.m_GameState == emGameStateUG.gsPlayCard) {
                 DebugManager.Log("=============打牌状态===========");
-                DealCardsAtOnce(BITCardsToPoker(obj1.m_MyHandCards));
+                DealCardsAtOnce(BITCardsToPoker(gameData.m_MyHandCards));
                 EnableTouch(cardList);
-                CALLChief chief = obj1.m_CallStatus;
+                CALLChief chief = gameData.m_CallStatus;
                 AddGameObjList(mainList, ParseChiefToPokers(chief));
                 ShowTopState(true);
-                scoreLabel.text = obj1.m_nTotalScore + "";
+                scoreLabel.text = gameData.m_nTotalScore + "";
                 List<Poker> pokers = new List<Poker>();
-                foreach (Card c in obj1.m_ocTableCards) {
+                foreach (Card c in gameData.m_ocTableCards) {
                     pokers.Add(new Poker(ParseToOurPoint(c.Point, c.Type), ParseToOurType(c.Type)));
                 }
                 AddGameObjList(underCards, pokers);
@@ -2373,7 +2373,7 @@ public class Playing : MonoBehaviour {
                 if (currentBanker == 1) {
                     ShowCheckButton(true);
                 }
-                BITCards[] playedCards = obj1.m_PlayedCards;
+                BITCards[] playedCards = gameData.m_PlayedCards;
                 for (int i = 0; i < playedCards.Length; i++) {
                     List<Poker> cs = BITCardsToPoker(playedCards[i]);
                     DebugManager.Log("playedCards :" + i + ": " + cs.Count);
@@ -2385,12 +2385,12 @@ public class Playing : MonoBehaviour {
                     ShowOutCard(cs, (Oritation)getStation(i + 1));
                 }
                 DebugManager.Log("cut return play_num :" + play_num);
-                ResetClock(getStation(obj1.m_byCardTurn + 1), GameLogic.base_time);
-            } else if (obj1.m_GameState == emGameStateUG.gsEnd && obj1.m_bIsGameing == 1) {
+                ResetClock(getStation(gameData.m_byCardTurn + 1), GameLogic.base_time);
+            } else if (gameData.m_GameState == emGameStateUG.gsEnd && gameData.m_bIsGameing == 1) {
                 ShowReadyButton();
             }
 
-            GameLogic.gameState = obj1.m_GameState;
+            GameLogic.gameState = gameData.m_GameState;
         }
     }
 
