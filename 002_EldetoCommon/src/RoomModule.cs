@@ -16,58 +16,58 @@ namespace Eldeto.Common
             bool noOtherHandle = true;
             switch(idMain)
             {
-            case 3: // MDM_HALL_TO_ROOM
+            case WpMsgs.WPS_SERVER_MSG: // MDM_HALL_TO_ROOM
                 switch (idSub)
                 {
-                case 92:
+                case WpMsgs.WP_MSG_ID_HALL_FINDSEAT_RES:
                     OnMsgFindSeatRes(obj);
                     noOtherHandle = false;
                     break;
-                case 72:
+                case WpMsgs.WP_MSG_ID_HALL_SELF_COMEIN_ROOM:
                     OnMsgSelfComeInRoom(obj);
                     noOtherHandle = false;
                     break;
-                case 94:
+                case WpMsgs.WP_MSG_ID_HALL_USERCOMEINROOM_EX:
                     OnMsgUserComeInRoom(obj);
                     noOtherHandle = false;
                     break;
-                case 61:   
+                case WpMsgs.WP_MSG_ID_HALL_COMEINROOM_FAIL:
                     OnMsgComeInRoomFail(obj);
                     noOtherHandle = false;
                     break;
-                case 67:  //wp_server_use5 
+                case WpMsgs.WP_MSG_ID_HALL_COMEINROOM_FAIL21:
                     noOtherHandle = false;
                     break;
-                case 83: //WPS_HALL_USERREADY
+                case WpMsgs.WP_MSG_ID_HALL_USERREADY:
                     OnMsgHallUserReady(obj);
                     noOtherHandle = false;
                     break;
-                case 84: //WPS_HALL_SGAME_BEGIN 
+                case WpMsgs.WP_MSG_ID_HALL_GAMEBEGIN:
                     OnMsgHallGameBegin(obj);
                     noOtherHandle = false;
                     break;
-                case 85: //WPS_HALL_GAME_END
+                case WpMsgs.WP_MSG_ID_HALL_GAMEEND:
                     OnMsgHallGameEnd(obj);
                     noOtherHandle = false;
                     break;
-                case 93:
+                case WpMsgs.WP_MSG_ID_HALL_TABLEUSER_EX:
                     OnMsgRespTableUser(obj);
                     noOtherHandle = false;
                     break;
-                case 54:
+                case WpMsgs.WP_MSG_ID_HALL_USERLEFTROOM:
                     OnMsgUserLeftRoom(obj);
                     noOtherHandle = false;
                     break;
-                case 51:
+                case WpMsgs.WP_MSG_ID_HALL_CUTUSER_RETURN:
                     OnMsgHallCutuserReturn(obj);
                     noOtherHandle = false;
                     break;
-                case 64:
-                case 80:
-                case 86:
+                case WpMsgs.WP_MSG_ID_HALL_YOULEFTROOM_SCORE:
+                case WpMsgs.WP_MSG_ID_HALL_UPDATEEMONEY:
+                case WpMsgs.WP_MSG_ID_ROOM_USERCHAT:
                     noOtherHandle = false;
                     break;
-                case 63:
+                case WpMsgs.WP_MSG_ID_HALL_YOULEFTROOM:
                     noOtherHandle = false;
                     OnMsgYouLeftRoom(obj);
                     break;
