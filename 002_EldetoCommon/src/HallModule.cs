@@ -144,64 +144,64 @@ namespace Eldeto.Common
                         OnScoreLimitList(obj);
                         break;
 
-                    case 9:
-                    case 11:
-                    case 12:
-                    case 47:
-                    case 106:
-                    case 107:
-                    case 114:
-                    case 116:
-                    case 118:
-                    case 119:
-                    case 123:
-                    case 128:
-                    case 129:
-                    case 132:
-                    case 134:
-                    case 136:
-                    case 140:
-                    case 150:
-                    case 156:
-                    case 162:
-                    case 164:
-                    case 166:
-                    case 167:
-                    case 168:
-                    case 170:
-                    case 172:
-                    case 176:
-                    case 180:
-                    case 181:
-                    case 183:
-                    case 185:
-                    case 186:
-                    case 188:
-                    case 189:
-                    case 190:
-                    case 192:
-                    case 207:
-                    case 214:
-                    case 216:
-                    case 218:
-                    case 221:
-                    case 223:
-                    case 225:
-                    case 226:
-                    case 229:
-                    case 230:
-                    case 231:
-                    case 232:
-                    case 234:
-                    case 236:
-                    case 240:
-                    case 241:
-                    case 242:
-                    case 243:
-                    case 248:
-                    case 250:
-                    case 252:
-                    case 254:
+                    case WpMsgs.WP_MSG_ID_RES_JETTONMONEY:
+                    case WpMsgs.WP_MSG_ID_3RDPARTYDATA_COMMON:
+                    case WpMsgs.WP_MSG_ID_3RDPARTYDATA_SPECIAL:
+                    case WpMsgs.WP_MSG_ID_HALL_USER_CUTGAMESERVER_RET:
+                    case WpMsgs.WP_MSG_ID_BROADCAST_MESSAGE:
+                    case WpMsgs.WP_MSG_ID_BROADCASTEX_MESSAGE:
+                    case WpMsgs.WP_MSG_ID_PROXY_MESSAGE:
+                    case WpMsgs.WP_MSG_ID_GETCHECKCODE_RES:
+                    case WpMsgs.WP_MSG_ID_GETNEWPASSWORD_RES:
+                    case WpMsgs.WP_MSG_ID_HALL_PORPERTYEX:
+                    case WpMsgs.WP_MSG_ID_MOBILE_BIND_USERID:
+                    case WpMsgs.WP_MSG_ID_GAMEFEE:
+                    case WpMsgs.WP_MSG_ID_ONLINEFEE:
+                    case WpMsgs.WP_MSG_ID_RESP_GAMEUSER_NUM:
+                    case WpMsgs.WP_MSG_ID_MATCH_RANK_LIST:
+                    case WpMsgs.WP_MSG_ID_CHANGEPSW_RES:
+                    case WpMsgs.WP_MSG_ID_RESP_PICTURE:
+                    case WpMsgs.WP_MSG__HALL_GSLOGINMSG:
+                    case WpMsgs.WP_MSG_ID_PERFECT_AWARDINFO_RESP:
+                    case WpMsgs.WP_MSG_ID_GAMEBEGIN_RESP:
+                    case WpMsgs.WP_MSG_ID_WEALTHBOX_RESP:
+                    case WpMsgs.WP_MSG_ID_FETCH_PRISE_RESP:
+                    case WpMsgs.WP_MSG_ID_FETCH_PRISE_ACK:
+                    case WpMsgs.WP_MSG_ID_RECOVERCURY:
+                    case WpMsgs.WP_MSG_ID_RESP_VIP_PRISE:
+                    case WpMsgs.WP_MSG_ID_SHOP_STOCK_RESP:
+                    case WpMsgs.WP_MSG_ID_ITEMBAG_UPDATE:
+                    case WpMsgs.WP_MSG_ID_USER_ITEM_RESP:
+                    case WpMsgs.WP_MSG_ID_USER_EFFECT_LIST:
+                    case WpMsgs.WP_MSG_ID_USE_ITEM_RESP:
+                    case WpMsgs.WP_MSG_ID_SAY_ICON_RESP:
+                    case WpMsgs.WP_MSG_ID_SAY_ICON:
+                    case WpMsgs.WP_MSG_ID_ITEM_KICK_USER_RESP:
+                    case WpMsgs.WP_MSG_ID_ITEM_ACTION_RESP:
+                    case WpMsgs.WP_MSG_ID_HALL_USERLEFTROOM_EX:
+                    case WpMsgs.WP_MSG_ID_SERVER_TIME_RESP:
+                    case WpMsgs.WP_MSG_ID_TASK_SINGLE_RESP:
+                    case WpMsgs.WP_MSG_ID_TASK_NOTICE_STATE:
+                    case WpMsgs.WP_MSG_ID_TASK_FETCHPRISE_RESP:
+                    case WpMsgs.WP_MSG_ID_TASK_REWARD_RESP:
+                    case WpMsgs.WP_MSG_ID_TASK_REWARD_UPDATE:
+                    case WpMsgs.WP_MSG_ID_TASK_REWARD_ICONURL:
+                    case WpMsgs.WP_MSG_ID_HALL_QUENE_JOIN_RESP:
+                    case WpMsgs.WP_MSG_ID_HALL_QUENE_INFO:
+                    case WpMsgs.WP_MSG_ID_ENTER_FINAL_MATCH:
+                    case WpMsgs.WP_MSG_ID_CONFIGVERSION_REQ:
+                    case WpMsgs.WP_MSG_ID_CONFIGVERSION_RESP:
+                    case WpMsgs.WP_MSG_ID_PROP_CONFIG_REQ:
+                    case WpMsgs.WP_MSG_ID_SHOP_CONFIG_REQ:
+                    case WpMsgs.WP_MSG_ID_VIP_CONFIG_REQ:
+                    case WpMsgs.WP_MSG_ID_SHOP_BUY_REQ:
+                    case WpMsgs.WP_MSG_ID_SHOP_BUY_RESP:
+                    case WpMsgs.WP_MSG_ID_SAY_ACTION:
+                    case WpMsgs.WP_MSG_ID_SAY_ACTION_RESP:
+                    case WpMsgs.WP_MSG_ID_USER_GOLDINGOTSBACK_STAT_RESP:
+                    case WpMsgs.WP_MSG_ID_USER_PICKUP_GOLDINGOTSBACK_RESP:
+                    case WpMsgs.WP_MSG_ID_VIP_MODIFY_NICKNAME_RESP:
+                    case WpMsgs.WP_MSG_ID_SHOP_BUY_WITH_STR_REQ:
                         bProcessed = true;
                         break;
 
@@ -214,20 +214,20 @@ namespace Eldeto.Common
                         OnGsUserResp(obj);
                         break;
 
-                    case 109:
-                    case 138:
-                    case 177:
-                    case 178:
-                    case 205:
-                    case 209:
-                    case 211:
-                    case 213:
-                    case 220:
-                    case 233:
-                    case 235:
-                    case 237:
-                    case 238:
-                    case 239:
+                    case WpMsgs.WP_MSG_ID_NOTICE_RESP:
+                    case WpMsgs.WP_MSG_ID_MAIL_RESP:
+                    case WpMsgs.WP_MSG_ID_ITEM_CONFIG_INFO:
+                    case WpMsgs.WP_MSG_ID_ITEMEFFECT_CONFIG_INFO:
+                    case WpMsgs.WP_MSG_ID_ACTIVITY_RESP:
+                    case WpMsgs.WP_MSG_ID_TASK_ANTETYPE_RESP:
+                    case WpMsgs.WP_MSG_ID_TASK_PRISEINFO_RESP:
+                    case WpMsgs.WP_MSG_ID_TASK_USERINFO_RESP:
+                    case WpMsgs.WP_MSG_ID_TASK_REWARD_PRISE:
+                    case WpMsgs.WP_MSG_ID_PROP_CONFIG_INFO:
+                    case WpMsgs.WP_MSG_ID_SHOP_CONFIG_INFO:
+                    case WpMsgs.WP_MSG_ID_VIP_CONFIG_CLASSRIGHT_INFO:
+                    case WpMsgs.WP_MSG_ID_VIP_CONFIG_RIGHT_INFO:
+                    case WpMsgs.WP_MSG_ID_VIP_CONFIG_CARD_INFO:
                         {
                             CHeadBodyTail packet = (CHeadBodyTail)obj;
                             bProcessed = packet.isTail;
@@ -247,8 +247,8 @@ namespace Eldeto.Common
                         bProcessed = true;
                         break;
 
-                    case 17:
-                    case 154:
+                    case WpMsgs.WP_MSG_ID_BIND_MOBILE_RESP:
+                    case WpMsgs.WP_MSG_ID_CHANGE_LOGO_RESP:
                         SendUserDataReq(m_userId, 0);
                         bProcessed = true;
                         break;
@@ -303,12 +303,12 @@ namespace Eldeto.Common
                         break;
                 }
             }
-            else if (idMain == 8)
+            else if (idMain == WpMsgs2.WPS_SERVER_MSG2)
             {
                 switch (idSub)
                 {
-                    case 2:
-                    case 3:
+                    case WpMsgs2.WP_MSG_ID_RANK_TREASURE_RESP:
+                    case WpMsgs2.WP_MSG_ID_RANK_GRADE_RESP:
                         {
                             CHeadBodyTail packet = (CHeadBodyTail)obj;
                             bProcessed = packet.isTail;
