@@ -169,7 +169,7 @@ using static Eldeto.Pub;
             if (m_msg_handler != null && m_heartBeatCnt > 1)
             {
                 var tmpMsg = new SCMDisconnectOrHeartMissed(false, m_heartBeatCnt, SCMDisconnectOrHeartMissed.FailReason.HeartBeatMissed);
-                m_msg_handler(1, (byte)255, tmpMsg);
+                m_msg_handler(Config.Const.WPClient_MAIN_TASK, Config.Const.WPClient_SUB_CONNECT_STATUS, tmpMsg);
             }
 		}
 		
@@ -407,15 +407,15 @@ using static Eldeto.Pub;
 		{
 			switch (idMain)
 			{
-                case 0x03:
+                case WpMsgs.WPS_SERVER_MSG:
                     switch (idSub)
                     {
-                        case 0x91:
-                        case 0x9E:
+                        case WpMsgs.WP_MSG_ID_HEART_RATE:
+                        case WpMsgs.WP_MSG_ID_HEART_RATE_EX:
                             onRecvHeartBeat(obj);
                             return true;
 
-                        case 0x90:
+                        case WpMsgs.WP_MSG_ID_SERVER_CUT:
                             var s = (WP_Bank_Server_Cut)obj;
                             break;
                     }
@@ -495,7 +495,7 @@ using static Eldeto.Pub;
                 if(m_msg_handler != null)
                 {
                     var tmpMsg = new SCMDisconnectOrHeartMissed(isError, 0, SCMDisconnectOrHeartMissed.FailReason.Disconnect);
-                    m_msg_handler(1, (byte)255, tmpMsg);
+                    m_msg_handler(Config.Const.WPClient_MAIN_TASK, Config.Const.WPClient_SUB_CONNECT_STATUS, tmpMsg);
                 }
 
             }
