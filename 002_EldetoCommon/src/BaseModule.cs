@@ -387,13 +387,13 @@ namespace Eldeto.Common
                 //连接代理服务器
                 new MsgCmdItem(ID_LOGIN + 20, new CmdConnect(0, 0), null, 30000, MsgCmdItem.CmdType.CMD_CONNECT, true),
                 new MsgCmdItem(ID_LOGIN + 30, new WPServer_CONNECT_MS(1), null, 60000), 
-                new MsgCmdItem(ID_LOGIN + 40, new WPServer_CheckHallVer(338, 1206070), null, 60000),
+                new MsgCmdItem(ID_LOGIN + 40, new WPServer_CheckHallVer(338, base_def.HALL_VER), null, 60000),
                 //发送登录消息，杀掉大厅只保留一个并返回大厅服务器信息
                 //加密发送
                 pswEncrypted ?
                 new MsgCmdItem(ID_LOGIN + 50, new WPServer_Login_MD5(name, psw, false, bindcode), OnLoginRet, 60000):
                 new MsgCmdItem(ID_LOGIN + 51, new WPServer_Login(name, psw, false, bindcode), OnLoginRet, 60000),
-                new MsgCmdItem(ID_LOGIN + 60, new CmdNull(new Pub.TMsgIds(3, 7)), OnLoginRet, 60000)
+                new MsgCmdItem(ID_LOGIN + 60, new CmdNull(new Pub.TMsgIds(WpMsgs.WPS_SERVER_MSG, WpMsgs.WP_MSG_ID_USERDATA)), OnLoginRet, 60000)
             };
 
             //清除比赛服务器信息
@@ -440,7 +440,7 @@ namespace Eldeto.Common
                 //连接代理服务器
                 new MsgCmdItem(ID_LOGIN3RD + 20, new CmdConnect(0, 0), null, 30000, MsgCmdItem.CmdType.CMD_CONNECT, true),
                 new MsgCmdItem(ID_LOGIN3RD + 30, new WPServer_CONNECT_MS(1), null, 30000), 
-                new MsgCmdItem(ID_LOGIN3RD + 40, new WPServer_CheckHallVer(338, 1206070), null, 60000),
+                new MsgCmdItem(ID_LOGIN3RD + 40, new WPServer_CheckHallVer(338, base_def.HALL_VER), null, 60000),
                 //发送登录消息，杀掉大厅只保留一个并返回大厅服务器信息
                 //ID_LOGIN3RD + 50  =>两套消息 都去掉ID_LOGIN3RD  为了严格控制消息ID的合法性
                 new MsgCmdItem(3050, new WPServer_Login_3rdParty(loginType3rd, name, psw, false, bindcode, machineNumber, commonInput, specialInput, proxyInput), OnLoginRet, 30000),
@@ -656,7 +656,7 @@ namespace Eldeto.Common
                     if (!MsgCmdManager.Singleton.NotifyUiTaskResult)
                     {
                         MsgCmdManager.Singleton.NotifyUiTaskResult = true;
-                        HandleUiMessages(1, 252, new SCMTaskResult(false, 163, "", "0"));
+                        HandleUiMessages(Config.Const.WPClient_MAIN_TASK, Config.Const.WPClient_SUB_TASK_RESULT, new SCMTaskResult(false, 163, "", "0"));
                     }
 
                     return;
@@ -679,7 +679,7 @@ namespace Eldeto.Common
             //防止断线时连接游戏服务器
             if (!SyComPacker.Singleton.Connected)
             {
-                m_msgHandlerUI(1, 255, new SCMDisconnectOrHeartMissed(true, 0, SCMDisconnectOrHeartMissed.FailReason.Disconnect));
+                m_msgHandlerUI(Config.Const.WPClient_MAIN_TASK, Config.Const.WPClient_SUB_CONNECT_STATUS, new SCMDisconnectOrHeartMissed(true, 0, SCMDisconnectOrHeartMissed.FailReason.Disconnect));
                 return false;
             }
 
@@ -689,10 +689,10 @@ namespace Eldeto.Common
 
             MsgCmdItem[] cmd = {
                 new MsgCmdItem(ID_ENTER_ROOM, new WPServer_CONNECT_GS_SIMPLE(item.dwIP, item.dwPort, Pub.GAME_ID), OnConnectGsSimpleRet, 60000),
-                new MsgCmdItem(ID_ENTER_ROOM + 10, new CmdNull(new Pub.TMsgIds(3,42)), null, 60000),
+                new MsgCmdItem(ID_ENTER_ROOM + 10, new CmdNull(new Pub.TMsgIds(WpMsgs.WPS_SERVER_MSG, WpMsgs.WP_MSG_ID_HALL_SERVERINFO21)), null, 60000),
                 new MsgCmdItem(ID_ENTER_ROOM + 20, msgHallLogin, OnHallLoginRet, 60000),
                 new MsgCmdItem(ID_ENTER_ROOM + 30, new WP_WPServerFindSeat(WP_WPServerFindSeat.OP.EM_FINDSEAT_ALL), null, 60000),
-                new MsgCmdItem(ID_ENTER_ROOM + 40, new CmdNull(new Pub.TMsgIds(3,94)), OnUserComeInRoomEx, 60000),
+                new MsgCmdItem(ID_ENTER_ROOM + 40, new CmdNull(new Pub.TMsgIds(WpMsgs.WPS_SERVER_MSG, WpMsgs.WP_MSG_ID_HALL_USERCOMEINROOM_EX)), OnUserComeInRoomEx, 60000),
             };
 
             m_evtConnGsDone.Reset();
@@ -742,7 +742,7 @@ namespace Eldeto.Common
             //连接执行任务
             MsgCmdItem[] cmd = {
                 new MsgCmdItem(ID_CHANGE_TABLE_EX, new WP_WPServerFindSeatEx(WP_WPServerFindSeatEx.OP.EM_CHANGE_SEAT_EX, lastTable, lastChair), OnFindSeatEx, 10000),
-                new MsgCmdItem(ID_CHANGE_TABLE_EX + 10, new CmdNull(new Pub.TMsgIds(3,94)), null, 60000),
+                new MsgCmdItem(ID_CHANGE_TABLE_EX + 10, new CmdNull(new Pub.TMsgIds(WpMsgs.WPS_SERVER_MSG, WpMsgs.WP_MSG_ID_HALL_USERCOMEINROOM_EX)), null, 60000),
             };
             MsgCmdManager.Singleton.RunTask(cmd, default(VarChangeTable), true);
         }
@@ -791,7 +791,7 @@ namespace Eldeto.Common
             if (!success)
             {
                 m_CheckCodeRes = new WPServer_GetCheckCode_Res("网络异常!", false);
-                HandleUiMessages(3, 116, m_CheckCodeRes);
+                HandleUiMessages(WpMsgs.WPS_SERVER_MSG, WpMsgs.WP_MSG_ID_GETCHECKCODE_RES, m_CheckCodeRes);
             };
         }
         public  void OnTaskLORSANIXGetNewPasswordRet(bool success, Queue<MsgCmdItem> taskResult)
@@ -799,7 +799,7 @@ namespace Eldeto.Common
             if (!success)
             {
                 m_NewPasswordRes = new WPServer_GetNewPassword_Res("网络异常!", false);
-                HandleUiMessages(3, 118, m_NewPasswordRes);
+                HandleUiMessages(WpMsgs.WPS_SERVER_MSG, WpMsgs.WP_MSG_ID_GETNEWPASSWORD_RES, m_NewPasswordRes);
             };
         }
 
@@ -914,7 +914,7 @@ namespace Eldeto.Common
             {
                 m_modifyInfoRes.Success = false;
                 m_modifyInfoRes.FailInfo = "网络异常!";
-                HandleUiMessages(3, 113, m_modifyInfoRes);
+                HandleUiMessages(WpMsgs.WPS_SERVER_MSG, WpMsgs.WP_MSG_ID_MODIFY_INFO_RES, m_modifyInfoRes);
             }
         }
 
@@ -948,13 +948,13 @@ namespace Eldeto.Common
                     //消息取出
                     MsgCmdItem item = taskResult.Count > 0 ? taskResult.ToArray()[taskResult.Count - 1] : new MsgCmdItem(1);//失败任务消息至少有1条
                     //错误提示
-                    HandleUiMessages(1, 252, new SCMTaskResult(success, 192, "ERROR @"+item.ToString(), GetErrorCode(item, taskResult.Count)));
+                    HandleUiMessages(Config.Const.WPClient_MAIN_TASK, Config.Const.WPClient_SUB_TASK_RESULT, new SCMTaskResult(success, 192, "ERROR @"+item.ToString(), GetErrorCode(item, taskResult.Count)));
 
                     Debug.LogTimeErr("==== {0}", item);
                     if (item.msg is CmdConnect)
                     {
                         //错误提示
-                        HandleUiMessages(1, 252, new SCMTaskResult(success, 1, "连接失败!", "0"));
+                        HandleUiMessages(Config.Const.WPClient_MAIN_TASK, Config.Const.WPClient_SUB_TASK_RESULT, new SCMTaskResult(success, 1, "连接失败!", "0"));
                     }
                 }
 
@@ -1023,7 +1023,7 @@ namespace Eldeto.Common
                     }
 
 
-                    HandleUiMessages(1, 252, new SCMTaskResult(success, ret, info, "0"));
+                    HandleUiMessages(Config.Const.WPClient_MAIN_TASK, Config.Const.WPClient_SUB_TASK_RESULT, new SCMTaskResult(success, ret, info, "0"));
                 }
             }
         }
@@ -1051,7 +1051,7 @@ namespace Eldeto.Common
         {
             if (!SyComPacker.Singleton.Connected)
             {
-                m_msgHandlerUI(1, 255, new SCMDisconnectOrHeartMissed(true, 0, SCMDisconnectOrHeartMissed.FailReason.Disconnect));
+                m_msgHandlerUI(Config.Const.WPClient_MAIN_TASK, Config.Const.WPClient_SUB_CONNECT_STATUS, new SCMDisconnectOrHeartMissed(true, 0, SCMDisconnectOrHeartMissed.FailReason.Disconnect));
                 return false;
             }
 
