@@ -134,7 +134,7 @@ namespace Eldeto.Common
             {
                 byte[] buf = new byte[len];
                 Array.Copy(data, offset, buf, 0, len);
-                MsgItem item = new MsgItem(cids.ids.idMain, cids.ids.idSub, (object)buf);
+                MsgItem item = new MsgItem(cids.ids.idMain, cids.ids.idSub, buf);
                 m_queue.Enqueue(item);
             }
 

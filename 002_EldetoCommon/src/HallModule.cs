@@ -518,15 +518,15 @@ namespace Eldeto.Common
 
                     if (item.isMatchRoom)
                     {
-                        HallLogic.raceserverlist.Add(new ServerRoom((int)item.wActID, item.ServerName, (int)item.wUsers, (int)item.wMaxUsers, (int)item.GetMoneyType(item.wFlagId),
+                        HallLogic.raceserverlist.Add(new ServerRoom(item.wActID, item.ServerName, item.wUsers, item.wMaxUsers, item.GetMoneyType(item.wFlagId),
                             item.dwIP, item.dwPort));
                     }
                     else
                     {
                         HallLogic.serverlist.Add(new string[] {item.wActID + "", item.ServerName, item.wUsers + "",
-                        item.wMaxUsers + "",(int)item.GetMoneyType(item.wFlagId) + ""});
+                        item.wMaxUsers + "",item.GetMoneyType(item.wFlagId) + ""});
 
-                        HallLogic.serverlistex.Add(new ServerRoom((int)item.wActID, item.ServerName, (int)item.wUsers, (int)item.wMaxUsers, (int)item.GetMoneyType(item.wFlagId),
+                        HallLogic.serverlistex.Add(new ServerRoom(item.wActID, item.ServerName, item.wUsers, item.wMaxUsers, item.GetMoneyType(item.wFlagId),
                             item.dwIP, item.dwPort));
                     }
                 }
@@ -827,7 +827,7 @@ namespace Eldeto.Common
         {
             WPServer_Get_JettonMoney userinfo = new WPServer_Get_JettonMoney();
             userinfo.dwUserID = HallLogic.m_selfinfo.dwUserID;
-            userinfo.wGameID = (ushort)GameId;
+            userinfo.wGameID = GameId;
             return SendMsg(userinfo);
         }
 
@@ -962,7 +962,7 @@ namespace Eldeto.Common
         public void OnDashifenUpdate(object obj)
         {
             _WPServer_Dashifeng_Update res = (_WPServer_Dashifeng_Update)obj;
-            if (res.dwUserID == (long)HallLogic.m_selfinfo.dwUserID)
+            if (res.dwUserID == HallLogic.m_selfinfo.dwUserID)
             {
                 HallLogic.m_selfinfo.mDaShiFen = res.dashifeng;
             }
