@@ -495,12 +495,12 @@ namespace Eldeto.Common
             }
         }
 
-        public static void PhoneReg_GetCheckCode(string mobile, ushort sortId = 338)
+        public static void PhoneReg_GetCheckCode(string mobile, ushort sortId = base_def.SORT_ID)
         {
             HallModule.Singleton.DoTaskPhoneRegGetCheckCode(sortId, mobile);
         }
 
-        public static void PhoneReg_Register(string tgid, string mobile, string checkCode, ushort sortId = 338)
+        public static void PhoneReg_Register(string tgid, string mobile, string checkCode, ushort sortId = base_def.SORT_ID)
         {
             HallModule.Singleton.DoTaskPhoneRegister(sortId, tgid, mobile, checkCode);
         }
