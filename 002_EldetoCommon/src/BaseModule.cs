@@ -1155,17 +1155,17 @@ namespace Eldeto.Common
             m_timer.Dispose();
             m_timer = null;
         }
-        private void StartTimer(int seconds)
+        private void StartTimer(int milliseconds)
         {
             if (m_timer == null)
             {
                 m_timer = new System.Threading.Timer(
                     new System.Threading.TimerCallback(onTimeout),
-                    m_sttObj, seconds, seconds);
+                    m_sttObj, milliseconds, milliseconds);
             }
             else
             {
-                m_timer.Change(0, seconds);
+                m_timer.Change(0, milliseconds);
             }
         }
         private bool HandleUiMessages(byte idMain, byte idSub, object obj)

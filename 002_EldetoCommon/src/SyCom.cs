@@ -120,7 +120,7 @@ using static Eldeto.Pub;
 
     class SyComPacker : SyCom
 	{
-		private static int[] m_seconds = { 10000*2, 5000*2, 4500*2, 4000*2, 3500*2, 3000*2, 2500*2, 2500*2, 2500*2, 2500*2, 1500*2, 1000*2 };
+		private static int[] m_intervalsMs = { 10000*2, 5000*2, 4500*2, 4000*2, 3500*2, 3000*2, 2500*2, 2500*2, 2500*2, 2500*2, 1500*2, 1000*2 };
 
         // 心跳计数器
         private static int m_s_heart_beat_cnt = 0;
@@ -153,7 +153,7 @@ using static Eldeto.Pub;
             lock (this)
             {
                 if (m_heartTimer == null) return;   // 已被StopHeartBeat停止
-                m_heartTimer.Change(m_seconds[m_heartBeatCnt], m_seconds[m_heartBeatCnt]);
+                m_heartTimer.Change(m_intervalsMs[m_heartBeatCnt], m_intervalsMs[m_heartBeatCnt]);
             }
 			m_heartBeatCnt++;
 
@@ -173,19 +173,19 @@ using static Eldeto.Pub;
             }
 		}
 		
-		public void StartHeartBeat(int seconds = 15 * 1000)
+		public void StartHeartBeat(int milliseconds = 15 * 1000)
 		{
 			// 心跳参数清零。
 			m_heartBeatCnt = 0;
 			
 			if (m_heartTimer == null)
 			{
-                m_heartTimer = new System.Threading.Timer(new TimerCallback(sendHeartBeat), null, m_seconds[m_heartBeatCnt], m_seconds[m_heartBeatCnt]);
+                m_heartTimer = new System.Threading.Timer(new TimerCallback(sendHeartBeat), null, m_intervalsMs[m_heartBeatCnt], m_intervalsMs[m_heartBeatCnt]);
 			}
 			else
 			{
 				// 开始计时
-                m_heartTimer.Change(m_seconds[m_heartBeatCnt], m_seconds[m_heartBeatCnt]);
+                m_heartTimer.Change(m_intervalsMs[m_heartBeatCnt], m_intervalsMs[m_heartBeatCnt]);
 			}
 		}
 		
