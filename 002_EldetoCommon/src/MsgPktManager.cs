@@ -12,7 +12,7 @@ namespace Eldeto.Common
     {
         public static readonly MsgPktManager Singleton = new MsgPktManager();
 
-        private const byte XOR_KEY = 123;
+        internal const byte XOR_KEY = 123;
 
         private readonly object m_lock = new object();
         private byte[] m_stream = new byte[0x10000];   // 未切完的数据

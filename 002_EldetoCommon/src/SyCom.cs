@@ -236,12 +236,12 @@ using static Eldeto.Pub;
 		
 		public bool SendMsgUnknown(object obj)
 		{
-			byte[] buffer = new byte[10240];
+			byte[] buffer = new byte[base_def.SOCKET_BUFFER];
 
             if(obj is IPackBySelf)
             {
                 int n = ((IPackBySelf)obj).PackMe(buffer);
-                if(n<=0 || n>10240)
+                if(n<=0 || n>base_def.SOCKET_BUFFER)
                 {
                     return false;
                 }
@@ -253,9 +253,9 @@ using static Eldeto.Pub;
                 int n = 0;
                 byte[] body = ((IPackMsgBody)obj).Pack(out pids, out n);
 
-                var len_of_all = 4 + n;
+                var len_of_all = MsgHead.SIZE + n;
 
-			    if (len_of_all <= 0 || len_of_all > 10240)
+			    if (len_of_all <= 0 || len_of_all > base_def.SOCKET_BUFFER)
 			    {
                     return false;
 			    }
@@ -276,7 +276,7 @@ using static Eldeto.Pub;
 			// len = length of Body, maximum is 10240
 			// total is len of header (4 bytes) + len of body
 			
-			byte[] buffer = new byte[10240];
+			byte[] buffer = new byte[base_def.SOCKET_BUFFER];
 			byte[] body = Utils.StructToBytes(obj);
 
             Debug.LogTimeErr("<----{0}", obj);
@@ -284,10 +284,10 @@ using static Eldeto.Pub;
 
 			var n = body.Length;
 
-			var len_of_all = 4 + n;
+			var len_of_all = MsgHead.SIZE + n;
 
 			// Too long messages will be not sent.
-			if (len_of_all <= 0 || len_of_all > 10240)
+			if (len_of_all <= 0 || len_of_all > base_def.SOCKET_BUFFER)
 			{
                 return false;
 			}
@@ -304,7 +304,7 @@ using static Eldeto.Pub;
         public bool SendMsg(object obj)
         {
 
-            byte[] buffer = new byte[10240];
+            byte[] buffer = new byte[base_def.SOCKET_BUFFER];
             // len = length of Body, maximum is 10240
             // total is len of header (4 bytes) + len of body
             UInt16 len = 0;
@@ -325,14 +325,14 @@ using static Eldeto.Pub;
 
             len = (ushort)body.Length;
 
-            System.Buffer.BlockCopy(body, 0, buffer, 4, len);
+            System.Buffer.BlockCopy(body, 0, buffer, MsgHead.SIZE, len);
             Debug.LogTime("<= Send {0}", obj.GetType());
             obj = null;
-            len += 4;
+            len += MsgHead.SIZE;
 
-            for (int i = 4; i < len; i++)
+            for (int i = MsgHead.SIZE; i < len; i++)
             {
-                buffer[i] ^= 123;
+                buffer[i] ^= MsgPktManager.XOR_KEY;
             }
 
 
@@ -369,7 +369,7 @@ using static Eldeto.Pub;
 
         private void setMsgBody(byte[] data, byte[] body, ushort sizeOfBody)
 		{
-            Array.Copy(body, 0, data, 4, sizeOfBody);
+            Array.Copy(body, 0, data, MsgHead.SIZE, sizeOfBody);
 			encryptMsgBody(data, sizeOfBody);
         }
 		
@@ -377,7 +377,7 @@ using static Eldeto.Pub;
 		{
 			for (int i = 0; i < sizeOfBody; i++)
 			{
-				data[4+i] ^= 123;
+				data[MsgHead.SIZE+i] ^= MsgPktManager.XOR_KEY;
 			}
 		}
 		

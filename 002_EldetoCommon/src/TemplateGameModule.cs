@@ -29,8 +29,8 @@ namespace Eldeto.Common
                 Debug.Log("xxx Error xxx. length Not Enough. expact:{0}, actually:{1}", head.size, length);
                 return false;
             }
-            length -= 4;
-            offset += 4;
+            length -= MsgHead.SIZE;
+            offset += MsgHead.SIZE;
             if (cids.ids.Equals(new Pub.TMsgIds(18, 250, false, 0)))
             {
                 // 18,250可以用lua共下行和解包 LuaMsgManager
