@@ -1206,9 +1206,7 @@ namespace Eldeto.Common
 
 
             //报告程序调用已经的处理结果,将所有强相关的报告最终的处理结果， 在这里统一报到UI, 只有收到报告以后， USER才能输入下一个命令
-            bool b = HandleUiMessages(idMain, idSub, obj);
-
-            return b;
+            return HandleUiMessages(idMain, idSub, obj);
         }
 
         private bool MessageUnknownHandler(byte[] data, int length, int offset = 0, Pub.CMsgIds cids = null)

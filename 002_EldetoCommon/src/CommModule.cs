@@ -162,8 +162,8 @@ namespace Eldeto.Common
                         if (item == null) continue;
                         try
                         {
-                            var subscribers = mStaticUiMsgHandler.Invoke(item);
-                            subscribers = m_uiMsgHandler.Invoke(item);
+                            mStaticUiMsgHandler.Invoke(item);
+                            m_uiMsgHandler.Invoke(item);
                         }
                         catch (Exception ex)
                         {
