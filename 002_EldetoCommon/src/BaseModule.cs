@@ -27,7 +27,7 @@ namespace Eldeto.Common
 
         const int ID_CHANGE_TABLE_EX = 9000;
 
-        #region guestures
+        #region state
 
         protected volatile uint m_userId;
         protected volatile uint m_GameSvrId;
