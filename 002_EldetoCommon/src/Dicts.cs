@@ -52,8 +52,8 @@ namespace Eldeto.Common
             add(typeof(WPServer_Login), WP, WpMsgs.WP_MSG_ID_LOGIN);
             add(typeof(WPServer_Login_Ret), WP, WpMsgs.WP_MSG_ID_LOGIN_RET);
             add(typeof(WPServer_Login_UserData), WP, WpMsgs.WP_MSG_ID_USERDATA);
-            add(typeof(WPServer_Get_JettonMoney), WP, 8);
-            add(typeof(WPServer_Res_JettonMoney), WP, 9);
+            add(typeof(WPServer_Get_JettonMoney), WP, WpMsgs.WP_MSG_ID_GET_JETTONMONEY);
+            add(typeof(WPServer_Res_JettonMoney), WP, WpMsgs.WP_MSG_ID_RES_JETTONMONEY);
             add(typeof(WPServer_Login_3rdParty), WP, WpMsgs.WP_MSG_ID_LOGIN_3RDPARTY);
             add(typeof(WPServer_3rdPartyData_Common), WP, WpMsgs.WP_MSG_ID_3RDPARTYDATA_COMMON);
             add(typeof(WPServer_3rdPartyData_Special), WP, WpMsgs.WP_MSG_ID_3RDPARTYDATA_SPECIAL);
