@@ -102,7 +102,7 @@ namespace Eldeto.Common
 	    public const byte   PROP_BANK_DRAWMONEY_SUCCESS                          = 1;	// 取款成功
 	    public const byte   PROP_BANK_DRAWMONEY_FAIL_MONEY_L                     = 2;    // 取款失败 金额不足
 	    public const byte   PROP_BANK_DRAWMONEY_FAIL_TESTROOM                    = 3;    // 取款失败 体验室不允许取款
-	    public const byte   PROP_BANK_DRAWMONEY_FAIL_PASSushort                   = 4;    // 取款失败 体验室不允许取款
+	    public const byte   PROP_BANK_DRAWMONEY_FAIL_PASSWORD                     = 4;    // 取款失败 体验室不允许取款
 	    public const byte   PROP_BANK_SAVEMONEY_SUCCESS                          = 5;    // 存款成功
 	    public const byte   PROP_BANK_SAVEMONEY_FAIL_MONEY_L                     = 6;    // 存款失败 金额不足
 	    public const byte   PROP_BANK_SAVEMONEY_FAIL_TESTROOM                    = 7;    // 存款失败 体验室不允许存款
