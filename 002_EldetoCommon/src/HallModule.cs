@@ -980,7 +980,7 @@ namespace Eldeto.Common
         public void onPswChangeResp(object obj)
         {
             WPServer_PSWChange_Resp res = (WPServer_PSWChange_Resp)obj;
-            if (res.iUserID == (long)HallLogic.m_selfinfo.dwUserID)
+            if (res.iUserID == HallLogic.m_selfinfo.dwUserID)
             {
                 HallLogic.PswChanged = res.isChanged;
             }

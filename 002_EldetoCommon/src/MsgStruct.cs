@@ -239,7 +239,7 @@ namespace Eldeto.Common
         public override string ToString()
         {
             return string.Format("{0}: success={1}, {2}:{3}", base.ToString(),
-                Success, Utils.IpString((uint)localIP), localPort);
+                Success, Utils.IpString(localIP), localPort);
         }
     }
 

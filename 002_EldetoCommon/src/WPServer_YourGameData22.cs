@@ -48,11 +48,11 @@ namespace Eldeto.Common
 		{
 			get
 			{
-				return (byte)((int)this._bf_RunAway_LimitIP & 127);
+				return (byte)(this._bf_RunAway_LimitIP & 127);
 			}
 			set
 			{
-				this._bf_RunAway_LimitIP = (byte)(((int)this._bf_RunAway_LimitIP & 128) | ((int)value & 127));
+				this._bf_RunAway_LimitIP = (byte)((this._bf_RunAway_LimitIP & 128) | (value & 127));
 			}
 		}
 
@@ -60,11 +60,11 @@ namespace Eldeto.Common
 		{
 			get
 			{
-				return (byte)(((int)this._bf_RunAway_LimitIP >> 7) & 1);
+				return (byte)((this._bf_RunAway_LimitIP >> 7) & 1);
 			}
 			set
 			{
-				this._bf_RunAway_LimitIP = (byte)(((int)this._bf_RunAway_LimitIP & 127) | ((int)value << 7 & 128));
+				this._bf_RunAway_LimitIP = (byte)((this._bf_RunAway_LimitIP & 127) | (value << 7 & 128));
 			}
 		}
 
@@ -72,11 +72,11 @@ namespace Eldeto.Common
 		{
 			get
 			{
-				return (byte)((int)this._bf_HasBankPsw_MaxCut & 1);
+				return (byte)(this._bf_HasBankPsw_MaxCut & 1);
 			}
 			set
 			{
-				this._bf_HasBankPsw_MaxCut = (byte)(((int)this._bf_HasBankPsw_MaxCut & 254) | ((int)value & 1));
+				this._bf_HasBankPsw_MaxCut = (byte)((this._bf_HasBankPsw_MaxCut & 254) | (value & 1));
 			}
 		}
 
@@ -84,11 +84,11 @@ namespace Eldeto.Common
 		{
 			get
 			{
-				return (byte)(((int)this._bf_HasBankPsw_MaxCut >> 1) & 127);
+				return (byte)((this._bf_HasBankPsw_MaxCut >> 1) & 127);
 			}
 			set
 			{
-				this._bf_HasBankPsw_MaxCut = (byte)(((int)this._bf_HasBankPsw_MaxCut & 1) | ((int)value << 1 & 254));
+				this._bf_HasBankPsw_MaxCut = (byte)((this._bf_HasBankPsw_MaxCut & 1) | (value << 1 & 254));
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace Eldeto.Common
 				this.eMoney,
 				this.lWin,
 				this.lTotal,
-				(double)this.lWin * 1.0 / (double)this.lTotal,
+				this.lWin * 1.0 / this.lTotal,
 				this.lLose,
 				this.bCut
 			});

@@ -79,7 +79,7 @@ namespace Eldeto.Common
 		{
 			get
 			{
-				return (float)this.dwWinNum * 1f / (float)((this.dwTotalNum != 0u) ? this.dwTotalNum : 1u);
+				return this.dwWinNum * 1f / ((this.dwTotalNum != 0u) ? this.dwTotalNum : 1u);
 			}
 		}
 
