@@ -557,7 +557,7 @@ namespace Eldeto.Common
 
             HallLogic.SortLevelSvrLst();
 
-            for (int i = 1; i <= 3; i++)
+            for (int i = 1; i <= (int)FIELD_TYPE.COUNT; i++)
             {
                 int maxival = -1;
                 int minival = -1;
@@ -1000,7 +1000,7 @@ namespace Eldeto.Common
             {
                 dicRoomUsers.Add(item.iServerID, item.iUserNum);
             }
-            for (int level = 0; level < 3; level++)
+            for (int level = 0; level < (int)FIELD_TYPE.COUNT; level++)
             {
                 foreach (ServerRoom room in HallLogic.LevelServerList[level])
                 {
