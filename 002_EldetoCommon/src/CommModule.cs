@@ -242,7 +242,7 @@ namespace Eldeto.Common
 
         public bool FindSeat()
         {
-            return room.SendFindSeatReq(1);
+            return room.SendFindSeatReq((byte)WP_WPServerFindSeat.OP.EM_FINDSEAT_ALL);
         }
         public bool ComeinRoom(int roomid, int station)
         {
