@@ -134,7 +134,7 @@ namespace Eldeto.Common
             {
                 byte[] buf = new byte[len];
                 Array.Copy(data, offset, buf, 0, len);
-                MsgItem item = new MsgItem(cids.ids.idMain, cids.ids.idSub, (object)buf);
+                MsgItem item = new MsgItem(cids.ids.idMain, cids.ids.idSub, buf);
                 m_queue.Enqueue(item);
             }
 
@@ -162,8 +162,8 @@ namespace Eldeto.Common
                         if (item == null) continue;
                         try
                         {
-                            var subscribers = mStaticUiMsgHandler.Invoke(item);
-                            subscribers = m_uiMsgHandler.Invoke(item);
+                            mStaticUiMsgHandler.Invoke(item);
+                            m_uiMsgHandler.Invoke(item);
                         }
                         catch (Exception ex)
                         {
@@ -242,7 +242,7 @@ namespace Eldeto.Common
 
         public bool FindSeat()
         {
-            return room.SendFindSeatReq(1);
+            return room.SendFindSeatReq((byte)WP_WPServerFindSeat.OP.EM_FINDSEAT_ALL);
         }
         public bool ComeinRoom(int roomid, int station)
         {
@@ -495,12 +495,12 @@ namespace Eldeto.Common
             }
         }
 
-        public static void PhoneReg_GetCheckCode(string mobile, ushort sortId = 338)
+        public static void PhoneReg_GetCheckCode(string mobile, ushort sortId = base_def.SORT_ID)
         {
             HallModule.Singleton.DoTaskPhoneRegGetCheckCode(sortId, mobile);
         }
 
-        public static void PhoneReg_Register(string tgid, string mobile, string checkCode, ushort sortId = 338)
+        public static void PhoneReg_Register(string tgid, string mobile, string checkCode, ushort sortId = base_def.SORT_ID)
         {
             HallModule.Singleton.DoTaskPhoneRegister(sortId, tgid, mobile, checkCode);
         }

@@ -120,7 +120,7 @@ using static Eldeto.Pub;
 
     class SyComPacker : SyCom
 	{
-		private static int[] m_seconds = { 10000*2, 5000*2, 4500*2, 4000*2, 3500*2, 3000*2, 2500*2, 2500*2, 2500*2, 2500*2, 1500*2, 1000*2 };
+		private static int[] m_intervalsMs = { 10000*2, 5000*2, 4500*2, 4000*2, 3500*2, 3000*2, 2500*2, 2500*2, 2500*2, 2500*2, 1500*2, 1000*2 };
 
         // 心跳计数器
         private static int m_s_heart_beat_cnt = 0;
@@ -153,7 +153,7 @@ using static Eldeto.Pub;
             lock (this)
             {
                 if (m_heartTimer == null) return;   // 已被StopHeartBeat停止
-                m_heartTimer.Change(m_seconds[m_heartBeatCnt], m_seconds[m_heartBeatCnt]);
+                m_heartTimer.Change(m_intervalsMs[m_heartBeatCnt], m_intervalsMs[m_heartBeatCnt]);
             }
 			m_heartBeatCnt++;
 
@@ -169,23 +169,23 @@ using static Eldeto.Pub;
             if (m_msg_handler != null && m_heartBeatCnt > 1)
             {
                 var tmpMsg = new SCMDisconnectOrHeartMissed(false, m_heartBeatCnt, SCMDisconnectOrHeartMissed.FailReason.HeartBeatMissed);
-                m_msg_handler(1, (byte)255, tmpMsg);
+                m_msg_handler(Config.Const.WPClient_MAIN_TASK, Config.Const.WPClient_SUB_CONNECT_STATUS, tmpMsg);
             }
 		}
 		
-		public void StartHeartBeat(int seconds = 15 * 1000)
+		public void StartHeartBeat(int milliseconds = 15 * 1000)
 		{
 			// 心跳参数清零。
 			m_heartBeatCnt = 0;
 			
 			if (m_heartTimer == null)
 			{
-                m_heartTimer = new System.Threading.Timer(new TimerCallback(sendHeartBeat), null, m_seconds[m_heartBeatCnt], m_seconds[m_heartBeatCnt]);
+                m_heartTimer = new System.Threading.Timer(new TimerCallback(sendHeartBeat), null, m_intervalsMs[m_heartBeatCnt], m_intervalsMs[m_heartBeatCnt]);
 			}
 			else
 			{
 				// 开始计时
-                m_heartTimer.Change(m_seconds[m_heartBeatCnt], m_seconds[m_heartBeatCnt]);
+                m_heartTimer.Change(m_intervalsMs[m_heartBeatCnt], m_intervalsMs[m_heartBeatCnt]);
 			}
 		}
 		
@@ -236,12 +236,12 @@ using static Eldeto.Pub;
 		
 		public bool SendMsgUnknown(object obj)
 		{
-			byte[] buffer = new byte[10240];
+			byte[] buffer = new byte[base_def.SOCKET_BUFFER];
 
             if(obj is IPackBySelf)
             {
                 int n = ((IPackBySelf)obj).PackMe(buffer);
-                if(n<=0 || n>10240)
+                if(n<=0 || n>base_def.SOCKET_BUFFER)
                 {
                     return false;
                 }
@@ -253,9 +253,9 @@ using static Eldeto.Pub;
                 int n = 0;
                 byte[] body = ((IPackMsgBody)obj).Pack(out pids, out n);
 
-                var len_of_all = 4 + n;
+                var len_of_all = MsgHead.SIZE + n;
 
-			    if (len_of_all <= 0 || len_of_all > 10240)
+			    if (len_of_all <= 0 || len_of_all > base_def.SOCKET_BUFFER)
 			    {
                     return false;
 			    }
@@ -276,7 +276,7 @@ using static Eldeto.Pub;
 			// len = length of Body, maximum is 10240
 			// total is len of header (4 bytes) + len of body
 			
-			byte[] buffer = new byte[10240];
+			byte[] buffer = new byte[base_def.SOCKET_BUFFER];
 			byte[] body = Utils.StructToBytes(obj);
 
             Debug.LogTimeErr("<----{0}", obj);
@@ -284,10 +284,10 @@ using static Eldeto.Pub;
 
 			var n = body.Length;
 
-			var len_of_all = 4 + n;
+			var len_of_all = MsgHead.SIZE + n;
 
 			// Too long messages will be not sent.
-			if (len_of_all <= 0 || len_of_all > 10240)
+			if (len_of_all <= 0 || len_of_all > base_def.SOCKET_BUFFER)
 			{
                 return false;
 			}
@@ -304,7 +304,7 @@ using static Eldeto.Pub;
         public bool SendMsg(object obj)
         {
 
-            byte[] buffer = new byte[10240];
+            byte[] buffer = new byte[base_def.SOCKET_BUFFER];
             // len = length of Body, maximum is 10240
             // total is len of header (4 bytes) + len of body
             UInt16 len = 0;
@@ -325,14 +325,14 @@ using static Eldeto.Pub;
 
             len = (ushort)body.Length;
 
-            System.Buffer.BlockCopy(body, 0, buffer, 4, len);
+            System.Buffer.BlockCopy(body, 0, buffer, MsgHead.SIZE, len);
             Debug.LogTime("<= Send {0}", obj.GetType());
             obj = null;
-            len += 4;
+            len += MsgHead.SIZE;
 
-            for (int i = 4; i < len; i++)
+            for (int i = MsgHead.SIZE; i < len; i++)
             {
-                buffer[i] ^= 123;
+                buffer[i] ^= MsgPktManager.XOR_KEY;
             }
 
 
@@ -369,7 +369,7 @@ using static Eldeto.Pub;
 
         private void setMsgBody(byte[] data, byte[] body, ushort sizeOfBody)
 		{
-            Array.Copy(body, 0, data, 4, sizeOfBody);
+            Array.Copy(body, 0, data, MsgHead.SIZE, sizeOfBody);
 			encryptMsgBody(data, sizeOfBody);
         }
 		
@@ -377,7 +377,7 @@ using static Eldeto.Pub;
 		{
 			for (int i = 0; i < sizeOfBody; i++)
 			{
-				data[4+i] ^= 123;
+				data[MsgHead.SIZE+i] ^= MsgPktManager.XOR_KEY;
 			}
 		}
 		
@@ -407,15 +407,15 @@ using static Eldeto.Pub;
 		{
 			switch (idMain)
 			{
-                case 0x03:
+                case WpMsgs.WPS_SERVER_MSG:
                     switch (idSub)
                     {
-                        case 0x91:
-                        case 0x9E:
+                        case WpMsgs.WP_MSG_ID_HEART_RATE:
+                        case WpMsgs.WP_MSG_ID_HEART_RATE_EX:
                             onRecvHeartBeat(obj);
                             return true;
 
-                        case 0x90:
+                        case WpMsgs.WP_MSG_ID_SERVER_CUT:
                             var s = (WP_Bank_Server_Cut)obj;
                             break;
                     }
@@ -495,7 +495,7 @@ using static Eldeto.Pub;
                 if(m_msg_handler != null)
                 {
                     var tmpMsg = new SCMDisconnectOrHeartMissed(isError, 0, SCMDisconnectOrHeartMissed.FailReason.Disconnect);
-                    m_msg_handler(1, (byte)255, tmpMsg);
+                    m_msg_handler(Config.Const.WPClient_MAIN_TASK, Config.Const.WPClient_SUB_CONNECT_STATUS, tmpMsg);
                 }
 
             }
