@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: the wire codec (frames and message bodies), written from the
-// client's field layouts in 002_EldetoCommon/src, without referencing the client.
+// client's field layouts in EldetoCommon/src, without referencing the client.
 using System;
 using System.IO;
 using System.Text;
