@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: the cards of Upgrade (two decks), their points and their wire encodings. Encodings as the client reads them
-// (001_Eldeto/src/Eldeto/Upgrade/CARDIndex.cs): a card is (point index, colour) with point index 2..K = 0..11, A = 12,
+// (Eldeto/src/Eldeto/Upgrade/CARDIndex.cs): a card is (point index, colour) with point index 2..K = 0..11, A = 12,
 // small joker 13, big joker 14 (emCARDPoint) and colour 0 spade, 1 heart, 2 diamond, 3 club, 4 joker (emCOLORType).
 using System.Collections.Generic;
 using System.IO;

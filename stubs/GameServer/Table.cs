@@ -11,7 +11,7 @@ namespace GameServer
 {
     public class Table
     {
-        // emGameStateUG (001_Eldeto/src/Eldeto/Upgrade/emGameStateUG.cs)
+        // emGameStateUG (Eldeto/src/Eldeto/Upgrade/emGameStateUG.cs)
         public const int GsSetRule = 0, GsCallChief = 3, GsFillUpCard = 4, GsPlayCard = 5, GsRoundClearing = 6, GsEnd = 7;
         // emPLAYCARDRes (emPLAYCARDRes.cs)
         public const int PrOk = 0, PrNum = 2, PrErr = 3, PrDis = 4;

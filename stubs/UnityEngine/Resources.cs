@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, written from the project's callers (not Unity's code): Resources and the assets it gives.
-// A path with a file under the data folder (ELDETO_RESOURCES, else 001_Eldeto/Resources found upwards) gives a TextAsset;
+// A path with a file under the data folder (ELDETO_RESOURCES, else Eldeto/Resources found upwards) gives a TextAsset;
 // other paths give blank placeholders: a GameObject for a prefab (with the scripts Host.PrefabLoader puts on it), an AudioClip
 // for a sound, a component's object.
 using System;
@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-        /// <summary>The data folder: ELDETO_RESOURCES, else the first "001_Eldeto/Resources" above the current or program folder.</summary>
+        /// <summary>The data folder: ELDETO_RESOURCES, else the first "Eldeto/Resources" above the current or program folder.</summary>
         public static string Root
         {
             get
@@ -24,7 +24,7 @@ namespace UnityEngine
                 foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
                     for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                     {
-                        string p = Path.Combine(d.FullName, "001_Eldeto", "Resources");
+                        string p = Path.Combine(d.FullName, "Eldeto", "Resources");
                         if (Directory.Exists(p)) return p;
                     }
                 return null;
