@@ -11,7 +11,7 @@ namespace Eldeto.Common
             string strReturnVal = "";
             for (int i = 0; i < strCryptThis.Length; i++)
             {
-                char chrVal = (char)strCryptThis[i];
+                char chrVal = strCryptThis[i];
                 string g_strTemp = chrVal.ToString();
                 string g_strKey = g_Key[i % g_Key.Length].ToString();
                 strReturnVal += EnCharCrypt(g_strTemp, g_strKey);
@@ -24,7 +24,7 @@ namespace Eldeto.Common
             string strReturnVal = "";
             for (int i = 0; i < strCryptThis.Length / 2; i++)
             {
-                char chrVal = (char)strCryptThis[i * 2];
+                char chrVal = strCryptThis[i * 2];
                 string g_strTemp = chrVal.ToString();
                 g_strTemp += strCryptThis[i * 2 + 1].ToString();
                 string g_strKey = g_Key[i % g_Key.Length].ToString();
@@ -46,8 +46,8 @@ namespace Eldeto.Common
         private string EnCharCrypt(string EnCrChar, string KeyChar)
         {
             string strReturnValue = "";
-            char char1 = (char)EnCrChar[0];
-            char char2 = (char)KeyChar[0];
+            char char1 = EnCrChar[0];
+            char char2 = KeyChar[0];
             int nValue = char1 + char2;
             int nb = nValue % 16;
             int na = (nValue - nb) / 16;
@@ -63,7 +63,7 @@ namespace Eldeto.Common
             int c1 = StrtoX(DeCrChar[0]);
             int c2 = StrtoX(DeCrChar[1]);
             int nb = c2 * 16 + c1;
-            char charAt = (char)KeyChar[0];
+            char charAt = KeyChar[0];
             nb = nb - charAt;
             strReturnValue = ((char)nb).ToString();
             return strReturnValue;

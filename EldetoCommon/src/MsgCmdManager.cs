@@ -260,7 +260,7 @@ namespace Eldeto.Common
                 }
 
                 Debug.LogTime("Task [{0}] connect {1}:{2}", item.ID, cc.host, cc.port);
-                bool connected = SyComPacker.Singleton.Reconnect(cc.host, cc.port, (CbOnConnect)null);
+                bool connected = SyComPacker.Singleton.Reconnect(cc.host, cc.port, null);
                 if (connected)
                 {
                     item.msgRecvAry.Add(Pub.SocketResult.OK);

@@ -7,7 +7,7 @@ namespace Eldeto.Common
     {
 	#region GameMsgTypes
 
-        public const byte WPS_SERVER_MSG= (byte)0x03;		///in-server msg
+        public const byte WPS_SERVER_MSG= 0x03;		///in-server msg
         //MS
         /*****************************
         * 	Login OR Register Msg 
@@ -16,24 +16,24 @@ namespace Eldeto.Common
         /*
          *	Client request to connect Game Server
          */
-        public const byte WP_MSG_ID_CONNECT_MS = (byte)0x01;		///Connect_MS
-        public const byte WP_MSG_ID_CONNECT_MS_RET = (byte)0x02;	///Connect_MS_RET
-        public const byte WP_MSG_ID_CHECKHALL_VER = (byte)0x03;		///CHECKHALL_VER
-        public const byte WP_MSG_ID_CHECKHALL_VER_RET = (byte)0x04;	///CHECKHALL_VER_RET
+        public const byte WP_MSG_ID_CONNECT_MS = 0x01;		///Connect_MS
+        public const byte WP_MSG_ID_CONNECT_MS_RET = 0x02;	///Connect_MS_RET
+        public const byte WP_MSG_ID_CHECKHALL_VER = 0x03;		///CHECKHALL_VER
+        public const byte WP_MSG_ID_CHECKHALL_VER_RET = 0x04;	///CHECKHALL_VER_RET
 
 
 
         /*
          *	Client try to login
          */
-        public const byte WP_MSG_ID_LOGIN = (byte)0x05;		///Login				(WPClient.Login)
-        public const byte WP_MSG_ID_LOGIN_RET = (byte)0x06;	///Login_Ret				(WPClient.Login_Ret)
-        public const byte WP_MSG_ID_USERDATA = (byte)0x07;	///var.UserData
+        public const byte WP_MSG_ID_LOGIN = 0x05;		///Login				(WPClient.Login)
+        public const byte WP_MSG_ID_LOGIN_RET = 0x06;	///Login_Ret				(WPClient.Login_Ret)
+        public const byte WP_MSG_ID_USERDATA = 0x07;	///var.UserData
 
-        public const byte WP_MSG_ID_LOGIN_3RDPARTY = (byte)10;  // 第三方登陆 
-        public const byte WP_MSG_ID_3RDPARTYDATA_COMMON = (byte)11;  // 通用第三方登陆
-        public const byte WP_MSG_ID_3RDPARTYDATA_SPECIAL = (byte)12; // 特殊第三方登陆，不能返回userdata 第三方数据采用的是1352MD5 
-        public const byte WP_MSG_ID_3RDPARTYDATA_PROXY = (byte)13;  // 外挂数据
+        public const byte WP_MSG_ID_LOGIN_3RDPARTY = 10;  // 第三方登陆 
+        public const byte WP_MSG_ID_3RDPARTYDATA_COMMON = 11;  // 通用第三方登陆
+        public const byte WP_MSG_ID_3RDPARTYDATA_SPECIAL = 12; // 特殊第三方登陆，不能返回userdata 第三方数据采用的是1352MD5 
+        public const byte WP_MSG_ID_3RDPARTYDATA_PROXY = 13;  // 外挂数据
 
 
 
@@ -45,7 +45,7 @@ namespace Eldeto.Common
         /*****************************
          *	手机可信任登陆 
          *****************************/
-        public const byte WP_MSG_ID_LOGIN_MD5 = (byte)15;
+        public const byte WP_MSG_ID_LOGIN_MD5 = 15;
 
 
         /*****************************
@@ -58,20 +58,20 @@ namespace Eldeto.Common
         //2. 解绑 bMsg->byOP == BIND_TYPE_UNBIND
         //3. 修改 bMsg->byOP == BIND_TYPE_MODIFY
 
-        public const byte WP_MSG_ID_BIND_MOBILE_REQ = (byte)16;
-        public const byte WP_MSG_ID_BIND_MOBILE_RESP = (byte)17;
+        public const byte WP_MSG_ID_BIND_MOBILE_REQ = 16;
+        public const byte WP_MSG_ID_BIND_MOBILE_RESP = 17;
 
 
         //WP_MSG_ID_BIND_MAC_REQ ------> WP_MSG_ID_BIND_MAC_RESP
         //WPServer_Bind_Mac_Req------>WPServer_Bind_Mac_Resp 
-        public const byte WP_MSG_ID_BIND_MAC_REQ = (byte)18;
-        public const byte WP_MSG_ID_BIND_MAC_RESP = (byte)19;
+        public const byte WP_MSG_ID_BIND_MAC_REQ = 18;
+        public const byte WP_MSG_ID_BIND_MAC_RESP = 19;
 
 
         //WP_MSG_ID_BIND_MAC_GETCODE ------> WP_MSG_ID_BIND_MAX_GETCODE_RES 
         //WPServer_Bind_Mac_GetCode -----> WPServer_Bind_Mac_GetCode_Res
-        public const byte WP_MSG_ID_BIND_MAC_GETCODE = (byte)20;
-        public const byte WP_MSG_ID_BIND_MAX_GETCODE_RES = (byte)21;
+        public const byte WP_MSG_ID_BIND_MAC_GETCODE = 20;
+        public const byte WP_MSG_ID_BIND_MAX_GETCODE_RES = 21;
 
 
 
