@@ -49,8 +49,7 @@ namespace Eldeto.Common
             {
                 f2[i] = data[4 + i];
             }
-            object tmp = Activator.CreateInstance(typeof(MyStruct), new object[] { iF1, f2 });
-            return tmp;
+            return Activator.CreateInstance(typeof(MyStruct), new object[] { iF1, f2 });
         }
         #endregion
 
