@@ -104,18 +104,18 @@ namespace Eldeto.Common {
             unpackField(out dwUserID);
             unpackField(out id);
             unpackField(out result);
-            unpackField(str1);
-            unpackField(str2);
+            unpackField(strCardNum);
+            unpackField(strPassword);
         }
 
         public eResult Result {
             get { return (eResult)result; }
         }
         public string CardNum { // 礼品卡
-            get { return Utils.Utf8BytesToUtf8String(str1); }
+            get { return Utils.Utf8BytesToUtf8String(strCardNum); }
         }
         public string Password { // 礼品卡
-            get { return Utils.Utf8BytesToUtf8String(str2); }
+            get { return Utils.Utf8BytesToUtf8String(strPassword); }
         }
 
         public override string ToString() {
@@ -123,7 +123,7 @@ namespace Eldeto.Common {
                 base.ToString(), dwUserID, id, result, Result, CardNum, Password);
         }
 
-        private byte[] str1 = new byte[32];
-        private byte[] str2 = new byte[32];
+        private byte[] strCardNum = new byte[32];
+        private byte[] strPassword = new byte[32];
     }
 }
