@@ -44,9 +44,9 @@ namespace Eldeto.Common
         {
         }
 
-        public WPServer_UserItemReq(int tmp)
+        public WPServer_UserItemReq(int reserved)
         {
-            iReserved = tmp;
+            iReserved = reserved;
         }
         protected override void packMsgBody()
         {
