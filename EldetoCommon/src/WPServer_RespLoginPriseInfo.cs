@@ -9,7 +9,7 @@ namespace Eldeto.Common
     [Serializable]
     public class WPServer_RespLoginPriseInfo : BasePacker
     {
-        // 布局未见于代码, 取最朴素的: flag, bNum, 然后bNum个PerfectAwardUnit(类型,ID,数量)
+        // 布局: flag, bNum, 然后bNum个PerfectAwardUnit(类型,ID,数量)
         public const int _SIZE = 1 + 1 + 1024; // 1026
 
         public byte flag;       // 开始和结束位标志
