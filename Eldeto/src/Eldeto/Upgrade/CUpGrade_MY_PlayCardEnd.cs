@@ -13,8 +13,8 @@ namespace Eldeto.Upgrade
 
         public CUpGrade_MY_PlayCardEnd()
         {
-            m_MyHandCards = new BITCards[4];
-            for (int i = 0; i < 4; i++) m_MyHandCards[i] = new BITCards();
+            m_MyHandCards = new BITCards[UpgradeMsgs._CUpGrade_MAX_USERS];
+            for (int i = 0; i < UpgradeMsgs._CUpGrade_MAX_USERS; i++) m_MyHandCards[i] = new BITCards();
         }
 
         protected override void packMsgBody()
