@@ -47,7 +47,7 @@ namespace Eldeto.Common
   public class WPServer_GetCheckCode_Res : BasePacker
   {
     public const int _SIZE = 516;  // = sizeof(int)+sizeof(char)*512
-    private byte[] strFailInfo = new byte[512];			//失败的信息提示
+    private byte[] strFailInfo = new byte[(int)_RES.CC_STR_NUM];			//失败的信息提示
 
     public enum _RES
     {

@@ -60,7 +60,7 @@ namespace Eldeto.Common
   {
     public const int _SIZE = 516;  // = sizeof(int) + sizeof(char)*(512)
 
-    private byte[] strInfo = new byte[512];					///新密码返回信息或失败时的信息提示
+    private byte[] strInfo = new byte[(int)_RES.CC_STR_NUM];					///新密码返回信息或失败时的信息提示
 
     enum _RES
     {

@@ -11,7 +11,7 @@ namespace Eldeto.Common
 
 		public ushort wNums;
 
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 512)]
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)OP._MAX_NUMS)]
 		public ushort[] room;
 	}
 }
