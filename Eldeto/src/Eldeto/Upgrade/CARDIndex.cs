@@ -109,11 +109,11 @@ namespace Eldeto.Upgrade {
     public class ROOM_ScoreMoney : BasePacker {
         public const int _SIZE = 97;
         public byte UserNum;
-        public byte[] roomStations = new byte[8];
+        public byte[] roomStations = new byte[UpgradeMsgs.ROOM_MAX_USERS];
         private byte[] _res = new byte[3];
-        public int[] iScore = new int[8];        // 比赛前全部初始分
-        public int[] iMoney = new int[8];        // 本局游戏得分
-        public byte[] zsUseProp = new byte[8];
+        public int[] iScore = new int[UpgradeMsgs.ROOM_MAX_USERS];        // 比赛前全部初始分
+        public int[] iMoney = new int[UpgradeMsgs.ROOM_MAX_USERS];        // 本局游戏得分
+        public byte[] zsUseProp = new byte[UpgradeMsgs.ROOM_MAX_USERS];
         public int iTax;  // 本局支付给代理商的钱
         public int iBonus; // 公社拿走的钱
         public int IsRecalcuted;  // 是否重新核算了 作桌主用
