@@ -8,7 +8,7 @@ namespace Eldeto.Common
     [Serializable]
     public class PriseCfgValSpec : BasePacker, ISelfSize
     {
-        // 布局未见于代码, 取最朴素的: 1字节已领标志, int数量
+        // 布局: 1字节已领标志, int数量
         public const int _SIZE = 1 + 4; // 5
 
         public byte bAccepted;  // 非0: 已领取

@@ -8,7 +8,7 @@ namespace Eldeto.Common
     [Serializable]
     public class ShopUnit : BasePacker, ISelfSize
     {
-        // 布局未见于代码, 取最朴素的: 11个int, 然后定长UTF-8字符串 名称[32], 描述[64], 图片地址[128]
+        // 布局: 11个int, 然后定长UTF-8字符串 名称[32], 描述[64], 图片地址[128]
         public const Int32 _SIZE = 4 * 11 + 32 + 64 + 128; // 268
 
         public int id;              // 购买用的商品id

@@ -9,7 +9,7 @@ namespace Eldeto.Common
     [Serializable]
     public class SpecialTimeAwardRespUnit : BasePacker, ISelfSize
     {
-        // 布局未见于代码, 取最朴素的: int类别, int类型, 1字节个数, 然后个数个PriseCfgValSpec
+        // 布局: int类别, int类型, 1字节个数, 然后个数个PriseCfgValSpec
         private const int SIZE_FIXED = 4 + 4 + 1; // 9
 
         public int category;

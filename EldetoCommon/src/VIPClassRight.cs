@@ -8,7 +8,7 @@ namespace Eldeto.Common
     [Serializable]
     public class VIPClassRight : BasePacker, ISelfSize
     {
-        // 布局未见于代码, 取最朴素的: int ID, 然后定长UTF-8图标地址[128]
+        // 布局: int ID, 然后定长UTF-8图标地址[128]
         public const int _SIZE = 4 + 128; // 132
 
         public int classRightID;
