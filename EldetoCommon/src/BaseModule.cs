@@ -870,7 +870,7 @@ namespace Eldeto.Common
 
             }//while (->if)
             Debug.LogTime(success ? "Login Success." : "Login Failure !");
-            HandleUiMessages(1, 2, loginResult);
+            HandleUiMessages(Config.Const.WPClient_MAIN_TASK, 2, loginResult);
             Debug.LogTime("login task done: {0}",loginResult);
         }
         public void OnTaskFastRegister(bool success, Queue<MsgCmdItem> taskResult)
@@ -894,7 +894,7 @@ namespace Eldeto.Common
             }
 
             fastRegResult.ResData = VarFastReg.Clone(var);
-            HandleUiMessages(1, 4, fastRegResult);
+            HandleUiMessages(Config.Const.WPClient_MAIN_TASK, 4, fastRegResult);
         }
         public  void OnTaskModify(bool success, Queue<MsgCmdItem> taskResult)
         {

@@ -339,7 +339,7 @@ namespace Eldeto.Common
                         break;
                 }
             }
-            else if (idMain == 1)
+            else if (idMain == Config.Const.WPClient_MAIN_TASK)
             {
                 bProcessed = true;
             }
