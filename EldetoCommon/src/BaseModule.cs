@@ -1340,14 +1340,14 @@ namespace Eldeto.Common
         #region UserItem
 
         //发送请求用户道具的请求，参数如果为0，则表示请求所有的，否则请求指定的这个
-        public void SendUserPropReq(int tmp)
+        public void SendUserPropReq(int itemId)
         {
-            SendMsg(new WPServer_UserItemReq(tmp), 100);
+            SendMsg(new WPServer_UserItemReq(itemId), 100);
         }
 
-        public void SendUseItemReq(int tmp)//大厅传入0或1时，用到这里的三个参数包成的结构
+        public void SendUseItemReq(int itemId)//大厅传入0或1时，用到这里的三个参数包成的结构
         {
-            SendMsg(new WPServer_UseItemReq(tmp, 0, 0), 100);
+            SendMsg(new WPServer_UseItemReq(itemId, 0, 0), 100);
         }
 
         public void SendUsePropItemReq(ENUM_PROPS_ID propId, int param1 = 0, int param2 = 0)
