@@ -14,7 +14,7 @@ namespace Eldeto.Common
     public class SySocket
     {
         private const int CONNECT_TIMEOUT_MS = 10000;
-        private const int RECV_BUF_SIZE = 10240;
+        private const int RECV_BUF_SIZE = base_def.SOCKET_BUFFER;
 
         // 所有的连接, StopRecvThread用
         private static readonly List<SySocket> s_sockets = new List<SySocket>();
