@@ -397,7 +397,7 @@ public class Register : MonoBehaviour
         }
 
         //检查
-        checkVIPItemModify();
+        checkInfoModify();
 
         //没有修改
         if (!(isModifyUsername || isModifyNickname))
@@ -460,7 +460,7 @@ public class Register : MonoBehaviour
 	/// <summary>
 	/// 检查是否修改账号或者昵称
 	/// </summary>
-    private void checkVIPItemModify()
+    private void checkInfoModify()
     {
         if (!SelfUserInfo.Username.Equals(u_login.text))
         {
