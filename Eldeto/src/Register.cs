@@ -139,7 +139,6 @@ public class Register : MonoBehaviour
     public void CheckCharsCount(UIInput input)
     {
         string strRes = input.value;
-        string strT = input.value;
         //NGUIText 坐标和字体大小和 NGUI 3.5.5 以前不同 此处需 * 字体大小
         float stringLength = NGUIText.CalculatePrintedSize(strRes).x * (int)input.label.transform.localScale.x;//获取字符串长度(像素)
         //输入框与实际输入值相同时判断实际输入值是否越界
@@ -342,9 +341,8 @@ public class Register : MonoBehaviour
             nickname = u_nickname.text;
 
             DebugManager.Log("loginName --->" + loginName + "<<--");
-            int temp = StringUtil.getStrBytesCount(loginName);//获取字符数，含中文
+            int count = StringUtil.getStrBytesCount(loginName);//获取字符数，含中文
             string pattern;
-            int count = temp;
             if (loginName.Trim().Equals(string.Empty))
             {
                 Dialog.Show(TextManager.Get("dialog_register_error5"), ClickBtn);
@@ -374,9 +372,8 @@ public class Register : MonoBehaviour
                 Dialog.Show(TextManager.Get("dialog_register_error7"), ClickBtn);
                 return;
             }
-            temp = StringUtil.getStrBytesCount(nickname);//获取字符数，含中文
+            count = StringUtil.getStrBytesCount(nickname);//获取字符数，含中文
             pattern = @"(^[_A-Za-z0-9一-龥]*$)";
-            count = temp;
             if (count >= 4 && count <= 24)
             {
                 DebugManager.Log("nickname ok ");
