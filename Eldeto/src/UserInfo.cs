@@ -7,8 +7,8 @@ public class UserInfo  {
     private Vector3 newPosition;
     private static GameObject userInfoDialog;
 
-    public UserInfo(GameObject obj,User user,Vector3 position) {
-        this.parent = obj;
+    public UserInfo(GameObject parent,User user,Vector3 position) {
+        this.parent = parent;
         this.user = user;
         this.newPosition = position;
     }
