@@ -18,7 +18,7 @@ public class ClickOtherLoginBtn : MonoBehaviour
     private WPServer_3rdPartyData_Proxy proxyResult = null;
     private SCMLoginResult loginResult = null;
     private int loginState = 0;
-    private WPServer_3rdPartyData_Special result = null;
+    private WPServer_3rdPartyData_Special specialResult = null;
 
     private bool receivedSpecial = false;
     private bool receivedCommon = false;
@@ -160,10 +160,10 @@ public class ClickOtherLoginBtn : MonoBehaviour
         }
         if (item.msg is WPServer_3rdPartyData_Special)
         {
-            result = (WPServer_3rdPartyData_Special)item.msg;
+            specialResult = (WPServer_3rdPartyData_Special)item.msg;
 
-            DebugManager.Log(" WPServer_3rdPartyData_Special  result.byState=" + result.byState);
-            DebugManager.Log(" WPServer_3rdPartyData_Special  result.Info=" + result.Info);
+            DebugManager.Log(" WPServer_3rdPartyData_Special  result.byState=" + specialResult.byState);
+            DebugManager.Log(" WPServer_3rdPartyData_Special  result.Info=" + specialResult.Info);
             receivedSpecial = true;
             DealWithMsg();
             return true;
@@ -312,13 +312,13 @@ public class ClickOtherLoginBtn : MonoBehaviour
             if (item.idSub == WpMsgs.WP_MSG_ID_HALL_LOGIN_RET)
             {
                 //广场登陆返回
-                WPServer_HallLogin_Ret result2 = (WPServer_HallLogin_Ret)item.msg;
-                if (result2.iRes == (int)CommD.HALL_ERROR.HALL_ERR_SUCC)
+                WPServer_HallLogin_Ret hallLoginRet = (WPServer_HallLogin_Ret)item.msg;
+                if (hallLoginRet.iRes == (int)CommD.HALL_ERROR.HALL_ERR_SUCC)
                 { //登陆成功
                 }
                 else
                 {
-                    Dialog.Show(result2.FailInfo, ClickBtn, true);
+                    Dialog.Show(hallLoginRet.FailInfo, ClickBtn, true);
                 }
             }
             else if (item.idSub == WpMsgs.WP_MSG_ID_HALL_USERDATA22)
@@ -440,9 +440,9 @@ public class ClickOtherLoginBtn : MonoBehaviour
             return true;
         }
 
-        DebugManager.Log("unity callback setLoginResponse " + result.Info);
+        DebugManager.Log("unity callback setLoginResponse " + specialResult.Info);
         //  回调sdk 的登录成功
-        PlatformHelper.setLoginResponse(result.Info);
+        PlatformHelper.setLoginResponse(specialResult.Info);
 
 
 
