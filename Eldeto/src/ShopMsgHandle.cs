@@ -23,12 +23,12 @@ public class ShopMsgHandle
             return;
         }
         mMap = new Dictionary<byte, MsgHandleProxy>();
-        mMap.Add(WpMsgs.WP_MSG_ID_SHOP_CONFIG_INFO, HMSG_ShopConfigInfo);
-        mMap.Add(WpMsgs.WP_MSG_ID_SHOP_BUY_RESP, HMSG_ShopBuyResult);
-        mMap.Add(WpMsgs.WP_MSG_ID_SHOP_STOCK_RESP, HMSG_ShopStockListResp);
+        mMap.Add(235, HMSG_ShopConfigInfo);
+        mMap.Add(241, HMSG_ShopBuyResult);
+        mMap.Add(172, HMSG_ShopStockListResp);
         CommModule.AddStaticUiMsgHandler(delegate(MsgItem msg)
         {
-            if (msg.idMain != WpMsgs.WPS_SERVER_MSG)
+            if (msg.idMain != 3)
             {
                 return false;
             }
