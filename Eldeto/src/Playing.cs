@@ -1778,7 +1778,7 @@ public class Playing : MonoBehaviour {
             Sound.PlaySound("begin");
         }
         byte[] bytes = (byte[])item.msg;
-        CUpGrade_MY_GameBegin obj = (CUpGrade_MY_GameBegin)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameBegin), 4);
+        CUpGrade_MY_GameBegin obj = (CUpGrade_MY_GameBegin)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameBegin), MsgHead.SIZE);
         GameLogic.gameState = obj.m_GameState;
         List<Poker> pokers = new List<Poker>();
         for (int i = 0; i < obj.m_MyHandCards.Length; i++) {
@@ -1791,7 +1791,7 @@ public class Playing : MonoBehaviour {
     private void OnMsgUserCallCheif(MsgItem item) {
         DebugManager.Log("=============用户叫主===========");
         byte[] bytes = (byte[])item.msg;
-        CUpGrade_MY_UserCallCheif obj = (CUpGrade_MY_UserCallCheif)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserCallCheif), 4);
+        CUpGrade_MY_UserCallCheif obj = (CUpGrade_MY_UserCallCheif)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserCallCheif), MsgHead.SIZE);
         CALLChief chief = obj.m_CallChief;
         CARDIndex cardIndex = chief.m_Card;
         List<Poker> list = ParseChiefToPokers(chief);
@@ -1847,7 +1847,7 @@ public class Playing : MonoBehaviour {
         PlayingHelper.DestroyGrabing();
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_DealEnd obj =
-            (CUpGrade_MY_DealEnd)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_DealEnd), 4);
+            (CUpGrade_MY_DealEnd)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_DealEnd), MsgHead.SIZE);
         mainColor = ParseToOurType((byte)obj.m_ChiefColor);
         DebugManager.LogError("本次叫主花色  {0}-------当前打几：{1}", mainColor, currentLevel);
 
@@ -1888,7 +1888,7 @@ public class Playing : MonoBehaviour {
         DebugManager.Log("=============庄家扣底结束===========");
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_UserFillUpCards obj =
-            (CUpGrade_MY_UserFillUpCards)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserFillUpCards), 4);
+            (CUpGrade_MY_UserFillUpCards)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserFillUpCards), MsgHead.SIZE);
         GameLogic.gameState = obj.m_GameState;
         if (obj.m_byUser == HallLogic.curr_station && underCards.Count == 0) {
             List<Poker> pokers = new List<Poker>();
@@ -1918,7 +1918,7 @@ public class Playing : MonoBehaviour {
         ShowPreviousCards(false);
         ShowUsersCards(true);
         byte[] bytes = (byte[])item.msg;
-        CUpGrade_MY_UserPlayCards obj = (CUpGrade_MY_UserPlayCards)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserPlayCards), 4);
+        CUpGrade_MY_UserPlayCards obj = (CUpGrade_MY_UserPlayCards)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserPlayCards), MsgHead.SIZE);
         GameLogic.gameState = obj.m_GameState;
 
         maxplayer = obj.m_byNewMaxPlayer;
@@ -2073,7 +2073,7 @@ public class Playing : MonoBehaviour {
         DebugManager.Log("=============设置托管===========");
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_UserTrust obj =
-            (CUpGrade_MY_UserTrust)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserTrust), 4);
+            (CUpGrade_MY_UserTrust)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserTrust), MsgHead.SIZE);
         DebugManager.Log("obj.m_bIsTrust :" + obj.m_bIsTrust);
         int direct = getStation(obj.m_byuser + 1);
         if (obj.m_bIsTrust == 1) {
@@ -2088,7 +2088,7 @@ public class Playing : MonoBehaviour {
         DebugManager.Log("=============出牌结束===========");
         ShowCheckBackButton(false);
         byte[] bytes = (byte[])item.msg;
-        CUpGrade_MY_PlayCardEnd obj = (CUpGrade_MY_PlayCardEnd)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_PlayCardEnd), 4);
+        CUpGrade_MY_PlayCardEnd obj = (CUpGrade_MY_PlayCardEnd)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_PlayCardEnd), MsgHead.SIZE);
         GameLogic.gameState = obj.m_GameState;
         BITCards[] cards = obj.m_MyHandCards;
         int count = cards.Length;
@@ -2121,7 +2121,7 @@ public class Playing : MonoBehaviour {
         DebugManager.Log("=============游戏结束===========");
 
         byte[] bytes = (byte[])item.msg;
-        CUpGrade_MY_GameEnd20 obj = (CUpGrade_MY_GameEnd20)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameEnd20), 4);
+        CUpGrade_MY_GameEnd20 obj = (CUpGrade_MY_GameEnd20)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameEnd20), MsgHead.SIZE);
 
         StartCoroutine(ClearLastCards());
         int direct = getStation(obj.m_byBanker + 1);
@@ -2216,7 +2216,7 @@ public class Playing : MonoBehaviour {
     private void OnMsgUserRunAway(MsgItem item) {
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_UserRunAway20 obj =
-            (CUpGrade_MY_UserRunAway20)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserRunAway20), 4);
+            (CUpGrade_MY_UserRunAway20)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserRunAway20), MsgHead.SIZE);
 
         Clean();
 
@@ -2268,7 +2268,7 @@ public class Playing : MonoBehaviour {
         }
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_GameData gameData =
-            (CUpGrade_MY_GameData)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameData), 4);
+            (CUpGrade_MY_GameData)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameData), MsgHead.SIZE);
 
         if (gameData.m_GameDataType == emGAMEDataType.gtCutUserComeIn) {
             DebugManager.Log("断线重入状态:" + gameData.m_GameState);
@@ -2399,7 +2399,7 @@ public class Playing : MonoBehaviour {
     private void OnGameSetRule(MsgItem item) {
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_SetRule obj =
-            (CUpGrade_MY_SetRule)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_SetRule), 4);
+            (CUpGrade_MY_SetRule)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_SetRule), MsgHead.SIZE);
         if (HallLogic.curr_station + 1 == obj.m_Rule.m_byroomMaster &&
             obj.m_Rule.RuleStatus == emRULEStatus.rsNoRule &&
             (BaseConfig.Instance().IsMatchGaming == false)) {
