@@ -261,7 +261,7 @@ public class Playing : MonoBehaviour {
             User u = new User(t);
             u.Direct = (Oritation)direct;  // 住的方向
             u.HeadLogo = t.HeadIndex;
-            if ((t.byStates & 128) != 0 && !GameLogic.bIsBreakReturn)
+            if ((t.byStates & base_def.USERDATA_IAMREADY) != 0 && !GameLogic.bIsBreakReturn)
                 ShowOK((Oritation)direct);
             curr_table_users.Add(t.userID, new int[] { t.byRoomStation, t.bSex });
             AddUser(direct, u);
@@ -1425,7 +1425,7 @@ public class Playing : MonoBehaviour {
                 User u = new User(t);
                 u.Direct = (Oritation)_direct;  // 住的方向
                 u.HeadLogo = t.HeadIndex;
-                if ((t.byStates & 128) != 0 && !GameLogic.bIsBreakReturn)
+                if ((t.byStates & base_def.USERDATA_IAMREADY) != 0 && !GameLogic.bIsBreakReturn)
                     ShowOK((Oritation)_direct);
                 curr_table_users.Add(t.userID, new int[] { t.byRoomStation, t.bSex });
                 AddUser(_direct, u);
