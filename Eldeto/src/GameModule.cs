@@ -37,9 +37,9 @@ public class GameModule : TemplateGameModule {
         else if(color == emCOLORType.clDiamond)
             chiefType = isPair ? emCHIEFType.cfDiamondPair : emCHIEFType.cfDiamondSingle;
         else if(color == emCOLORType.clInvalid) {
-            if(point == 13)
+            if(point == (int)emCARDPoint.cpJa)
                 chiefType = emCHIEFType.cfJaPair;
-            else if(point == 14)
+            else if(point == (int)emCARDPoint.cpJb)
                 chiefType = emCHIEFType.cfJbPair;
         }
         req.m_CallChief.ChiefType = chiefType;

@@ -1694,7 +1694,7 @@ public class Playing : MonoBehaviour {
             }
 
             for (emCARDPoint p = emCARDPoint.cpJa; p <= emCARDPoint.cpJb; p++) {
-                count = (short)((int)(bcs.wCards3 >> (8 + ((int)p - 13) * 2)) & 3);
+                count = (short)((int)(bcs.wCards3 >> (8 + ((int)p - (int)emCARDPoint.cpJa) * 2)) & 3);
                 mapCards[(int)p, (int)emCOLORType.clSpade] = count;
             }
         }
@@ -1704,13 +1704,13 @@ public class Playing : MonoBehaviour {
             for (int j = 0; j < 4; j++) {
                 int p = i, t = j;
                 if (mapCards[i, j] == 1) {
-                    if (i == 13 || i == 14) {
+                    if (i == (int)emCARDPoint.cpJa || i == (int)emCARDPoint.cpJb) {
                         t = (int)emCOLORType.clSum;
                     }
                     pokers.Add(new Poker(ParseToOurCardPoint(p), ParseToOurType((byte)t)));
 
                 } else if (mapCards[i, j] == 2) {
-                    if (i == 13 || i == 14) {
+                    if (i == (int)emCARDPoint.cpJa || i == (int)emCARDPoint.cpJb) {
                         t = (int)emCOLORType.clSum;
                     }
                     pokers.Add(new Poker(ParseToOurCardPoint(p), ParseToOurType((byte)t)));
