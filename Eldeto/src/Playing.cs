@@ -1660,7 +1660,7 @@ public class Playing : MonoBehaviour {
         if (bcs.dwCards0 != 0) {
             for (emCARDPoint p = emCARDPoint.cp2; p <= emCARDPoint.cp5; p++) {
                 for (emCOLORType m = emCOLORType.clSpade; m < emCOLORType.clSum; m++) {
-                    cnt = ((int)(bcs.dwCards0 >> (int)p * 8 + (int)m * 2) & 3);
+                    cnt = ((bcs.dwCards0 >> (int)p * 8 + (int)m * 2) & 3);
                     mapCards[(int)p, (int)m] = cnt;
                 }
             }
@@ -1670,7 +1670,7 @@ public class Playing : MonoBehaviour {
         if (bcs.dwCards1 != 0) {
             for (emCARDPoint p = emCARDPoint.cp6; p <= emCARDPoint.cp9; p++) {
                 for (emCOLORType m = emCOLORType.clSpade; m < emCOLORType.clSum; m++) {
-                    cnt = ((int)(bcs.dwCards1 >> (((int)p - 4) * 8) + (int)m * 2) & 3);
+                    cnt = ((bcs.dwCards1 >> (((int)p - 4) * 8) + (int)m * 2) & 3);
                     mapCards[(int)p, (int)m] = cnt;
                 }
             }
@@ -1680,7 +1680,7 @@ public class Playing : MonoBehaviour {
         if (bcs.dwCards2 != 0) {
             for (emCARDPoint p = emCARDPoint.cp10; p <= emCARDPoint.cp13; p++) {
                 for (emCOLORType m = emCOLORType.clSpade; m < emCOLORType.clSum; m++) {
-                    cnt = ((int)(bcs.dwCards2 >> (((int)p - 8) * 8) + (int)m * 2) & 3);
+                    cnt = ((bcs.dwCards2 >> (((int)p - 8) * 8) + (int)m * 2) & 3);
                     mapCards[(int)p, (int)m] = cnt;
                 }
             }
@@ -1689,12 +1689,12 @@ public class Playing : MonoBehaviour {
         // wCards3
         if (bcs.wCards3 != 0) {
             for (emCOLORType m = emCOLORType.clSpade; m < emCOLORType.clSum; m++) {
-                count = (short)((int)(bcs.wCards3 >> (int)(m) * 2) & 3);
+                count = (short)((bcs.wCards3 >> (int)(m) * 2) & 3);
                 mapCards[12, (int)m] = count;
             }
 
             for (emCARDPoint p = emCARDPoint.cpJa; p <= emCARDPoint.cpJb; p++) {
-                count = (short)((int)(bcs.wCards3 >> (8 + ((int)p - (int)emCARDPoint.cpJa) * 2)) & 3);
+                count = (short)((bcs.wCards3 >> (8 + ((int)p - (int)emCARDPoint.cpJa) * 2)) & 3);
                 mapCards[(int)p, (int)emCOLORType.clSpade] = count;
             }
         }
