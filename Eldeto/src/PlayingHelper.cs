@@ -229,13 +229,13 @@ public class PlayingHelper {
 		}
 	}
     //添加分数字
-	private static void AddChild(GameObject card, string spritename, float x) {
-		UISprite child = NGUITools.AddChild<UISprite>(card);
+	private static void AddChild(GameObject scoreObj, string spritename, float x) {
+		UISprite child = NGUITools.AddChild<UISprite>(scoreObj);
         child.atlas = Score.LoadPlusAtlas();
         child.spriteName = spritename;
-		child.transform.parent = card.transform;
+		child.transform.parent = scoreObj.transform;
 		child.MakePixelPerfect();
-		child.gameObject.transform.localPosition = new Vector3(x, card.transform.localPosition.y, card.transform.localPosition.z);
+		child.gameObject.transform.localPosition = new Vector3(x, scoreObj.transform.localPosition.y, scoreObj.transform.localPosition.z);
 	}
 	
 	

@@ -59,11 +59,11 @@ public class Score  {
 		scoreList.Add(obj);
         return obj;
 	}
-	private static void AddChild(GameObject card, UIAtlas parentAtlas, string spritename, float x) {
-		UISprite child = NGUITools.AddChild<UISprite>(card);
+	private static void AddChild(GameObject scoreObj, UIAtlas parentAtlas, string spritename, float x) {
+		UISprite child = NGUITools.AddChild<UISprite>(scoreObj);
         child.atlas = parentAtlas;
 		child.spriteName = spritename;
-		child.transform.parent = card.transform;
+		child.transform.parent = scoreObj.transform;
 		child.MakePixelPerfect();
 		child.gameObject.transform.localPosition = new Vector3(x, 0, -1);
 	}
