@@ -1598,7 +1598,7 @@ public class Playing : MonoBehaviour {
     /// <returns></returns>
     public static int ParseToOurPoint(byte point, byte type) {
         int result = 0;
-        if (type == 4) {
+        if (type == (byte)emCOLORType.clInvalid) {
             if (point == 1) result = 16;
             else if (point == 0) result = 15;
         } else {
@@ -1624,21 +1624,21 @@ public class Playing : MonoBehaviour {
     }
     public static string ParseToOurType(byte type) {
         string result = string.Empty;
-        if (type == 0) result = "spade";
-        else if (type == 3) result = "club";
-        else if (type == 2) result = "diamond";
-        else if (type == 1) result = "heart";
-        else if (type == 4) result = "other";
+        if (type == (byte)emCOLORType.clSpade) result = "spade";
+        else if (type == (byte)emCOLORType.clClub) result = "club";
+        else if (type == (byte)emCOLORType.clDiamond) result = "diamond";
+        else if (type == (byte)emCOLORType.clHeart) result = "heart";
+        else if (type == (byte)emCOLORType.clInvalid) result = "other";
         return result;
     }
 
     public static int ParseToServerType(string type) {
         int result = 0;
-        if (type == "spade") result = 0;
-        else if (type == "club") result = 3;
-        else if (type == "diamond") result = 2;
-        else if (type == "heart") result = 1;
-        else if (type == "other") result = 4;
+        if (type == "spade") result = (int)emCOLORType.clSpade;
+        else if (type == "club") result = (int)emCOLORType.clClub;
+        else if (type == "diamond") result = (int)emCOLORType.clDiamond;
+        else if (type == "heart") result = (int)emCOLORType.clHeart;
+        else if (type == "other") result = (int)emCOLORType.clInvalid;
         return result;
     }
 
