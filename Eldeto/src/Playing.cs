@@ -2788,8 +2788,8 @@ public class Playing : MonoBehaviour {
 
     IEnumerator ChangeAlpha(GameObject obj) {
         float alpha = 1;
-        foreach (GameObject gam in score.ScoreList) {
-            foreach (UISprite sp in gam.GetComponentsInChildren<UISprite>()) {
+        foreach (GameObject scoreObj in score.ScoreList) {
+            foreach (UISprite sp in scoreObj.GetComponentsInChildren<UISprite>()) {
                 sp.alpha -= 0.1f;
                 if (sp.alpha <= 0) {
                     alpha = 0;
