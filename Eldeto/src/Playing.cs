@@ -261,7 +261,7 @@ public class Playing : MonoBehaviour {
             User u = new User(t);
             u.Direct = (Oritation)direct;  // 住的方向
             u.HeadLogo = t.HeadIndex;
-            if ((t.byStates & 128) != 0 && !GameLogic.bIsBreakReturn)
+            if ((t.byStates & base_def.USERDATA_IAMREADY) != 0 && !GameLogic.bIsBreakReturn)
                 ShowOK((Oritation)direct);
             curr_table_users.Add(t.userID, new int[] { t.byRoomStation, t.bSex });
             AddUser(direct, u);
@@ -1425,7 +1425,7 @@ public class Playing : MonoBehaviour {
                 User u = new User(t);
                 u.Direct = (Oritation)_direct;  // 住的方向
                 u.HeadLogo = t.HeadIndex;
-                if ((t.byStates & 128) != 0 && !GameLogic.bIsBreakReturn)
+                if ((t.byStates & base_def.USERDATA_IAMREADY) != 0 && !GameLogic.bIsBreakReturn)
                     ShowOK((Oritation)_direct);
                 curr_table_users.Add(t.userID, new int[] { t.byRoomStation, t.bSex });
                 AddUser(_direct, u);
@@ -1598,7 +1598,7 @@ public class Playing : MonoBehaviour {
     /// <returns></returns>
     public static int ParseToOurPoint(byte point, byte type) {
         int result = 0;
-        if (type == 4) {
+        if (type == (byte)emCOLORType.clInvalid) {
             if (point == 1) result = 16;
             else if (point == 0) result = 15;
         } else {
@@ -1624,21 +1624,21 @@ public class Playing : MonoBehaviour {
     }
     public static string ParseToOurType(byte type) {
         string result = string.Empty;
-        if (type == 0) result = "spade";
-        else if (type == 3) result = "club";
-        else if (type == 2) result = "diamond";
-        else if (type == 1) result = "heart";
-        else if (type == 4) result = "other";
+        if (type == (byte)emCOLORType.clSpade) result = "spade";
+        else if (type == (byte)emCOLORType.clClub) result = "club";
+        else if (type == (byte)emCOLORType.clDiamond) result = "diamond";
+        else if (type == (byte)emCOLORType.clHeart) result = "heart";
+        else if (type == (byte)emCOLORType.clInvalid) result = "other";
         return result;
     }
 
     public static int ParseToServerType(string type) {
         int result = 0;
-        if (type == "spade") result = 0;
-        else if (type == "club") result = 3;
-        else if (type == "diamond") result = 2;
-        else if (type == "heart") result = 1;
-        else if (type == "other") result = 4;
+        if (type == "spade") result = (int)emCOLORType.clSpade;
+        else if (type == "club") result = (int)emCOLORType.clClub;
+        else if (type == "diamond") result = (int)emCOLORType.clDiamond;
+        else if (type == "heart") result = (int)emCOLORType.clHeart;
+        else if (type == "other") result = (int)emCOLORType.clInvalid;
         return result;
     }
 
@@ -1660,7 +1660,7 @@ public class Playing : MonoBehaviour {
         if (bcs.dwCards0 != 0) {
             for (emCARDPoint p = emCARDPoint.cp2; p <= emCARDPoint.cp5; p++) {
                 for (emCOLORType m = emCOLORType.clSpade; m < emCOLORType.clSum; m++) {
-                    cnt = ((int)(bcs.dwCards0 >> (int)p * 8 + (int)m * 2) & 3);
+                    cnt = ((bcs.dwCards0 >> (int)p * 8 + (int)m * 2) & 3);
                     mapCards[(int)p, (int)m] = cnt;
                 }
             }
@@ -1670,7 +1670,7 @@ public class Playing : MonoBehaviour {
         if (bcs.dwCards1 != 0) {
             for (emCARDPoint p = emCARDPoint.cp6; p <= emCARDPoint.cp9; p++) {
                 for (emCOLORType m = emCOLORType.clSpade; m < emCOLORType.clSum; m++) {
-                    cnt = ((int)(bcs.dwCards1 >> (((int)p - 4) * 8) + (int)m * 2) & 3);
+                    cnt = ((bcs.dwCards1 >> (((int)p - 4) * 8) + (int)m * 2) & 3);
                     mapCards[(int)p, (int)m] = cnt;
                 }
             }
@@ -1680,7 +1680,7 @@ public class Playing : MonoBehaviour {
         if (bcs.dwCards2 != 0) {
             for (emCARDPoint p = emCARDPoint.cp10; p <= emCARDPoint.cp13; p++) {
                 for (emCOLORType m = emCOLORType.clSpade; m < emCOLORType.clSum; m++) {
-                    cnt = ((int)(bcs.dwCards2 >> (((int)p - 8) * 8) + (int)m * 2) & 3);
+                    cnt = ((bcs.dwCards2 >> (((int)p - 8) * 8) + (int)m * 2) & 3);
                     mapCards[(int)p, (int)m] = cnt;
                 }
             }
@@ -1689,12 +1689,12 @@ public class Playing : MonoBehaviour {
         // wCards3
         if (bcs.wCards3 != 0) {
             for (emCOLORType m = emCOLORType.clSpade; m < emCOLORType.clSum; m++) {
-                count = (short)((int)(bcs.wCards3 >> (int)(m) * 2) & 3);
+                count = (short)((bcs.wCards3 >> (int)(m) * 2) & 3);
                 mapCards[12, (int)m] = count;
             }
 
             for (emCARDPoint p = emCARDPoint.cpJa; p <= emCARDPoint.cpJb; p++) {
-                count = (short)((int)(bcs.wCards3 >> (8 + ((int)p - 13) * 2)) & 3);
+                count = (short)((bcs.wCards3 >> (8 + ((int)p - (int)emCARDPoint.cpJa) * 2)) & 3);
                 mapCards[(int)p, (int)emCOLORType.clSpade] = count;
             }
         }
@@ -1704,13 +1704,13 @@ public class Playing : MonoBehaviour {
             for (int j = 0; j < 4; j++) {
                 int p = i, t = j;
                 if (mapCards[i, j] == 1) {
-                    if (i == 13 || i == 14) {
+                    if (i == (int)emCARDPoint.cpJa || i == (int)emCARDPoint.cpJb) {
                         t = (int)emCOLORType.clSum;
                     }
                     pokers.Add(new Poker(ParseToOurCardPoint(p), ParseToOurType((byte)t)));
 
                 } else if (mapCards[i, j] == 2) {
-                    if (i == 13 || i == 14) {
+                    if (i == (int)emCARDPoint.cpJa || i == (int)emCARDPoint.cpJb) {
                         t = (int)emCOLORType.clSum;
                     }
                     pokers.Add(new Poker(ParseToOurCardPoint(p), ParseToOurType((byte)t)));
@@ -1778,7 +1778,7 @@ public class Playing : MonoBehaviour {
             Sound.PlaySound("begin");
         }
         byte[] bytes = (byte[])item.msg;
-        CUpGrade_MY_GameBegin obj = (CUpGrade_MY_GameBegin)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameBegin), 4);
+        CUpGrade_MY_GameBegin obj = (CUpGrade_MY_GameBegin)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameBegin), MsgHead.SIZE);
         GameLogic.gameState = obj.m_GameState;
         List<Poker> pokers = new List<Poker>();
         for (int i = 0; i < obj.m_MyHandCards.Length; i++) {
@@ -1791,7 +1791,7 @@ public class Playing : MonoBehaviour {
     private void OnMsgUserCallCheif(MsgItem item) {
         DebugManager.Log("=============用户叫主===========");
         byte[] bytes = (byte[])item.msg;
-        CUpGrade_MY_UserCallCheif obj = (CUpGrade_MY_UserCallCheif)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserCallCheif), 4);
+        CUpGrade_MY_UserCallCheif obj = (CUpGrade_MY_UserCallCheif)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserCallCheif), MsgHead.SIZE);
         CALLChief chief = obj.m_CallChief;
         CARDIndex cardIndex = chief.m_Card;
         List<Poker> list = ParseChiefToPokers(chief);
@@ -1847,7 +1847,7 @@ public class Playing : MonoBehaviour {
         PlayingHelper.DestroyGrabing();
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_DealEnd obj =
-            (CUpGrade_MY_DealEnd)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_DealEnd), 4);
+            (CUpGrade_MY_DealEnd)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_DealEnd), MsgHead.SIZE);
         mainColor = ParseToOurType((byte)obj.m_ChiefColor);
         DebugManager.LogError("本次叫主花色  {0}-------当前打几：{1}", mainColor, currentLevel);
 
@@ -1888,7 +1888,7 @@ public class Playing : MonoBehaviour {
         DebugManager.Log("=============庄家扣底结束===========");
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_UserFillUpCards obj =
-            (CUpGrade_MY_UserFillUpCards)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserFillUpCards), 4);
+            (CUpGrade_MY_UserFillUpCards)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserFillUpCards), MsgHead.SIZE);
         GameLogic.gameState = obj.m_GameState;
         if (obj.m_byUser == HallLogic.curr_station && underCards.Count == 0) {
             List<Poker> pokers = new List<Poker>();
@@ -1918,7 +1918,7 @@ public class Playing : MonoBehaviour {
         ShowPreviousCards(false);
         ShowUsersCards(true);
         byte[] bytes = (byte[])item.msg;
-        CUpGrade_MY_UserPlayCards obj = (CUpGrade_MY_UserPlayCards)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserPlayCards), 4);
+        CUpGrade_MY_UserPlayCards obj = (CUpGrade_MY_UserPlayCards)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserPlayCards), MsgHead.SIZE);
         GameLogic.gameState = obj.m_GameState;
 
         maxplayer = obj.m_byNewMaxPlayer;
@@ -2073,7 +2073,7 @@ public class Playing : MonoBehaviour {
         DebugManager.Log("=============设置托管===========");
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_UserTrust obj =
-            (CUpGrade_MY_UserTrust)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserTrust), 4);
+            (CUpGrade_MY_UserTrust)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserTrust), MsgHead.SIZE);
         DebugManager.Log("obj.m_bIsTrust :" + obj.m_bIsTrust);
         int direct = getStation(obj.m_byuser + 1);
         if (obj.m_bIsTrust == 1) {
@@ -2088,7 +2088,7 @@ public class Playing : MonoBehaviour {
         DebugManager.Log("=============出牌结束===========");
         ShowCheckBackButton(false);
         byte[] bytes = (byte[])item.msg;
-        CUpGrade_MY_PlayCardEnd obj = (CUpGrade_MY_PlayCardEnd)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_PlayCardEnd), 4);
+        CUpGrade_MY_PlayCardEnd obj = (CUpGrade_MY_PlayCardEnd)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_PlayCardEnd), MsgHead.SIZE);
         GameLogic.gameState = obj.m_GameState;
         BITCards[] cards = obj.m_MyHandCards;
         int count = cards.Length;
@@ -2121,7 +2121,7 @@ public class Playing : MonoBehaviour {
         DebugManager.Log("=============游戏结束===========");
 
         byte[] bytes = (byte[])item.msg;
-        CUpGrade_MY_GameEnd20 obj = (CUpGrade_MY_GameEnd20)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameEnd20), 4);
+        CUpGrade_MY_GameEnd20 obj = (CUpGrade_MY_GameEnd20)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameEnd20), MsgHead.SIZE);
 
         StartCoroutine(ClearLastCards());
         int direct = getStation(obj.m_byBanker + 1);
@@ -2216,7 +2216,7 @@ public class Playing : MonoBehaviour {
     private void OnMsgUserRunAway(MsgItem item) {
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_UserRunAway20 obj =
-            (CUpGrade_MY_UserRunAway20)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserRunAway20), 4);
+            (CUpGrade_MY_UserRunAway20)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_UserRunAway20), MsgHead.SIZE);
 
         Clean();
 
@@ -2268,7 +2268,7 @@ public class Playing : MonoBehaviour {
         }
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_GameData gameData =
-            (CUpGrade_MY_GameData)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameData), 4);
+            (CUpGrade_MY_GameData)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_GameData), MsgHead.SIZE);
 
         if (gameData.m_GameDataType == emGAMEDataType.gtCutUserComeIn) {
             DebugManager.Log("断线重入状态:" + gameData.m_GameState);
@@ -2399,7 +2399,7 @@ public class Playing : MonoBehaviour {
     private void OnGameSetRule(MsgItem item) {
         byte[] bytes = (byte[])item.msg;
         CUpGrade_MY_SetRule obj =
-            (CUpGrade_MY_SetRule)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_SetRule), 4);
+            (CUpGrade_MY_SetRule)Utils.BytesToStruct(bytes, typeof(CUpGrade_MY_SetRule), MsgHead.SIZE);
         if (HallLogic.curr_station + 1 == obj.m_Rule.m_byroomMaster &&
             obj.m_Rule.RuleStatus == emRULEStatus.rsNoRule &&
             (BaseConfig.Instance().IsMatchGaming == false)) {
@@ -2788,8 +2788,8 @@ public class Playing : MonoBehaviour {
 
     IEnumerator ChangeAlpha(GameObject obj) {
         float alpha = 1;
-        foreach (GameObject gam in score.ScoreList) {
-            foreach (UISprite sp in gam.GetComponentsInChildren<UISprite>()) {
+        foreach (GameObject scoreObj in score.ScoreList) {
+            foreach (UISprite sp in scoreObj.GetComponentsInChildren<UISprite>()) {
                 sp.alpha -= 0.1f;
                 if (sp.alpha <= 0) {
                     alpha = 0;
